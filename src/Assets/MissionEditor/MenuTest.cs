@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MenuTest : MonoBehaviour
+{
+	public virtual void Main ()
+	{
+	}
+}

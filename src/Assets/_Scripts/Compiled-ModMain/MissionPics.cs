@@ -1,0 +1,117 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+[Serializable]
+public class MissionPics : MonoBehaviour
+{
+	public MenuControl menuCtrl;
+	public Sprite picsLocked;
+	public Sprite[] picsTrain;
+	public Sprite[] picsCamp01;
+	public Sprite[] picsCamp02;
+	public Image missionPic;
+	public int lastGameMode;
+	public int lastMapID;
+	public int dir = -1;
+	public int alphaCount = 1;
+
+	public virtual void Start()
+	{
+		dir = -1;
+		alphaCount = 1;
+	}
+	
+	public virtual void FixedUpdate()
+	{
+		if (menuCtrl.menuID != 10)
+		{
+			dir = -1;
+			alphaCount = 1;
+			Color c = missionPic.color;
+			float a = c.a = (float)0;
+			Color color;
+			missionPic.color = color = c;
+			return;
+		}
+		if (dir == 0)
+		{
+			if (menuCtrl.gameMode != lastGameMode || menuCtrl.missionID[menuCtrl.gameMode] != lastMapID)
+			{
+				dir = -1;
+			}
+		}
+		else
+		{
+			if (dir == -1)
+			{
+				alphaCount--;
+				if (missionPic.sprite == picsLocked)
+				{
+					alphaCount = 0;
+				}
+				float num = (float)alphaCount / (float)10;
+				Color c2 = missionPic.color;
+				float a = c2.a = num;
+				Color color;
+				missionPic.color = color = c2;
+				if (alphaCount == 0)
+				{
+					dir = 1;
+					if (GameData.gameSave.campaignSave[menuCtrl.gameMode].missionState[menuCtrl.missionID[menuCtrl.gameMode]] == -1)
+					{
+						missionPic.sprite = picsLocked;
+					}
+					else
+					{
+						if (menuCtrl.gameMode == 0)
+						{
+							missionPic.sprite = picsTrain[menuCtrl.missionID[menuCtrl.gameMode]];
+						}
+						else
+						{
+							if (menuCtrl.gameMode == 1)
+							{
+								missionPic.sprite = picsCamp01[menuCtrl.missionID[menuCtrl.gameMode]];
+							}
+							else
+							{
+								if (menuCtrl.gameMode == 2)
+								{
+									missionPic.sprite = picsCamp02[menuCtrl.missionID[menuCtrl.gameMode]];
+								}
+							}
+						}
+					}
+					lastGameMode = menuCtrl.gameMode;
+					lastMapID = menuCtrl.missionID[menuCtrl.gameMode];
+					return;
+				}
+			}
+			else
+			{
+				if (dir == 1)
+				{
+					alphaCount++;
+					if (missionPic.sprite == picsLocked)
+					{
+						alphaCount = 10;
+					}
+					float num2 = (float)alphaCount / (float)10;
+					Color c3 = missionPic.color;
+					float a = c3.a = num2;
+					Color color;
+					missionPic.color = color = c3;
+					if (alphaCount == 10)
+					{
+						dir = 0;
+					}
+				}
+			}
+		}
+	}
+	
+	public virtual void Main()
+	{
+	}
+}
