@@ -333,6 +333,8 @@ public class MenuControl : MonoBehaviour {
 		scrollDiamond.horizontalNormalizedPosition = -2.0f;
 
 		OnHideAll();
+		ChinesizationControl.OnHideAll();
+		StartCoroutine(ChinesizationControl.OnChinesization());
 
 		HideAllMenu();
 

@@ -168,3 +168,6 @@ public class MenuMission : UnityEngine.MonoBehaviour
     }
 
 }
+
+//campaigns by gameMode: 0 training, 1 Pacific Allies, 2 Pacific Axis
+public enum enumCampaign { Camp0 = 0, Camp1 = 1, Camp2 = 2 }

@@ -994,12 +994,12 @@ public class Airplane : Target{
 				BombingControl ();
 			else if (GCtrl.GameCam.CameraMode == 1)
 				NeutralControl ();
-			else if (GCtrl.objectives[GCtrl.obj_index].type == (int)Objective.launch && GCtrl.objectives[GCtrl.obj_index].gearState == 10)
+			else if (GCtrl.objectives[GCtrl.obj_index].type == (int)ObjectiveType.launch && GCtrl.objectives[GCtrl.obj_index].gearState == 10)
 				NeutralControl ();
 		}
 	}
 	public override void SelectEnemy () {
-		if (!isAI && isTurret && GCtrl.objectives[GCtrl.obj_index].type == (int)Objective.enemy) {
+		if (!isAI && isTurret && GCtrl.objectives[GCtrl.obj_index].type == (int)ObjectiveType.enemy) {
 			mag = 1000;
 			for (i = 0; i < GCtrl.objectives[GCtrl.obj_index].enemy.Length; i++) {
 				if (GCtrl.objectives[GCtrl.obj_index].enemy[i] != null){
@@ -1349,7 +1349,7 @@ public class Airplane : Target{
 		float mag;
 		float yp;
 		Vector3 uu;
-		if (tag == "AirG" && GCtrl.objectives[GCtrl.obj_index].type == (int)Objective.enemy) {
+		if (tag == "AirG" && GCtrl.objectives[GCtrl.obj_index].type == (int)ObjectiveType.enemy) {
 			for (i = 0; i < GCtrl.objectives[GCtrl.obj_index].enemy.Length; i ++){
 				if (GCtrl.objectives[GCtrl.obj_index].enemy[i] != null){
 					if (!((Target)GCtrl.objectives[GCtrl.obj_index].enemy[i].GetComponent(typeof(Target))).isDead){
@@ -1494,3 +1494,10 @@ public class Airplane : Target{
 			SetGearDown ();
 	}
 } 
+
+//AI states: GameControl sets 2 patrol (survival planes, turrets), 3 chase (friendlies, chasing waves), 4 ground attack (delay with AI), 6 bombing (cinematic)
+public enum AIstate { WayP = 0, Wingman = 1, Patrol = 2, ChaseB = 3, GrondAttackB = 4, Takeoff = 5, Bombing = 6, Break = 7 }
+//GameControl.gameState: below End (1 loading, 2 flying) the player flies; Replay is the debug pause (10) that PauseTime toggles with 2
+public enum Mode { End = 3, Playing = 2, Replay = 10 }
+//Objective.type codes of GameControl's objective branches
+public enum ObjectiveType { waypoint = 0, enemy = 1, protect = 2, cinematic = 3, dialog = 4, delay = 5, survival = 6, survivalCountdown = 7, freeFlight = 8, delayAI = 9, land = 10, boss = 11, cinematicFollow = 13, missing = 20, launch = 100, complete = 101 }

@@ -3,7 +3,7 @@ public
 class SurvivalWaves : MonoBehaviour
 {
 	public Mission mission;
-	void  Start (){
+	void  Awake (){ // Awake: GameControl.Awake copies the table right after it instantiates the mission
 		int i;
 		mission.survivalWaves = new SurvivalWave[40];
 		i = 0;while(i < 40){mission.survivalWaves[i] = new SurvivalWave();i++;}

@@ -1,0 +1,105 @@
+// Stand-in for the platform's ads and cloud-save bridge (outside service): the component on JSInterface's
+// object that receives the cs* messages JSInterface sends and answers through that object's js* messages.
+// Ads: interstitials and the banner are recorded; a rewarded ad is shown and answered jsHandleFill then
+// jsHandleReward. Cloud (for the signed-in player): csSaveGame keeps the bytes in a file under
+// persistentDataPath, csLoadGame hands them back through jsCloudToLocal; the state goes back through
+// jsCloudButtons: 4 saved, 1 loaded, 2 save failed, 3 load failed.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	public class PlatformBridge : MonoBehaviour
+	{
+		internal const int Saved = 4, Loaded = 1, SaveFailed = 2, LoadFailed = 3;
+
+		// What the platform was asked to do.
+		internal int interstitials;
+		internal int rewards;
+		internal bool bannerShown;
+		internal int cloudSaveUIs;
+		internal double playTime;
+		internal float progress;
+
+		// The cloud's copy of the save.
+		internal static string CloudFile
+		{
+			get { return Path.Combine(Application.persistentDataPath, "Cloud.dat"); }
+		}
+
+		public void csShowInterstitial()
+		{
+			interstitials++;
+		}
+
+		public void csShowReward()
+		{
+			rewards++;
+			SendMessage("jsHandleFill");
+			SendMessage("jsHandleReward");
+		}
+
+		public void csShowBanner()
+		{
+			bannerShown = true;
+		}
+
+		public void csHideBanner()
+		{
+			bannerShown = false;
+		}
+
+		public void csSetTime(double time)
+		{
+			playTime = time;
+		}
+
+		public void csSetProgress(float percent)
+		{
+			progress = percent;
+		}
+
+		public void csSaveGame(byte[] data)
+		{
+			int state = SaveFailed;
+			if (Social.localUser.authenticated && data != null)
+			{
+				try
+				{
+					File.WriteAllBytes(CloudFile, data);
+					state = Saved;
+				}
+				catch (IOException e)
+				{
+					Debug.Log("Cloud save failed: " + e.Message);
+				}
+			}
+			SendMessage("jsCloudButtons", state);
+		}
+
+		public void csLoadGame()
+		{
+			byte[] data = null;
+			if (Social.localUser.authenticated && File.Exists(CloudFile))
+			{
+				try
+				{
+					data = File.ReadAllBytes(CloudFile);
+				}
+				catch (IOException e)
+				{
+					Debug.Log("Cloud load failed: " + e.Message);
+				}
+			}
+			if (data != null)
+				SendMessage("jsCloudToLocal", data);
+			SendMessage("jsCloudButtons", data != null ? Loaded : LoadFailed);
+		}
+
+		public void csCloudSaveUI()
+		{
+			cloudSaveUIs++;
+			Debug.Log("Cloud: saved games UI");
+		}
+	}
+}
