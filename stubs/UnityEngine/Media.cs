@@ -9,6 +9,9 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
+		internal AudioClip()
+		{
+		}
 	}
 
 	public enum AudioRolloffMode
@@ -55,6 +58,10 @@ namespace UnityEngine
 		internal bool enabled;
 		float startTime;	// state time at startClock
 		float startClock;	// Time.time when the state's time was last set
+
+		internal AnimationState()
+		{
+		}
 
 		public float time
 		{
@@ -178,6 +185,10 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
+		internal Shader()
+		{
+		}
+
 		internal static Dictionary<string, Color> globalColors = new Dictionary<string, Color>();
 		internal static Dictionary<string, Texture> globalTextures = new Dictionary<string, Texture>();
 		internal static Dictionary<string, Vector4> globalVectors = new Dictionary<string, Vector4>();
@@ -287,6 +298,10 @@ namespace UnityEngine
 
 	public class Mesh : Object
 	{
+		internal Mesh()
+		{
+		}
+
 		Vector3[] verts = new Vector3[0];
 		Vector3[] norms = new Vector3[0];
 		Color[] cols = new Color[0];
@@ -360,14 +375,23 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
+		internal Texture()
+		{
+		}
 	}
 
 	public class Cubemap : Texture
 	{
+		internal Cubemap()
+		{
+		}
 	}
 
 	public class Sprite : Object
 	{
+		internal Sprite()
+		{
+		}
 	}
 
 	public class ParticleEmitter : Component
@@ -413,6 +437,9 @@ namespace UnityEngine
 
 	public sealed class GUILayoutOption
 	{
+		internal GUILayoutOption()
+		{
+		}
 	}
 
 	public static class GUILayout

@@ -270,6 +270,10 @@ namespace UnityEngine
 			Screen.w = Screen.setW;
 			Screen.h = Screen.setH;
 			PlayerPrefs.Load();
+			MediaGlobals.Reset();
+			UnityEngine.Purchasing.StandInStore.Reset();
+			StandInSocial.Reset();
+			AndroidJavaObject.Reset();
 		}
 
 		// SceneManager.LoadScene(index) ends the frame, destroys the scene objects not kept by DontDestroyOnLoad, then builds this.

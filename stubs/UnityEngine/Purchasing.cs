@@ -56,6 +56,10 @@ namespace UnityEngine.Purchasing
 
 	public class StandardPurchasingModule : IPurchasingModule
 	{
+		internal StandardPurchasingModule()
+		{
+		}
+
 		public static StandardPurchasingModule Instance()
 		{
 			return new StandardPurchasingModule();
@@ -65,6 +69,10 @@ namespace UnityEngine.Purchasing
 	public class ConfigurationBuilder
 	{
 		internal List<ProductDefinition> products = new List<ProductDefinition>();
+
+		internal ConfigurationBuilder()
+		{
+		}
 
 		public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
 		{
