@@ -171,6 +171,7 @@ public static class GameData
 		}
 		
 		gameSave.sceneUnlock = new int[sceneUnlock.Length];
+		SaveGame();
 	}
 	
 	public static void SaveGame() {
