@@ -1499,5 +1499,5 @@ public class Airplane : Target{
 public enum AIstate { WayP = 0, Wingman = 1, Patrol = 2, ChaseB = 3, GrondAttackB = 4, Takeoff = 5, Bombing = 6, Break = 7 }
 //GameControl.gameState: below End (1 loading, 2 flying) the player flies; Replay is the debug pause (10) that PauseTime toggles with 2
 public enum Mode { End = 3, Playing = 2, Replay = 10 }
-//Objective.type codes of GameControl's objective branches
-public enum ObjectiveType { waypoint = 0, enemy = 1, protect = 2, cinematic = 3, dialog = 4, delay = 5, survival = 6, survivalCountdown = 7, freeFlight = 8, delayAI = 9, land = 10, boss = 11, cinematicFollow = 13, missing = 20, launch = 100, complete = 101 }
+//Objective.type codes of GameControl's objective branches that Airplane reads
+public enum ObjectiveType { enemy = 1, launch = 100 } //1 destroy enemies, 100 place the player
