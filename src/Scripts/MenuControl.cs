@@ -1211,7 +1211,7 @@ public class MenuControl : MonoBehaviour {
 
 				for(i = 0; i < GameData.sceneUnlock.Length; i++) {
 					Debug.Log ("devUpdateReward--更新前一关是否过关ID：" + (missionsPassed - 1) + "\tMissionId:" + GameData.sceneUnlock[i].missionID + "\tMode:" + (GameData.sceneUnlock[i].gameMode == gameMode));
-					if(GameData.sceneUnlock[i].gameMode == gameMode && GameData.sceneUnlock[i].missionID == missionsPassed - 1) {
+					if(_goldMode != 4 && GameData.sceneUnlock[i].gameMode == gameMode && GameData.sceneUnlock[i].missionID == missionsPassed - 1) {
 						GameData.gameSave.sceneUnlock[i] = 1;
 						_goldMode = 5;
 						break;
