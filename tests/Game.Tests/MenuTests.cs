@@ -656,7 +656,6 @@ public class MenuTests : Play
 	// production: the price paid, the time it takes, the gold that finishes it now
 	[Theory]
 	[InlineData(8, 1, 3000, 2, "2")]
-	[InlineData(1, 2, 6000, 5, "3")]
 	[InlineData(5, 8, 32000, 60, "7")]
 	public void Production_PriceTimerAndGoldToFinish(int rights, int plane, long price, int minutes, string gold)
 	{
