@@ -1,10 +1,11 @@
 // Stand-in for Unity's physics (UnityEngine): Physics.Raycast, Rigidbody, Collider, SphereCollider, MeshCollider,
 // WheelCollider, RaycastHit, Collision, ContactPoint, PhysicMaterial, ForceMode.
 // Plain: after each FixedUpdate, Physics.Step moves every non-kinematic Rigidbody by its forces, gravity and drag
-// (inertia taken as mass about the center of mass), then finds overlapping colliders and sends
+// (inertia from the body's largest collider, the same about every axis), then finds overlapping colliders and sends
 // OnTriggerEnter/Stay/Exit or OnCollisionEnter/Stay/Exit. A Collider (and a MeshCollider) is a box of its
 // transform's lossyScale, a SphereCollider a sphere. Fast bodies are swept from their previous position.
-// No solver, no friction: bodies pass through each other; only the messages tell.
+// No solver, no friction: bodies pass through each other (only grounded WheelColliders hold their body up);
+// only the messages tell.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -77,6 +78,19 @@ namespace UnityEngine
 			else instant = instant + v;
 		}
 
+		// inertia over mass, the same about every axis: the largest solid collider of the body (a box's mean moment
+		// m(X²+Y²+Z²)/18, a sphere's 2/5 m r²), as Unity takes the inertia from the colliders; 1 without one
+		internal float Gyration()
+		{
+			float k = 0f;
+			foreach (Collider c in GetComponentsInChildren<Collider>()) {
+				if (c is WheelCollider || c.isTrigger || !ReferenceEquals(c.attachedRigidbody, this)) continue;
+				Shape s = c.GetShape();
+				k = MathF.Max(k, s.sphere ? 0.4f * s.r * s.r : 2f / 9f * Vector3.Dot(s.e, s.e));
+			}
+			return k > 0f ? k : 1f;
+		}
+
 		internal void Integrate(float dt)
 		{
 			Vector3 a = accel, w = angAccel, jump = dv, spin = dw;
@@ -85,7 +99,8 @@ namespace UnityEngine
 			if (isKinematic) return;
 			if (useGravity) a = a + Physics.gravity;
 			Vector3 v = (velocity + a * dt + jump) * MathF.Max(0f, 1f - drag * dt);
-			Vector3 av = (angularVelocity + w * dt + spin) * MathF.Max(0f, 1f - angularDrag * dt);
+			float k = Gyration();
+			Vector3 av = (angularVelocity + (w * dt + spin) * (1f / k)) * MathF.Max(0f, 1f - angularDrag * dt);
 			if (av.magnitude > maxAngularVelocity) av = av.normalized * maxAngularVelocity;
 			velocity = v;
 			angularVelocity = av;
@@ -151,7 +166,8 @@ namespace UnityEngine
 		public bool convex { get; set; }
 	}
 
-	// Touches nothing by itself: it only casts its suspension ray down (-up) of radius + suspensionDistance.
+	// Touches nothing by itself: it only casts its suspension ray down (-up) of radius + suspensionDistance (none on
+	// layer 2, where the game puts the wheels of a raised gear).
 	public class WheelCollider : Collider
 	{
 		public float radius { get; set; } = 0.5f;
@@ -170,10 +186,32 @@ namespace UnityEngine
 			quat = transform.rotation;
 		}
 
+		// a grounded wheel holds its body up: its suspension a spring that carries the body's weight at full travel,
+		// damped, acting at the wheel (for the next step); fully in, the wheel's point stops sinking (an impulse along
+		// the wheel's up) and the body is lifted out of the ground
+		internal void Support()
+		{
+			Rigidbody rb = attachedRigidbody;
+			float d;
+			if (rb == null || rb.isKinematic || !Ground(out d)) return;
+			Vector3 up = transform.up, r = transform.position - rb.transform.TransformPoint(rb.centerOfMass), rn = Vector3.Cross(r, up);
+			float sink = Vector3.Dot(rb.velocity + Vector3.Cross(rb.angularVelocity, r), up), k = rb.Gyration(), g = Physics.gravity.magnitude;
+			float x = radius + suspensionDistance - d;
+			float push = g * x / suspensionDistance - 2f * MathF.Sqrt(g / suspensionDistance) * sink;
+			if (push > 0f) rb.AddForceAtPosition(up * push, transform.position, ForceMode.Acceleration);
+			if (x < suspensionDistance) return;
+			if (sink < 0f) {
+				float j = -sink / (1f + Vector3.Dot(rn, rn) / k);
+				rb.velocity = rb.velocity + up * j;
+				rb.angularVelocity = rb.angularVelocity + rn * (j / k);
+			}
+			rb.transform.position = rb.transform.position + up * (x - suspensionDistance);
+		}
+
 		bool Ground(out float dist)
 		{
 			dist = 0f;
-			if (!enabled || !gameObject.activeInHierarchy) return false;
+			if (!enabled || !gameObject.activeInHierarchy || gameObject.layer == 2) return false;	// Ignore Raycast: a wheel put away
 			RaycastHit hit;
 			if (!Physics.Cast(transform.position, -transform.up, radius + suspensionDistance, ~0, attachedRigidbody, false, out hit)) return false;
 			dist = hit.distance;
@@ -246,6 +284,7 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			foreach (Rigidbody rb in new List<Rigidbody>(Object.SceneComponents<Rigidbody>())) rb.Integrate(dt);
+			foreach (WheelCollider w in new List<WheelCollider>(Object.SceneComponents<WheelCollider>())) w.Support();
 
 			List<Collider> cs = new List<Collider>();
 			foreach (Collider c in Object.SceneComponents<Collider>())
