@@ -165,14 +165,24 @@ public class GameTests : Play
 		NoErrors();
 	}
 
-	[Fact]
-	public void J26_Failed_ADiveIntoTheSeaKillsThePilotAndCountsTheDeath()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]	// gear up onto the island, a shallow descent: the collision, not the sea
+	public void J26_Failed_ADiveIntoTheSeaOrABellyLandingKillsThePilotAndCountsTheDeath(bool sea)
 	{
-		Campaign(0, 0);
-		Run("axis Vertical 1");	// stick forward
-		Until(() => g.gameState == 4, 1500, "in the sea");
+		if (sea)
+		{
+			Campaign(0, 0);
+			Run("axis Vertical 1");	// stick forward
+		}
+		else
+		{
+			Campaign(0, 1);
+			Put(new Vector3(0f, 12f, 6500f), 5f, 0f, 50f);	// 4.4 m/s down: over the gear-up limit (2 m/s; 14 with the gear down)
+		}
+		Until(() => g.gameState == 4, 1500, sea ? "in the sea" : "on the ground");
 		Assert.True(P.isDead);
-		Assert.True(P.isWater);
+		Assert.Equal(sea, P.isWater);
 		Assert.Equal(D(0), g.ui_reason.text);
 		Assert.True(On(g.canvasDead));
 		Assert.True(On(g.textFail));
@@ -473,7 +483,8 @@ public class GameTests : Play
 	[Theory]
 	[InlineData("time")]
 	[InlineData("critical")]
-	public void Fail_TimeLimitAndCriticalTargetLost(string how)
+	[InlineData("protect")]
+	public void Fail_TimeLimitCriticalTargetAndProtectedShipLost(string how)
 	{
 		if (how == "time")
 		{
@@ -492,7 +503,7 @@ public class GameTests : Play
 			Until(() => g.gameState == 4, 200, "out of time");
 			Assert.Equal(D(1), g.ui_reason.text);
 		}
-		else
+		else if (how == "critical")
 		{
 			Campaign(1, 0);	// fleet defense, the carrier critical
 			Until(() => Obj.type == 2, 1500, "protect the fleet");
@@ -504,6 +515,16 @@ public class GameTests : Play
 			Assert.Equal(4, g.gameState);
 			Assert.Equal(g.mission.failText, g.ui_reason.text);
 			Assert.Same(g.mission.criticals[0].transform, g.GameCam.target);
+		}
+		else
+		{
+			Campaign(1, 0);	// fleet defense: the destroyer protected, not critical
+			Until(() => Obj.type == 2, 1500, "protect the fleet");
+			Obj.friendly[1].GetComponent<Target>().Explode();
+			Run("wait 2");
+			Assert.Equal(4, g.gameState);
+			Assert.Equal(Obj.msgs[1], g.ui_reason.text);
+			Assert.NotEqual(g.mission.failText, g.ui_reason.text);
 		}
 		Assert.Equal(1, GameData.gameSave.missionFails);
 		Assert.Equal(0, GameData.gameSave.totalDeath);
