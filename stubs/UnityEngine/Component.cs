@@ -8,6 +8,7 @@ namespace UnityEngine
 {
 	public class Component : Object
 	{
+		internal Component() {}
 		internal GameObject go;
 
 		public GameObject gameObject { get { return go; } }
@@ -45,6 +46,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
+		internal Behaviour() {}
 		bool enabledValue = true;
 
 		// Enabling a woken script runs its OnEnable.
@@ -64,6 +66,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
+		protected MonoBehaviour() {}
 		internal bool awoken, started, queued;
 		internal List<Coroutine> routines = new List<Coroutine>();
 

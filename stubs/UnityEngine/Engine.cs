@@ -187,7 +187,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public Vector2 position { get; set; }
+		public Vector2 position { get; internal set; }
 	}
 
 	public class Gyroscope

@@ -51,7 +51,7 @@ namespace UnityEngine
 				switch (i) { case 0: return x; case 1: return y; case 2: return z; }
 				throw new IndexOutOfRangeException("Invalid Vector3 index!");
 			}
-			set
+			internal set
 			{
 				switch (i) { case 0: x = value; return; case 1: y = value; return; case 2: z = value; return; }
 				throw new IndexOutOfRangeException("Invalid Vector3 index!");
@@ -130,7 +130,7 @@ namespace UnityEngine
 
 	public struct Vector4
 	{
-		public float x, y, z, w;
+		internal float x, y, z, w;
 
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 

@@ -21,11 +21,13 @@ namespace UnityEngine
 
 	public class AudioListener : Behaviour
 	{
+		internal AudioListener() {}
 		public static bool pause { get; set; }
 	}
 
 	public class AudioSource : Behaviour
 	{
+		internal AudioSource() {}
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public float maxDistance { get; set; } = 500f;
@@ -83,6 +85,7 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
+		internal Animation() {}
 		// The clips the animation holds (the host adds them: AddState(name, length in seconds)).
 		internal List<AnimationState> states = new List<AnimationState>();
 
@@ -158,6 +161,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
+		internal Camera() {}
 		public Color backgroundColor { get; set; }
 		public float fieldOfView { get; set; } = 60f;
 		public bool layerCullSpherical { get; set; }
@@ -263,6 +267,7 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
+		internal Renderer() {}
 		Material mat;
 		bool ownMaterial;
 
@@ -294,6 +299,7 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer
 	{
+		internal MeshRenderer() {}
 	}
 
 	public class Mesh : Object
@@ -318,7 +324,7 @@ namespace UnityEngine
 		public Vector3[] normals
 		{
 			get { return (Vector3[])norms.Clone(); }
-			set { norms = (Vector3[])value.Clone(); }
+			internal set { norms = (Vector3[])value.Clone(); }
 		}
 
 		public Color[] colors
@@ -346,6 +352,7 @@ namespace UnityEngine
 
 	public class MeshFilter : Component
 	{
+		internal MeshFilter() {}
 		Mesh m;
 		bool ownMesh;
 
@@ -362,7 +369,7 @@ namespace UnityEngine
 				}
 				return m;
 			}
-			set { m = value; ownMesh = true; }
+			internal set { m = value; ownMesh = true; }
 		}
 
 		// A clone shares the mesh until its first use.
@@ -396,21 +403,23 @@ namespace UnityEngine
 
 	public class ParticleEmitter : Component
 	{
+		internal ParticleEmitter() {}
 		public bool emit { get; set; }
 	}
 
 	public class ParticleSystem : Component
 	{
+		internal ParticleSystem() {}
 		public struct Particle
 		{
-			public float lifetime { get; set; }
-			public float startLifetime { get; set; }
+			public float lifetime { get; internal set; }
+			public float startLifetime { get; internal set; }
 		}
 
 		// The particles alive (none are emitted by the stand-in; a test may add some).
 		internal List<Particle> particles = new List<Particle>();
 
-		public int maxParticles { get; set; } = 1000;
+		public int maxParticles { get; } = 1000;
 
 		public int GetParticles(Particle[] particles)
 		{

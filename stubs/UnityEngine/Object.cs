@@ -14,13 +14,13 @@ namespace UnityEngine
 		string objName;
 		internal bool destroyed;
 
-		public Object() {}
+		internal Object() {}
 
 		// A component's name is its GameObject's name.
 		public string name
 		{
 			get { Component c = this as Component; return c != null && c.go != null ? c.go.name : objName; }
-			set { Component c = this as Component; if (c != null && c.go != null) c.go.name = value; else objName = value; }
+			internal set { Component c = this as Component; if (c != null && c.go != null) c.go.name = value; else objName = value; }
 		}
 
 		internal static bool Alive(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
@@ -95,7 +95,7 @@ namespace UnityEngine
 		}
 
 		public static Object Instantiate(Object original) { return Clone(original, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		internal static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Clone(original, new KeyValuePair<Vector3, Quaternion>(position, rotation));
 		}

@@ -12,10 +12,11 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Force = 0, VelocityChange = 2, Acceleration = 5 }
 
 	public class PhysicMaterial : Object
 	{
+		internal PhysicMaterial() {}
 		public float dynamicFriction { get; set; } = 0.6f;
 	}
 
@@ -27,6 +28,7 @@ namespace UnityEngine
 
 	public class Collision
 	{
+		internal Collision() {}
 		public Collider collider { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
 		public Vector3 relativeVelocity { get; internal set; }
@@ -36,8 +38,8 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
+		public Vector3 point { get; internal set; }
+		public Vector3 normal { get; internal set; }
 		internal float distance;
 		// the Transform of the hit collider's Rigidbody if it has one, else of the collider
 		public Transform transform { get { return collider == null ? null : Physics.BodyTransform(collider); } }
@@ -45,6 +47,7 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
+		internal Rigidbody() {}
 		float m = 1f;
 		Vector3 accel, dv, angAccel, dw;	// what the Add* calls gathered since the last step
 		internal Vector3 moved;				// how far the last step moved the body
@@ -53,7 +56,7 @@ namespace UnityEngine
 
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
-		public float mass { get { return m; } set { m = MathF.Max(value, 1e-7f); } }
+		public float mass { get { return m; } internal set { m = MathF.Max(value, 1e-7f); } }
 		public float drag { get; set; }
 		public float angularDrag { get; set; } = 0.05f;
 		public Vector3 centerOfMass { get; set; }
@@ -69,12 +72,11 @@ namespace UnityEngine
 			AddTorque(Vector3.Cross(position - transform.TransformPoint(centerOfMass), force), mode);
 		}
 
-		// Force and Acceleration act over the step; Impulse and VelocityChange at once. Mass divides both force and torque.
+		// Force and Acceleration act over the step; VelocityChange at once. Mass divides both force and torque.
 		void Gather(ref Vector3 continuous, ref Vector3 instant, Vector3 v, ForceMode mode)
 		{
 			if (mode == ForceMode.Force) continuous = continuous + v * (1f / m);
 			else if (mode == ForceMode.Acceleration) continuous = continuous + v;
-			else if (mode == ForceMode.Impulse) instant = instant + v * (1f / m);
 			else instant = instant + v;
 		}
 
@@ -121,11 +123,12 @@ namespace UnityEngine
 	// A box of the transform's lossyScale, centred on it and turned with it.
 	public class Collider : Component
 	{
+		internal Collider() {}
 		PhysicMaterial mat;
 		internal bool isTrigger;	// src never sets it; the host marks trigger volumes
 
 		public bool enabled { get; set; } = true;
-		public PhysicMaterial material { get { if (mat == null) mat = new PhysicMaterial(); return mat; } set { mat = value; } }
+		public PhysicMaterial material { get { if (mat == null) mat = new PhysicMaterial(); return mat; } }
 
 		// the nearest Rigidbody on this object or up its parents
 		internal Rigidbody attachedRigidbody
@@ -150,6 +153,7 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
+		internal SphereCollider() {}
 		public float radius { get; set; } = 0.5f;
 
 		internal override Shape GetShape()
@@ -163,6 +167,7 @@ namespace UnityEngine
 	// Taken as a box, like Collider.
 	public class MeshCollider : Collider
 	{
+		internal MeshCollider() {}
 		public bool convex { get; set; }
 	}
 
@@ -170,8 +175,9 @@ namespace UnityEngine
 	// layer 2, where the game puts the wheels of a raised gear).
 	public class WheelCollider : Collider
 	{
-		public float radius { get; set; } = 0.5f;
-		public float suspensionDistance { get; set; } = 0.3f;
+		internal WheelCollider() {}
+		public float radius { get; internal set; } = 0.5f;
+		public float suspensionDistance { get; internal set; } = 0.3f;
 		public float motorTorque { get; set; }
 		public float brakeTorque { get; set; }
 

@@ -11,6 +11,7 @@ namespace UnityEngine
 {
 	public class PlatformBridge : MonoBehaviour
 	{
+		internal PlatformBridge() {}
 		internal const int Saved = 4, Loaded = 1, SaveFailed = 2, LoadFailed = 3;
 
 		// What the platform was asked to do.
@@ -27,39 +28,39 @@ namespace UnityEngine
 			get { return Path.Combine(Application.persistentDataPath, "Cloud.dat"); }
 		}
 
-		public void csShowInterstitial()
+		internal void csShowInterstitial()
 		{
 			interstitials++;
 		}
 
-		public void csShowReward()
+		internal void csShowReward()
 		{
 			rewards++;
 			SendMessage("jsHandleFill");
 			SendMessage("jsHandleReward");
 		}
 
-		public void csShowBanner()
+		internal void csShowBanner()
 		{
 			bannerShown = true;
 		}
 
-		public void csHideBanner()
+		internal void csHideBanner()
 		{
 			bannerShown = false;
 		}
 
-		public void csSetTime(double time)
+		internal void csSetTime(double time)
 		{
 			playTime = time;
 		}
 
-		public void csSetProgress(float percent)
+		internal void csSetProgress(float percent)
 		{
 			progress = percent;
 		}
 
-		public void csSaveGame(byte[] data)
+		internal void csSaveGame(byte[] data)
 		{
 			int state = SaveFailed;
 			if (Social.localUser.authenticated && data != null)
@@ -77,7 +78,7 @@ namespace UnityEngine
 			SendMessage("jsCloudButtons", state);
 		}
 
-		public void csLoadGame()
+		internal void csLoadGame()
 		{
 			byte[] data = null;
 			if (Social.localUser.authenticated && File.Exists(CloudFile))
@@ -96,7 +97,7 @@ namespace UnityEngine
 			SendMessage("jsCloudButtons", data != null ? Loaded : LoadFailed);
 		}
 
-		public void csCloudSaveUI()
+		internal void csCloudSaveUI()
 		{
 			cloudSaveUIs++;
 			Debug.Log("Cloud: saved games UI");

@@ -145,7 +145,7 @@ namespace UnityEngine
 		public Vector2 anchorMin { get { return anchorMinV; } set { Vector2 a = anchoredPosition; anchorMinV = value; anchoredPosition = a; } }
 		public Vector2 anchorMax { get { return anchorMaxV; } set { Vector2 a = anchoredPosition; anchorMaxV = value; anchoredPosition = a; } }
 		public Vector2 pivot { get { return pivotV; } set { Vector2 a = anchoredPosition; pivotV = value; anchoredPosition = a; } }
-		public Vector2 sizeDelta { get { return size; } set { size = value; } }
+		public Vector2 sizeDelta { get { return size; } internal set { size = value; } }
 
 		// The rect's width and height: sizeDelta plus the anchors' share of the parent rect.
 		internal Vector2 RectSize

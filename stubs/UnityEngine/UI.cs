@@ -7,6 +7,7 @@ namespace UnityEngine.UI
 {
 	public class Graphic : MonoBehaviour
 	{
+		internal Graphic() {}
 		public Color color { get; set; } = Color.white;
 
 		// The object's RectTransform (added, replacing the plain Transform, if it has none).
@@ -24,6 +25,7 @@ namespace UnityEngine.UI
 
 	public class Image : Graphic
 	{
+		internal Image() {}
 		float fill = 1f;
 
 		public Sprite sprite { get; set; }
@@ -37,31 +39,37 @@ namespace UnityEngine.UI
 
 	public class RawImage : Graphic
 	{
+		internal RawImage() {}
 		public Texture texture { get; set; }
 	}
 
 	public class Text : Graphic
 	{
+		internal Text() {}
 		public string text { get; set; } = string.Empty;
 		public bool resizeTextForBestFit { get; set; }
 	}
 
 	public class Selectable : MonoBehaviour
 	{
+		internal Selectable() {}
 		public bool interactable { get; set; } = true;
 	}
 
 	public class Button : Selectable
 	{
+		internal Button() {}
 	}
 
 	public class Toggle : Selectable
 	{
+		internal Toggle() {}
 		public bool isOn { get; set; } = true;
 	}
 
 	public class Slider : Selectable
 	{
+		internal Slider() {}
 		float v;
 
 		// Kept within the slider's range, 0..1.
@@ -74,6 +82,7 @@ namespace UnityEngine.UI
 
 	public class Scrollbar : Selectable
 	{
+		internal Scrollbar() {}
 		float v;
 
 		// Kept within 0..1.
@@ -86,8 +95,9 @@ namespace UnityEngine.UI
 
 	public class ScrollRect : MonoBehaviour
 	{
+		internal ScrollRect() {}
 		public float horizontalNormalizedPosition { get; set; }
-		public Vector2 velocity { get; set; }
+		public Vector2 velocity { get; internal set; }
 	}
 }
 
