@@ -9,7 +9,6 @@ using UnityEngine.Purchasing.Extension;
 public class MyIAPManager : MonoBehaviour, IStoreListener
 {
 	public IStoreController m_StoreController;
-	[NonSerialized]
 	public static string[] kProductIDs = new string[] {
 		"gold_20", "gold_50", "gold_150", "gold_400", "gold_1000", "gold_3000",	// gold
 		"funds_20000", "funds_50000", "funds_150000", "funds_400000", "funds_1000000", "funds_3000000",	// fund
@@ -27,7 +26,7 @@ public class MyIAPManager : MonoBehaviour, IStoreListener
 	// Returns whether a purchase was started.
 	public virtual bool PurchaseProduct(int product_i)
 	{
-		if (m_StoreController == null || product_i < 0 || product_i >= kProductIDs.Length)
+		if (m_StoreController == null)
 			return false;
 		Product product = m_StoreController.products.WithID(kProductIDs[product_i]);
 		if (product == null || !product.availableToPurchase)
