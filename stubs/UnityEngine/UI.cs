@@ -1,7 +1,6 @@
 // Stand-in for Unity UI (UnityEngine.UI): Graphic, Image, RawImage, Text, Selectable, Button, Toggle, Slider,
 // Scrollbar, ScrollRect. Nothing is drawn or laid out: each one holds what is set and gives it back.
 // Also the namespace UnityEngine.Events, which the game imports but does not use.
-using System;
 
 namespace UnityEngine.UI
 {
@@ -33,7 +32,7 @@ namespace UnityEngine.UI
 		public float fillAmount
 		{
 			get { return fill; }
-			set { fill = Math.Max(0f, Math.Min(1f, value)); }
+			set { fill = Mathf.Clamp01(value); }
 		}
 	}
 
@@ -76,7 +75,7 @@ namespace UnityEngine.UI
 		public float value
 		{
 			get { return v; }
-			set { v = Math.Max(0f, Math.Min(1f, value)); }
+			set { v = Mathf.Clamp01(value); }
 		}
 	}
 
@@ -89,7 +88,7 @@ namespace UnityEngine.UI
 		public float value
 		{
 			get { return v; }
-			set { v = Math.Max(0f, Math.Min(1f, value)); }
+			set { v = Mathf.Clamp01(value); }
 		}
 	}
 
