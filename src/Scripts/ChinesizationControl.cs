@@ -104,18 +104,14 @@ public class ChinesizationControl : MonoBehaviour {
 		Canvassettings.transform.Find("Text-version (1)").transform.localScale=Vector3.zero;
 		
 		
-		CanvasMission.transform.Find("Panel-page0/TextTitle").GetComponent<Text>().text=("任务1");
 		
-		CanvasMission.transform.Find("Panel-page0/TextDescript").GetComponent<Text>().text=("在此任务中，我们将介绍基本的飞行操控，以及抬头显示器咨询");
 		
 		CanvasMission.transform.Find("Panel-page0/icon-reward/Text").GetComponent<Text>().text=(" 任务奖励：");
 
 		CanvasMission.transform.Find("Panel-page0/TextPV").GetComponent<Text>().text=(CanvasMission.transform.Find("Panel-page0/TextPV").GetComponent<Text>().text).Replace("PR","");
 
 
-		CanvasMission.transform.Find("Panel-page1/TextTitle").GetComponent<Text>().text=("任务1");
 		
-		CanvasMission.transform.Find("Panel-page1/TextDescript").GetComponent<Text>().text=("在此任务中，我们将介绍基本的飞行操控，以及抬头显示器咨询");
 		
 		CanvasMission.transform.Find("Panel-page1/icon-reward/Text").GetComponent<Text>().text=(" 任务奖励：");
 

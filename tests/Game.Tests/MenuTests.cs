@@ -132,6 +132,12 @@ public class MenuTests : Play
 		Assert.Equal(0, m.missionID[1]);
 		Assert.Equal(D(13) + "1", mm.textMissionTitle[0].text);
 		Assert.Equal(0f, mm.pages[0].localPosition.x);
+
+		// back from training mission 3, the page keeps its title and description past the menu's first second
+		Run("ButtonBack", "ButtonCampaign 0", "ButtonMissionR", "wait 60", "ButtonMissionR", "wait 60", "ButtonMission", "ButtonStart", "wait 400", "AbortGame", "wait 150");
+		mm = Find<MenuMission>();
+		Assert.Equal(D(13) + "3", mm.textMissionTitle[0].text);
+		Assert.Equal(GameData.campaignData[0].missionData[2].descript, mm.textMissionDescp[0].text);
 		NoErrors();
 	}
 
