@@ -18,7 +18,14 @@ public static class Commands
 	public const string Help =
 		"commands: <Method> [arg] (a click: e.g. ButtonCampaigns, ButtonCampaign 0; <Type>.<Method> [arg] picks the behaviour),\n" +
 		"  wait N (frames), key <KeyCode> (pressed and let go, 2 frames), axis <name> <value>, button <name> 0|1,\n" +
-		"  texts (the UI texts on screen), quit";
+		"  mouse X Y 0|1 (the pointer, left button held; 1 frame), touch X Y (one finger; touch alone lifts it),\n" +
+		"  tilt X Y Z (the acceleration), bar <name> <value> (a Slider or Scrollbar moved), texts (the UI texts on screen), quit";
+
+	// the handler each bar's value-changed event calls, as the scenes wire it
+	static readonly Dictionary<string, string> barEvents = new Dictionary<string, string> { { "Scrollbar-volume", "BarVolume" } };
+
+	// billing's callbacks: they grant what was paid, so no click reaches them
+	static readonly string[] grants = { "ProductReceived", "jsProductReceived" };
 
 	// a new game: the stand-in reset to the data folder, the scenes registered, the prefabs made, scene 0 loaded
 	public static void Start(string dataPath)
@@ -72,6 +79,38 @@ public static class Commands
 					return "button <name> 0|1, e.g. button Fire1 1";
 				StandIn.SetButton(words[1], down);
 				return string.Empty;
+			case "mouse":
+				float[] m = Numbers(words, 3);
+				if (m == null || (m[2] != 0f && m[2] != 1f))
+					return "mouse X Y 0|1, e.g. mouse 640 360 1";
+				StandIn.SetMouse(new Vector3(m[0], m[1], 0f), m[2] == 1f);
+				StandIn.Frames(1);
+				return string.Empty;
+			case "touch":
+				float[] t = Numbers(words, 2);
+				if (t == null && words.Length != 1)
+					return "touch X Y (one finger), or touch (lifted)";
+				StandIn.SetTouches(t == null ? new Vector2[0] : new[] { new Vector2(t[0], t[1]) });
+				return string.Empty;
+			case "tilt":
+				float[] a = Numbers(words, 3);
+				if (a == null)
+					return "tilt X Y Z, e.g. tilt 0 -0.6 -0.8";
+				StandIn.SetAcceleration(new Vector3(a[0], a[1], a[2]));
+				return string.Empty;
+			case "bar":
+				float to = 0f;
+				bool number = words.Length == 3 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out to);
+				Selectable bar = !number ? null : UnityEngine.Object.SceneComponents<Selectable>()
+					.FirstOrDefault(s => (s is Slider || s is Scrollbar) && s.name == words[1] && s.gameObject.activeInHierarchy);
+				if (bar == null)
+					return "bar <name> <value>: an active Slider or Scrollbar, e.g. bar Scrollbar-volume 0.5";
+				if (bar is Slider)
+					((Slider)bar).value = to;
+				else
+					((Scrollbar)bar).value = to;
+				string handler;
+				return barEvents.TryGetValue(bar.name, out handler) ? Click(handler, null, false) : string.Empty;
 			case "texts":
 				return Texts();
 			default:
@@ -91,6 +130,8 @@ public static class Commands
 			typeName = name.Substring(0, dot);
 			name = name.Substring(dot + 1);
 		}
+		if (grants.Contains(name))
+			return name + ": billing's callback, not a click";
 		int args = arg == null ? 0 : 1;
 		List<MonoBehaviour> behaviours = UnityEngine.Object.SceneComponents<MonoBehaviour>()
 			.Where(b => b.enabled && (typeName == null || b.GetType().Name == typeName))
@@ -150,6 +191,16 @@ public static class Commands
 			return float.TryParse(s, NumberStyles.Float, inv, out f) ? (object)f : null;
 		}
 		return null;
+	}
+
+	// the n numbers after the command word, or null
+	static float[] Numbers(string[] words, int n)
+	{
+		float[] r = new float[n];
+		for (int i = 0; i < n; i++)
+			if (words.Length != n + 1 || !float.TryParse(words[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out r[i]))
+				return null;
+		return r;
 	}
 
 	static bool TryBool(string s, out bool b)

@@ -113,6 +113,7 @@ public static class GameScene
 	{
 		RectTransform canvas = Blank.Add<RectTransform>("Canvas");
 		canvas.sizeDelta = new Vector2(Screen.width, Screen.height);
+		canvas.position = new Vector3(Screen.width / 2, Screen.height / 2, 0f);	// over the screen: its points are the screen's pixels
 		Text[] labels = gc.gameText.uiTexts;
 
 		RectTransform control = gc.canvasControl = Panel(canvas, "Canvas-control");

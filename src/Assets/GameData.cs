@@ -152,6 +152,7 @@ public static class GameData
 		gameSave.diamonds = 20;
 		gameSave.fuel = maxFuel;
 		gameSave.fuelTime = DateTime.UtcNow.Ticks + fuelTicks;
+		gameSave.isAds = true; //ads until a product is bought
 		
 		gameSave.planeSave = new PLANESAVE[planeData.Length];
 		for (int p = 0; p < planeData.Length; p++) {

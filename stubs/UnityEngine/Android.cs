@@ -34,9 +34,7 @@ namespace UnityEngine
 		public FieldType GetStatic<FieldType>(string fieldName)
 		{
 			calls.Add(className + "." + fieldName);
-			if (typeof(FieldType) == typeof(AndroidJavaObject))
-				return (FieldType)(object)new AndroidJavaObject(className + "." + fieldName);
-			return default(FieldType);
+			return (FieldType)(object)new AndroidJavaObject(className + "." + fieldName);
 		}
 
 		internal static void Reset()

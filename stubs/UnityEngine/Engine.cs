@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return inFixed ? PlayerLoop.FixedStep : dt; } }
 		public static float fixedTime { get { return (float)fixedNow; } }
 		public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
-		internal static float realtime { get { return (float)real; } }
 
 		// One frame: 0.02 s of unscaled time, 0.02 * timeScale of game time.
 		internal static void Advance()
@@ -46,7 +45,7 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform
 		{
-			get { return Setting(StandIn.Platform, "GAME_PLATFORM", RuntimePlatform.WindowsPlayer); }
+			get { return Setting(null, "GAME_PLATFORM", RuntimePlatform.WindowsPlayer); }
 		}
 
 		static T Setting<T>(string value, string env, T otherwise) where T : struct
@@ -56,8 +55,8 @@ namespace UnityEngine
 			return s != null && Enum.TryParse(s, true, out r) ? r : otherwise;
 		}
 
-		public static void OpenURL(string url) { StandIn.OpenedUrls.Add(url); }
-		public static void CaptureScreenshot(string filename) { StandIn.Screenshots.Add(filename); }
+		public static void OpenURL(string url) { Debug.Write("Application.OpenURL: " + url); }
+		public static void CaptureScreenshot(string filename) { Debug.Write("Application.CaptureScreenshot: " + filename); }
 		public static void Quit() { StandIn.QuitRequested = true; }
 	}
 

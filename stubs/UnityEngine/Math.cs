@@ -114,8 +114,6 @@ namespace UnityEngine
 		}
 
 		internal static Vector3 Div(Vector3 v, float f) { return new Vector3(v.x / f, v.y / f, v.z / f); }
-		internal static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(MathF.Min(a.x, b.x), MathF.Min(a.y, b.y), MathF.Min(a.z, b.z)); }
-		internal static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(MathF.Max(a.x, b.x), MathF.Max(a.y, b.y), MathF.Max(a.z, b.z)); }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -392,48 +390,17 @@ namespace UnityEngine
 
 	public struct Bounds
 	{
-		Vector3 c, ext;
-
-		internal Bounds(Vector3 center, Vector3 size) { c = center; ext = size * 0.5f; }
-
-		public Vector3 center { get { return c; } set { c = value; } }
-		internal Vector3 extents { get { return ext; } set { ext = value; } }
-		internal Vector3 size { get { return ext * 2f; } set { ext = value * 0.5f; } }
-		internal Vector3 min { get { return c - ext; } }
-		internal Vector3 max { get { return c + ext; } }
-
-		// Grow to take in point p.
-		internal void Encapsulate(Vector3 p)
-		{
-			Vector3 lo = Vector3.Min(min, p), hi = Vector3.Max(max, p);
-			c = (lo + hi) * 0.5f;
-			ext = (hi - lo) * 0.5f;
-		}
-
-		public override bool Equals(object o) { return o is Bounds b && c.Equals(b.c) && ext.Equals(b.ext); }
-		public override int GetHashCode() { return c.GetHashCode() ^ (ext.GetHashCode() << 2); }
-		public override string ToString() { return "Center: " + c + ", Extents: " + ext; }
+		public Vector3 center { get; set; }
 	}
 
+	// Declared by a script's field; nothing makes one.
 	public struct Ray
 	{
-		Vector3 o, d;
-
-		internal Ray(Vector3 origin, Vector3 direction) { o = origin; d = direction.normalized; }
-
-		internal Vector3 origin { get { return o; } set { o = value; } }
-		internal Vector3 direction { get { return d; } set { d = value.normalized; } }
-		internal Vector3 GetPoint(float distance) { return o + d * distance; }
-
-		public override string ToString() { return "Origin: " + o + ", Dir: " + d; }
 	}
 
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
-
-		// Makes the following values repeatable (for the host and tests).
-		internal static void InitState(int seed) { rng = new System.Random(seed); }
 
 		// 0..1.
 		public static float value { get { return (float)rng.NextDouble(); } }

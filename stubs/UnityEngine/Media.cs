@@ -39,12 +39,10 @@ namespace UnityEngine
 
 		// Set by Play, cleared by Stop (tests read it).
 		internal bool playing;
-		internal int plays;
 
 		public void Play()
 		{
 			playing = true;
-			plays++;
 		}
 
 		public void Stop()
@@ -453,14 +451,9 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		// The labels drawn (the last few hundred are kept).
-		internal static List<string> labels = new List<string>();
-
+		// Drawn on no screen.
 		public static void Label(string text, params GUILayoutOption[] options)
 		{
-			if (labels.Count >= 256)
-				labels.RemoveAt(0);
-			labels.Add(text);
 		}
 	}
 
@@ -478,7 +471,6 @@ namespace UnityEngine
 			RenderSettings.fogDensity = 0f;
 			RenderSettings.fogMode = default(FogMode);
 			AudioListener.pause = false;
-			GUILayout.labels.Clear();
 		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the platform's ads and cloud-save bridge (outside service): the component on JSInterface's
 // object that receives the cs* messages JSInterface sends and answers through that object's js* messages.
-// Ads: interstitials and the banner are recorded; a rewarded ad is shown and answered jsHandleFill then
+// Ads: the interstitial and the banner it is asked to show are printed; a rewarded ad is shown and answered jsHandleFill then
 // jsHandleReward. Cloud (for the signed-in player): csSaveGame keeps the bytes in a file under
 // persistentDataPath, csLoadGame hands them back through jsCloudToLocal; the state goes back through
 // jsCloudButtons: 4 saved, 1 loaded, 2 save failed, 3 load failed.
@@ -14,14 +14,6 @@ namespace UnityEngine
 		internal PlatformBridge() {}
 		internal const int Saved = 4, Loaded = 1, SaveFailed = 2, LoadFailed = 3;
 
-		// What the platform was asked to do.
-		internal int interstitials;
-		internal int rewards;
-		internal bool bannerShown;
-		internal int cloudSaveUIs;
-		internal double playTime;
-		internal float progress;
-
 		// The cloud's copy of the save.
 		internal static string CloudFile
 		{
@@ -30,34 +22,33 @@ namespace UnityEngine
 
 		internal void csShowInterstitial()
 		{
-			interstitials++;
+			Debug.Write("Ads: interstitial");
 		}
 
 		internal void csShowReward()
 		{
-			rewards++;
+			Debug.Write("Ads: rewarded video");
 			SendMessage("jsHandleFill");
 			SendMessage("jsHandleReward");
 		}
 
 		internal void csShowBanner()
 		{
-			bannerShown = true;
+			Debug.Write("Ads: banner shown");
 		}
 
 		internal void csHideBanner()
 		{
-			bannerShown = false;
+			Debug.Write("Ads: banner hidden");
 		}
 
+		// The platform's play time and progress: kept by the platform, read by nothing here.
 		internal void csSetTime(double time)
 		{
-			playTime = time;
 		}
 
 		internal void csSetProgress(float percent)
 		{
-			progress = percent;
 		}
 
 		internal void csSaveGame(byte[] data)
@@ -99,8 +90,7 @@ namespace UnityEngine
 
 		internal void csCloudSaveUI()
 		{
-			cloudSaveUIs++;
-			Debug.Log("Cloud: saved games UI");
+			Debug.Write("Cloud: saved games UI");
 		}
 	}
 }

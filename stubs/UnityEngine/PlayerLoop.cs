@@ -248,10 +248,6 @@ namespace UnityEngine
 		public static List<string> Log = new List<string>();
 		// Set by Application.Quit.
 		public static bool QuitRequested;
-		// URLs passed to Application.OpenURL.
-		public static List<string> OpenedUrls = new List<string>();
-		// File names passed to Application.CaptureScreenshot.
-		public static List<string> Screenshots = new List<string>();
 
 		// A new empty world: no objects, time 0, timeScale 1, input and resources cleared, screen size restored,
 		// PlayerPrefs loaded from that folder, no errors or log; registered scene builders stay.
@@ -264,8 +260,6 @@ namespace UnityEngine
 			Errors = 0;
 			Log.Clear();
 			QuitRequested = false;
-			OpenedUrls.Clear();
-			Screenshots.Clear();
 			Application.dataFolder = persistentDataPath;
 			Screen.w = Screen.setW;
 			Screen.h = Screen.setH;
@@ -323,12 +317,5 @@ namespace UnityEngine
 
 		// Application.systemLanguage: a SystemLanguage name; default the env var GAME_LANGUAGE, else English.
 		public static string Language { get; set; }
-
-		// Application.platform: a RuntimePlatform name; default the env var GAME_PLATFORM, else WindowsPlayer.
-		public static string Platform { get; set; }
-
-		// Screen.width and Screen.height (1280 x 720 unless set; Reset restores them after Screen.SetResolution).
-		public static int ScreenWidth { get { return Screen.setW; } set { Screen.w = Screen.setW = value; } }
-		public static int ScreenHeight { get { return Screen.setH; } set { Screen.h = Screen.setH = value; } }
 	}
 }

@@ -82,34 +82,20 @@ namespace UnityEngine.Purchasing
 		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
 			products.RemoveAll(d => d.id == id);
-			products.Add(new ProductDefinition(id, type));
+			products.Add(new ProductDefinition(id));
 			return this;
 		}
 	}
 
 	public class ProductDefinition
 	{
-		internal ProductType type;
-
-		internal ProductDefinition(string id, ProductType type)
-		{
-			this.id = id;
-			this.type = type;
-		}
-
+		internal ProductDefinition(string id) { this.id = id; }
 		public string id { get; private set; }
 	}
 
 	public class ProductMetadata
 	{
-		internal decimal price;
-
-		internal ProductMetadata(string localizedPriceString, decimal price)
-		{
-			this.localizedPriceString = localizedPriceString;
-			this.price = price;
-		}
-
+		internal ProductMetadata(string localizedPriceString) { this.localizedPriceString = localizedPriceString; }
 		public string localizedPriceString { get; private set; }
 	}
 
@@ -186,9 +172,6 @@ namespace UnityEngine.Purchasing
 		// The listener and controller of the last Initialize.
 		internal static IStoreListener listener;
 		internal static StandInStore store;
-		// Purchases asked for (product ids), and those paid (only through Pay).
-		internal static List<string> attempts = new List<string>();
-		internal static List<string> paid = new List<string>();
 
 		ProductCollection collection;
 
@@ -211,7 +194,7 @@ namespace UnityEngine.Purchasing
 				decimal price;
 				bool known = catalog.TryGetValue(d.id, out price);
 				any |= known;
-				list.Add(new Product(d, new ProductMetadata(known ? PriceString(price) : string.Empty, price), known));
+				list.Add(new Product(d, new ProductMetadata(known ? PriceString(price) : string.Empty), known));
 			}
 			if (!any)
 			{
@@ -231,7 +214,6 @@ namespace UnityEngine.Purchasing
 				Debug.Log("Trying to purchase null Product");
 				return;
 			}
-			attempts.Add(product.definition.id);
 			if (this == store && listener != null)
 				listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 		}
@@ -245,7 +227,6 @@ namespace UnityEngine.Purchasing
 			Product p = store.collection.WithID(productId);
 			if (p == null || !p.availableToPurchase)
 				return false;
-			paid.Add(productId);
 			listener.ProcessPurchase(new PurchaseEventArgs(p));
 			return true;
 		}
@@ -255,8 +236,6 @@ namespace UnityEngine.Purchasing
 		{
 			listener = null;
 			store = null;
-			attempts.Clear();
-			paid.Clear();
 		}
 	}
 }

@@ -1,8 +1,9 @@
 // Stand-in for Unity's Social API (UnityEngine.Social, UnityEngine.SocialPlatforms) and the sign-in and
 // achievements service behind it (outside service): Authenticate signs a local player in; reported scores and
-// achievement progress are kept (signed in only); the services' own screens are logged.
+// achievement progress are kept (signed in only); the services' own screens print what was reported.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
@@ -43,12 +44,12 @@ namespace UnityEngine
 
 		public static void ShowAchievementsUI()
 		{
-			Debug.Log("Social: ShowAchievementsUI");
+			Debug.Write("Social: achievements" + string.Concat(StandInSocial.progress.Select(p => ", " + p.Key + " " + p.Value + "%")));
 		}
 
 		public static void ShowLeaderboardUI()
 		{
-			Debug.Log("Social: ShowLeaderboardUI");
+			Debug.Write("Social: leaderboards" + string.Concat(StandInSocial.scores.Select(s => ", " + s.Key + " " + s.Value)));
 		}
 	}
 

@@ -28,12 +28,7 @@ namespace UnityEngine.UI
 		float fill = 1f;
 
 		public Sprite sprite { get; set; }
-
-		public float fillAmount
-		{
-			get { return fill; }
-			set { fill = Mathf.Clamp01(value); }
-		}
+		public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 	}
 
 	public class RawImage : Graphic
@@ -72,11 +67,7 @@ namespace UnityEngine.UI
 		float v;
 
 		// Kept within the slider's range, 0..1.
-		public float value
-		{
-			get { return v; }
-			set { v = Mathf.Clamp01(value); }
-		}
+		public float value { get { return v; } set { v = Mathf.Clamp01(value); } }
 	}
 
 	public class Scrollbar : Selectable
@@ -85,18 +76,31 @@ namespace UnityEngine.UI
 		float v;
 
 		// Kept within 0..1.
-		public float value
-		{
-			get { return v; }
-			set { v = Mathf.Clamp01(value); }
-		}
+		public float value { get { return v; } set { v = Mathf.Clamp01(value); } }
 	}
 
 	public class ScrollRect : MonoBehaviour
 	{
 		internal ScrollRect() {}
+		Vector3 last;
+		bool held;
+
 		public float horizontalNormalizedPosition { get; set; }
-		public Vector2 velocity { get; internal set; }
+
+		// What a mouse drag across the list leaves: the pointer's speed (pixels a second) while the button is
+		// held, then that speed slowing down once it is let go, as a scroll list's does (to 13.5% in a second).
+		public Vector2 velocity { get; private set; }
+
+		void Update()
+		{
+			float dt = Time.deltaTime;
+			if (held && Input.mouseHeld && dt > 0f)
+				velocity = (Vector2)(Input.mousePosition - last) / dt;
+			else if (!Input.mouseHeld)
+				velocity *= Mathf.Pow(0.135f, dt);
+			held = Input.mouseHeld;
+			last = Input.mousePosition;
+		}
 	}
 }
 

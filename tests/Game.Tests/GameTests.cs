@@ -195,7 +195,7 @@ public class GameTests : Play
 	[Fact]
 	public void J27_After_RetryCostsFuelAgain_TooLittleFuelShowsTheFuelDialog_FinishGoesBackToTheMissions()
 	{
-		Campaign(0, 0);
+		Campaign(0, 0, () => { GameData.gameSave.planeKills = 1; Run("ButtonAchievement"); });	// signed in, a kill to report
 		Run("MissionFailOut");
 		Assert.Equal(D(35), g.ui_reason.text);
 		int fuel = GameData.gameSave.fuel;
@@ -220,6 +220,15 @@ public class GameTests : Play
 		Assert.Null(Find<GameControl>());
 		Assert.NotNull(Find<MenuControl>());
 		Assert.Equal(10, Find<MenuControl>().menuID);	// back on the campaign's missions
+
+		// a new game has ads: the retry and the finish each showed one; what was reported is on the services' screens
+		Assert.Equal(2, StandIn.Log.Count(l => l == "Ads: interstitial"));
+		Run("ButtonAchievement", "ButtonLeaderboard");
+		Assert.Contains("Social: achievements, ACHIEVEMENT_ID_KILLS_1 100%", StandIn.Log);
+		Assert.Contains(StandIn.Log, l => l.StartsWith("Social: leaderboards, LEADERBOARD_ID_MISSIONS 0, LEADERBOARD_ID_KILLS 1"));
+		// a bought product takes the ads away
+		Run("ButtonBuyProduct 13", "ButtonMission", "ButtonStart", "wait 400", "AbortGame", "wait 5");
+		Assert.Equal(2, StandIn.Log.Count(l => l == "Ads: interstitial"));
 		NoErrors();
 	}
 
@@ -234,8 +243,7 @@ public class GameTests : Play
 		Vector3 at = P.transform.position;
 		Run("wait 50");
 		Assert.Equal(at, P.transform.position);
-		StandIn.SetAcceleration(new Vector3(0f, -0.6f, -0.8f));
-		Run("UICalibrate");
+		Run("tilt 0 -0.6 -0.8", "UICalibrate");
 		Assert.Equal(-0.6f, PlayerPrefs.GetFloat("CalibX"));
 		Assert.Equal(-0.8f, PlayerPrefs.GetFloat("CalibY"));
 		Assert.Equal(new Vector2(-0.6f, -0.8f), P.calibrate);

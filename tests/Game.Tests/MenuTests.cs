@@ -56,9 +56,10 @@ public class MenuTests : Play
 			return (GAMESAVE)new XmlSerializer(typeof(GAMESAVE)).Deserialize(f);
 	}
 
-	T Bridge<T>() where T : Component
+	// what the platform was last asked to do with the banner
+	static string Banner()
 	{
-		return m.jsInterface.GetComponent<T>();
+		return StandIn.Log.LastOrDefault(l => l.StartsWith("Ads: banner"));
 	}
 
 	// ---- one test a job ----
@@ -83,11 +84,7 @@ public class MenuTests : Play
 
 		Run("wait 30");
 		float y0 = m.Orbit.eulerAngles.y;
-		StandIn.SetMouse(new Vector3(100f, 300f, 0f), true);
-		Run("DragBegin", "wait 1");
-		StandIn.SetMouse(new Vector3(160f, 300f, 0f), true);
-		Run("wait 3", "DragEnd");
-		StandIn.SetMouse(new Vector3(160f, 300f, 0f), false);
+		Run("mouse 100 300 1", "DragBegin", "mouse 160 300 1", "wait 2", "DragEnd", "mouse 160 300 0");
 		Assert.InRange(m.Orbit.eulerAngles.y - y0, 10f, 60f);
 		NoErrors();
 	}
@@ -116,10 +113,7 @@ public class MenuTests : Play
 		Assert.True(On(m.menuUnlocked));
 
 		// a swipe to the left turns to the next page, a locked mission
-		StandIn.SetMouse(new Vector3(700f, 300f, 0f), true);
-		Run("MissionDragBegin");
-		StandIn.SetMouse(new Vector3(500f, 300f, 0f), false);
-		Run("MissionDragEnd", "wait 60");
+		Run("mouse 700 300 1", "MissionDragBegin", "mouse 500 300 0", "MissionDragEnd", "wait 60");
 		Assert.Equal(1, m.missionID[1]);
 		Assert.Equal(D(13) + "2", mm.textMissionTitle[0].text);
 		Assert.Equal(D(51), mm.textMissionDescp[0].text);
@@ -202,11 +196,7 @@ public class MenuTests : Play
 		Assert.True(m.toggleSky[0].isOn);
 
 		// a fling to the left moves on to the next scene, and the list settles on it
-		Run("SceneDragBegin");
-		m.scrollScene.velocity = new Vector2(-800f, 0f);
-		Run("SceneDragEnd", "wait 2");
-		m.scrollScene.velocity = Vector2.zero;
-		Run("wait 80");
+		Run("mouse 700 300 1", "SceneDragBegin", "mouse 400 300 1", "mouse 400 300 0", "SceneDragEnd", "wait 120");
 		Assert.Equal(1, m.mapID);
 		Assert.Equal(1.5f, m.dotsScene[1].transform.localScale.x);
 		Assert.Equal(1f, m.dotsScene[0].transform.localScale.x);
@@ -400,7 +390,7 @@ public class MenuTests : Play
 		Assert.Equal(4, S.fuel);
 		Assert.Equal(4, Disk().fuel);
 		Assert.Equal(D(21), m.dialogDesc.text);
-		Assert.Equal(1, Bridge<PlatformBridge>().rewards);
+		Assert.Contains("Ads: rewarded video", StandIn.Log);
 		Run("ButtonRefill");
 		Assert.Equal(10, S.fuel);
 		Assert.Equal(15, Disk().diamonds);
@@ -445,7 +435,8 @@ public class MenuTests : Play
 
 		// through the billing: asked, declined, nothing credited until the store pays
 		Run("StoreControl.ButtonBuyProduct 0");
-		Assert.Equal("gold_20", StandInStore.attempts.Last());
+		Assert.Equal("Purchase failed: gold_20 PaymentDeclined", StandIn.Log.Last());
+		Assert.StartsWith("ProductReceived: billing's callback", Run("StoreControl.ProductReceived 0"));
 		Assert.Equal(120, S.diamonds);
 		Assert.True(StandInStore.Pay("gold_20"));
 		Assert.Equal(140, Disk().diamonds);
@@ -466,8 +457,7 @@ public class MenuTests : Play
 		Run("ToggleTouch 1", "ToggleInvertY 1", "ToggleControl 0", "ToggleAudio 1");
 		Assert.True(On(m.panelSettings[1]));
 		Assert.False(On(m.panelSettings[0]));
-		m.barVolume.value = 0.25f;
-		Run("BarVolume", "ToggleIGM 1", "ToggleRPM 0");
+		Run("bar Scrollbar-volume 0.25", "ToggleIGM 1", "ToggleRPM 0");
 		Assert.Equal(0.25f, m.menu_music.volume);
 		Run("ToggleAudio 0", "ToggleCloud 1");
 		Assert.True(On(m.panelSettings[2]));
@@ -503,9 +493,9 @@ public class MenuTests : Play
 		Assert.Equal("3", lines[3]);
 		Assert.Equal("12", lines[6]);
 		Assert.Equal("$12,345", lines[15]);
-		Assert.True(Bridge<PlatformBridge>().bannerShown);
+		Assert.Equal("Ads: banner shown", Banner());
 		Run("ButtonBack");
-		Assert.False(Bridge<PlatformBridge>().bannerShown);
+		Assert.Equal("Ads: banner hidden", Banner());
 		Assert.True(On(m.canvasMain));
 		NoErrors();
 	}
@@ -564,13 +554,13 @@ public class MenuTests : Play
 	{
 		New();
 		Run("ButtonRate");
-		Assert.Contains("market://details?id=com.example.app", StandIn.OpenedUrls);
+		Assert.Contains("Application.OpenURL: market://details?id=com.example.app", StandIn.Log);
 		Run("ButtonAchievement");
 		Assert.True(Social.localUser.authenticated);	// the first click signs in
-		Assert.DoesNotContain("Social: ShowAchievementsUI", StandIn.Log);
+		Assert.DoesNotContain("Social: achievements", StandIn.Log);
 		Run("ButtonAchievement", "ButtonLeaderboard");
-		Assert.Contains("Social: ShowAchievementsUI", StandIn.Log);
-		Assert.Contains("Social: ShowLeaderboardUI", StandIn.Log);
+		Assert.Contains("Social: achievements", StandIn.Log);
+		Assert.Contains("Social: leaderboards", StandIn.Log);
 		NoErrors();
 	}
 
@@ -592,7 +582,7 @@ public class MenuTests : Play
 		Assert.Equal(20, S.diamonds);
 		Assert.Equal(20, Disk().diamonds);
 		Run("ButtonCloudSaveUI");
-		Assert.Equal(1, Bridge<PlatformBridge>().cloudSaveUIs);
+		Assert.Contains("Cloud: saved games UI", StandIn.Log);
 		NoErrors();
 	}
 
@@ -799,7 +789,7 @@ public class MenuTests : Play
 		if (to == 31)
 			Assert.True(On(m.menuPlane) && !On(m.menuUpgrade));
 		if (to == 7)
-			Assert.True(Bridge<PlatformBridge>().bannerShown);
+			Assert.Equal("Ads: banner shown", Banner());
 		NoErrors();
 	}
 

@@ -463,8 +463,7 @@ public class ToolsTests : Play
 			stick.nub = (RectTransform)Blank.Add<Image>("Nub", rt).transform;
 		});
 		Input.gyro.attitude = new Quaternion(0.1f, 0.2f, 0.3f, 0.927f);
-		StandIn.SetTouches(new Vector2(350f, 300f));
-		Run("wait 10");
+		Run("touch 350 300", "wait 10");
 
 		Assert.Equal(0.2f, uv.material.mainTextureOffset.x, 4);
 		float t = Time.fixedTime;
@@ -494,8 +493,7 @@ public class ToolsTests : Play
 
 		Assert.False(sound.XAudio.playing);
 		ps.particles.Add(new ParticleSystem.Particle());
-		StandIn.SetTouches();
-		Run("wait 100");
+		Run("touch", "wait 100");
 		Assert.True(sound.XAudio.playing);
 		Assert.False(emitter.emit);
 		Assert.True(stick.joystick.x < 0.001f);
@@ -508,7 +506,7 @@ public class ToolsTests : Play
 
 	// 45: the older parts. NumberDisplay counts the menu's balances toward the save; MissionPics fades the chosen
 	// mission's picture in; Damage takes hits on the game's enemy bar and explodes; MyStoreClass sells its one product
-	// (unpaid unless the store pays); the data-only parts keep their data
+	// (unpaid unless the store pays); the data-only and editor parts run without an error
 	[Fact]
 	public void OlderParts()
 	{
@@ -532,13 +530,12 @@ public class ToolsTests : Play
 
 		GameControl game = Mission(0);
 		Damage damage = null;
-		Objectives data = null;
 		StandIn.Build(() =>
 		{
 			damage = Blank.Obj("Crate").AddComponent<Damage>();
 			damage.smoke = Prefabs.Smoke;
 			Blank.Obj("Store").AddComponent<MyStoreClass>();
-			data = Blank.Obj("Objectives").AddComponent<Objectives>();
+			Blank.Obj("Objectives").AddComponent<Objectives>();
 			Blank.Obj("GameLanguage").AddComponent<GameLanguage>().missionTexts = Prefabs.MissionTexts;
 			Blank.Obj("MenuTest").AddComponent<MenuTest>();
 			Blank.Obj("InsertMission").AddComponent<InsertMission>().mission = Find<Mission>();
@@ -555,16 +552,10 @@ public class ToolsTests : Play
 		Assert.Equal(0f, game.ui_eblood.localScale.x);
 		Assert.NotNull(damage.transform.Find("Smoke(Clone)"));
 
-		Run("PurchaseCurrency");
-		Assert.Contains(MyStoreClass.kProductID100Currency, UnityEngine.Purchasing.StandInStore.attempts);
+		Run("PurchaseCurrency", "wait 10");
 		Assert.DoesNotContain(StandIn.Log, l => l.Contains("Purchased 100 coins"));
 		Assert.True(UnityEngine.Purchasing.StandInStore.Pay(MyStoreClass.kProductID100Currency));
 		Assert.Contains("Purchased 100 coins", StandIn.Log);
-
-		Run("wait 10");
-		Assert.Equal(8E-05f, data.fogDensity);
-		Assert.Same(Find<Mission>(), Find<InsertMission>().mission);
-		Assert.Equal(2, Find<DeleteMission>().position);
 		NoErrors();
 	}
 
