@@ -177,9 +177,7 @@ public static class GameScene
 		gc.canvasResult = Panel(canvas, "Canvas-result");
 		gc.ui_result = Blank.Child(gc.canvasResult, "Result");
 		gc.ui_result.gameObject.SetActive(false);
-		string[] result = { "Button-quit/Text", "Button-replay/Text", "Text-title", "Text-time", "Text-distance", "Text-reward", "Text-bonus" };
-		for (int i = 0; i < result.Length; i++)
-			labels[4 + i] = Blank.Ui<Text>(gc.ui_result, result[i]);
+		Labels(labels, 4, gc.ui_result, "Button-quit/Text", "Button-replay/Text", "Text-title", "Text-time", "Text-distance", "Text-reward", "Text-bonus");
 		gc.textMissionTime = Blank.Ui<Text>(gc.ui_result, "Text-time/Value");
 		gc.textDistance = Blank.Ui<Text>(gc.ui_result, "Text-distance/Value");
 		gc.textReward = Blank.Ui<Text>(gc.ui_result, "Text-reward/Value");
@@ -187,18 +185,13 @@ public static class GameScene
 
 		// mission failed
 		gc.canvasDead = Panel(canvas, "Canvas-dead");
-		labels[0] = Blank.Ui<Text>(gc.canvasDead, "Button-quit/Text");
-		labels[1] = Blank.Ui<Text>(gc.canvasDead, "Button-retry/Text");
-		labels[2] = Blank.Ui<Text>(gc.canvasDead, "Button-replay/Text");
-		labels[3] = Blank.Ui<Text>(gc.canvasDead, "Text-fail");
+		Labels(labels, 0, gc.canvasDead, "Button-quit/Text", "Button-retry/Text", "Button-replay/Text", "Text-fail");
 		gc.textFail = labels[3].rectTransform;
 		gc.ui_reason = Blank.Ui<Text>(gc.canvasDead, "Text-reason");
 
 		// survival results
 		gc.canvasSurvival = Panel(canvas, "Canvas-survival");
-		string[] survival = { "Text-title", "Text-time", "Text-waves", "Text-kills", "Text-reward", "Button-quit/Text", "Button-replay/Text", "Button-retry/Text" };
-		for (int i = 0; i < survival.Length; i++)
-			labels[11 + i] = Blank.Ui<Text>(gc.canvasSurvival, survival[i]);
+		Labels(labels, 11, gc.canvasSurvival, "Text-title", "Text-time", "Text-waves", "Text-kills", "Text-reward", "Button-quit/Text", "Button-replay/Text", "Button-retry/Text");
 		gc.textSuvivalTime = Blank.Ui<Text>(gc.canvasSurvival, "Text-time/Value");
 		gc.textSuvivalWaves = Blank.Ui<Text>(gc.canvasSurvival, "Text-waves/Value");
 		gc.textSuvivalKills = Blank.Ui<Text>(gc.canvasSurvival, "Text-kills/Value");
@@ -206,9 +199,7 @@ public static class GameScene
 
 		// pause, with the tilt calibration
 		gc.canvasPause = Panel(canvas, "Canvas-pause");
-		string[] pause = { "Text-title", "Button-resume/Text", "Button-restart/Text", "Button-abort/Text" };
-		for (int i = 0; i < pause.Length; i++)
-			labels[19 + i] = Blank.Ui<Text>(gc.canvasPause, pause[i]);
+		Labels(labels, 19, gc.canvasPause, "Text-title", "Button-resume/Text", "Button-restart/Text", "Button-abort/Text");
 		gc.panelCalib = Blank.Child(gc.canvasPause, "Panel-calib") as RectTransform;
 		labels[29] = Blank.Ui<Text>(gc.panelCalib, "Button-calibrate/Text");
 
@@ -234,6 +225,13 @@ public static class GameScene
 		gc.fadeImage = Blank.Ui<Image>(canvas, "Fade");
 		gc.fadeImage.color = new Color(0f, 0f, 0f, 1f);
 		gc.textDebug = Blank.Ui<Text>(canvas, "Text-debug");
+	}
+
+	// the labels GameText fills from index first on, at these paths under parent
+	static void Labels(Text[] labels, int first, Transform parent, params string[] paths)
+	{
+		for (int i = 0; i < paths.Length; i++)
+			labels[first + i] = Blank.Ui<Text>(parent, paths[i]);
 	}
 
 	// a full-screen panel

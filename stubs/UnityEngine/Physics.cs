@@ -273,7 +273,7 @@ namespace UnityEngine
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				if (skip != null && ReferenceEquals(c.attachedRigidbody, skip)) continue;
 				float t; Vector3 n;
-				if (!Hit(origin, dir, found ? hit.distance : maxDistance, c.GetShape(), 0f, out t, out n)) continue;
+				if (!Hit(origin, dir, found ? hit.distance : maxDistance, c.GetShape(), Vector3.zero, out t, out n)) continue;
 				found = true;
 				hit = new RaycastHit { collider = c, point = origin + dir * t, normal = n, distance = t };
 			}
@@ -367,17 +367,29 @@ namespace UnityEngine
 				return true;
 			}
 			if (span <= MathF.Min(a.thin, b.thin)) return false;
-			// sweep the smaller one's centre along its path against the bigger one grown by its size
+			// sweep the smaller one's centre along its path against the bigger one grown by its reach
 			float t; Vector3 n;
 			if (aSmall) {
-				if (!Hit(a.c - d, d * (1f / span), span, b, a.r, out t, out n)) return false;
+				if (!Hit(a.c - d, d * (1f / span), span, b, Reach(a, b), out t, out n)) return false;
 				normal = n; point = a.c - d + d * (t / span);
 			}
 			else {
-				if (!Hit(b.c + d, d * (-1f / span), span, a, b.r, out t, out n)) return false;
+				if (!Hit(b.c + d, d * (-1f / span), span, a, Reach(b, a), out t, out n)) return false;
 				normal = -n; point = b.c + d - d * (t / span);
 			}
 			return true;
+		}
+
+		// how far the small one reaches out from its centre along each of the big one's axes (a box's extents
+		// turned onto them; its radius where either is a sphere)
+		static Vector3 Reach(Shape small, Shape big)
+		{
+			if (small.sphere || big.sphere) return new Vector3(small.r, small.r, small.r);
+			Vector3[] A = Axes(big.q), B = Axes(small.q);
+			Vector3 g = Vector3.zero;
+			for (int i = 0; i < 3; i++)
+				for (int j = 0; j < 3; j++) g[i] = g[i] + MathF.Abs(Vector3.Dot(A[i], B[j])) * small.e[j];
+			return g;
 		}
 
 		static bool Overlap(Shape a, Shape b)
@@ -448,13 +460,13 @@ namespace UnityEngine
 			return Quaternion.Rotate(s.q, n);
 		}
 
-		// ray (unit dir) against s grown by `grow`: distance to the surface within max, and the normal there;
-		// a ray starting inside does not hit
-		static bool Hit(Vector3 origin, Vector3 dir, float max, Shape s, float grow, out float t, out Vector3 normal)
+		// ray (unit dir) against s grown by `grow` along its axes (a sphere by grow.x): distance to the surface within
+		// max, and the normal there; a ray starting inside does not hit
+		static bool Hit(Vector3 origin, Vector3 dir, float max, Shape s, Vector3 grow, out float t, out Vector3 normal)
 		{
 			t = 0f; normal = Vector3.zero;
 			if (s.sphere) {
-				float r = s.r + grow;
+				float r = s.r + grow.x;
 				Vector3 m = origin - s.c;
 				float b = Vector3.Dot(m, dir), c = Vector3.Dot(m, m) - r * r;
 				if (c <= 0f || b > 0f) return false;
@@ -469,7 +481,7 @@ namespace UnityEngine
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
 			int axis = 0;
 			for (int i = 0; i < 3; i++) {
-				float h = s.e[i] + grow;
+				float h = s.e[i] + grow[i];
 				if (MathF.Abs(d[i]) < 1e-9f) {
 					if (MathF.Abs(o[i]) > h) return false;
 					continue;

@@ -5,7 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The game's jobs (JOBS.md 23-35), each run from the menu's ButtonStart as a player would (input, the HUD's
+// The game's jobs (a mission loaded, its objectives, its end, pause, replay, HUD, flight, weapons, AI planes,
+// targets, survival and free flight), each run from the menu's ButtonStart as a player would (input, the HUD's
 // buttons as clicks, frames), then the rules they rest on. Moving the player's plane is a test step that stands
 // for flying there.
 public class GameTests : Play
@@ -25,16 +26,6 @@ public class GameTests : Play
 	Objective Obj
 	{
 		get { return g.objectives[g.obj_index]; }
-	}
-
-	string D(int i)
-	{
-		return g.gameText.tarrDynamic[i];
-	}
-
-	static bool On(Component c)
-	{
-		return c.gameObject.activeInHierarchy;
 	}
 
 	// campaign c's mission m from the menu, the missions before it passed as the menu keeps them
@@ -308,6 +299,26 @@ public class GameTests : Play
 		Assert.InRange(P.transform.position.y, 6f, 9f);
 		NoErrors();
 	}
+
+	// the carrier (deck 15 m up, the cable 80 m short of its middle): a Zero's hook catches the cable and stops it
+	[Fact]
+	public void CarrierLanding_TheCableStopsTheHookedPlaneOnTheDeck()
+	{
+		Campaign(2, 4, () => GameData.gameSave.planeSave[3].state = 1);	// fleet defense, in a Zero
+		GearDown();
+		Run("axis Trigger 1", "wait 40", "axis Trigger 0");
+		Put(new Vector3(0f, 19.5f, 2850f), 0f, 0f, 35f);	// astern of the carrier, on its axis, wheels 2 m above its deck
+		Until(() => P.isHooked, 200, "the cable caught");
+		Until(() => !P.isHooked, 300, "stopped by the cable");
+		Run("wait 50");
+		Assert.False(P.isDead);
+		Assert.True(P.grounded);
+		Assert.True(Body.velocity.magnitude < 0.5f, Body.velocity.ToString());
+		Assert.InRange(P.transform.position.y, 16f, 18f);	// on its wheels on the deck
+		Assert.InRange(P.transform.position.z, 2900f, 3125f);
+		NoErrors();
+	}
+
 	[Fact]
 	public void J30_Hud_TargetSymbolsRadarLockAndCameraButton()
 	{
@@ -436,7 +447,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void J35_FreeFlight_NoWeaponsATimerAndLeavingTheAreaEndsIt()
+	public void FreeFlight_NoWeaponsATimerAndLeavingTheAreaEndsIt()
 	{
 		Mode(20);
 		Assert.Equal(GameData.maxFuel, GameData.gameSave.fuel);

@@ -59,6 +59,19 @@ public abstract class Play : IDisposable
 		return game;
 	}
 
+	// on the screen: its object and all above it active
+	protected static bool On(Component c)
+	{
+		return c.gameObject.activeInHierarchy;
+	}
+
+	// a line of the open scene's changing texts: the menu's (MenuText) or the game's (GameText)
+	protected static string D(int i)
+	{
+		MenuText menu = Find<MenuText>();
+		return menu != null ? menu.tarrDynamic[i] : Find<GameText>().tarrDynamic[i];
+	}
+
 	protected static void NoErrors()
 	{
 		Assert.True(StandIn.Errors == 0, string.Join("\n", StandIn.Log.Where(l => l.Contains("Exception"))));
