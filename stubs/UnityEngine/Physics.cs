@@ -4,8 +4,8 @@
 // (inertia from the body's largest collider, the same about every axis), then finds overlapping colliders and sends
 // OnTriggerEnter/Stay/Exit or OnCollisionEnter/Stay/Exit. A Collider (and a MeshCollider) is a box of its
 // transform's lossyScale, a SphereCollider a sphere. Fast bodies are swept from their previous position.
-// No solver, no friction: bodies pass through each other (only grounded WheelColliders hold their body up);
-// only the messages tell.
+// No solver, no friction: bodies pass through each other (only grounded WheelColliders hold their body up, and
+// the ground a body without wheels out rests on, see Hold); only the messages tell.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -325,6 +325,39 @@ namespace UnityEngine
 			touching = now;
 			foreach (Contact c in new List<Contact>(now.Values)) Tell(c, was.ContainsKey((c.a, c.b)) ? "Stay" : "Enter");
 			foreach (Contact c in gone) Tell(c, "Exit");
+			foreach (Contact c in now.Values) Hold(c);
+		}
+
+		// Unity's solver, as far as a body resting on the ground needs it (an AI plane on the runway: Airplane.Start
+		// puts its wheels away, its gear collider carries it): after the messages (they see the impact), a static
+		// solid collider pushes a body that has no wheel out back out of it and stops its motion into it; no
+		// friction. Not the Water layer (4), where ships and wrecks float or sink by their own forces; a body with
+		// wheels out rides on them (WheelCollider.Support).
+		static void Hold(Contact c)
+		{
+			if (c.trigger || !c.a.enabled || !c.b.enabled) return;
+			Rigidbody ra = c.a.attachedRigidbody, rb = c.b.attachedRigidbody;
+			if ((ra == null) == (rb == null)) return;
+			Collider body = ra != null ? c.a : c.b, ground = ra != null ? c.b : c.a;
+			Rigidbody r = ra ?? rb;
+			Vector3 n = ra != null ? c.normal : -c.normal;
+			if (r.isKinematic || ground.gameObject.layer == 4) return;
+			foreach (WheelCollider w in r.GetComponentsInChildren<WheelCollider>())
+				if (w.enabled) return;
+			Shape s = body.GetShape(), g = ground.GetShape();
+			float depth = Reach(s, n) + Reach(g, n) - Vector3.Dot(s.c - g.c, n);
+			if (depth <= 0f) return;
+			r.transform.position = r.transform.position + n * depth;
+			float v = Vector3.Dot(r.velocity, n);
+			if (v < 0f) r.velocity = r.velocity - n * v;
+		}
+
+		// half the shape's extent along the unit axis n
+		static float Reach(Shape s, Vector3 n)
+		{
+			if (s.sphere) return s.r;
+			Vector3[] A = Axes(s.q);
+			return s.e.x * MathF.Abs(Vector3.Dot(A[0], n)) + s.e.y * MathF.Abs(Vector3.Dot(A[1], n)) + s.e.z * MathF.Abs(Vector3.Dot(A[2], n));
 		}
 
 		static void Tell(Contact c, string phase)
@@ -380,16 +413,13 @@ namespace UnityEngine
 			return true;
 		}
 
-		// how far the small one reaches out from its centre along each of the big one's axes (a box's extents
-		// turned onto them; its radius where either is a sphere)
+		// how far the small one reaches out from its centre along each of the big one's axes (its bounding radius
+		// where the big one is a sphere)
 		static Vector3 Reach(Shape small, Shape big)
 		{
-			if (small.sphere || big.sphere) return new Vector3(small.r, small.r, small.r);
-			Vector3[] A = Axes(big.q), B = Axes(small.q);
-			Vector3 g = Vector3.zero;
-			for (int i = 0; i < 3; i++)
-				for (int j = 0; j < 3; j++) g[i] = g[i] + MathF.Abs(Vector3.Dot(A[i], B[j])) * small.e[j];
-			return g;
+			if (big.sphere) return new Vector3(small.r, small.r, small.r);
+			Vector3[] A = Axes(big.q);
+			return new Vector3(Reach(small, A[0]), Reach(small, A[1]), Reach(small, A[2]));
 		}
 
 		static bool Overlap(Shape a, Shape b)

@@ -388,6 +388,46 @@ public class GameTests : Play
 	}
 
 	[Fact]
+	public void AiStates_WayPointsWingmanTakeoffAndBreak()
+	{
+		Campaign(0, 2);	// gunnery: a drone on the first one's wing, one flying its way points
+		Until(() => Obj.type == 1, 800, "the drones");
+		Airplane lead = Obj.enemy[0].GetComponent<Airplane>(), wing = Obj.enemy[1].GetComponent<Airplane>(), wp = Obj.enemy[2].GetComponent<Airplane>();
+		Assert.Equal((int)AIstate.Wingman, wing.ai_state);
+		Assert.Same(lead.transform, wing.enemy);
+		Assert.Equal((int)AIstate.WayP, wp.ai_state);
+		for (int n = 0; wp.wp_i < 2; n += 10)
+		{
+			int k = wp.wp_i;
+			Run("wait 10");
+			Assert.True(n < 1500, "its way points");
+			Assert.InRange(wp.wp_i, k, k + 1);	// in turn, each reached
+			Assert.True(wp.wp_i == k || Vector3.Distance(wp.transform.position, wp.waypoint[k].position) < 100f);
+			Assert.True(Vector3.Distance(wing.transform.position, lead.transform.position) < 150f, "on its lead's wing");
+		}
+
+		Restart();
+		Campaign(1, 0);	// fleet defense: a fighter takes off from the island's runway, one breaks away
+		Until(() => Obj.type == 2, 1500, "protect the fleet");
+		Airplane up = Obj.enemy[2].GetComponent<Airplane>(), brk = Obj.enemy[3].GetComponent<Airplane>();
+		Assert.Equal((int)AIstate.Takeoff, up.ai_state);
+		Assert.True(up.grounded);
+		Assert.Equal((int)AIstate.Break, brk.ai_state);
+		Vector3 ahead = brk.transform.forward;
+		Until(() => up.transform.position.y > 20f, 300, "off the runway");
+		Assert.Equal((int)AIstate.Takeoff, up.ai_state);
+		Until(() => brk.ai_state != (int)AIstate.Break, 300, "the break");
+		Assert.Equal((int)AIstate.ChaseB, brk.ai_state);	// its next_state
+		Assert.Same(P.transform, brk.enemy);
+		Assert.True(Vector3.Dot(ahead, brk.transform.forward) < 0.5f, "turned away");
+		Until(() => up.ai_state != (int)AIstate.Takeoff, 800, "the climb");
+		Assert.True(up.height > 200f);
+		Assert.Equal((int)AIstate.ChaseB, up.ai_state);
+		Assert.Same(P.transform, up.enemy);
+		NoErrors();
+	}
+
+	[Fact]
 	public void J34_Targets_TheSupplyLineMovesAndGoesDown()
 	{
 		Campaign(0, 3);	// strike with rockets
