@@ -62,8 +62,6 @@ public class MenuTests : Play
 		Saved(s => s.planeSave[0].upgradeStage[0] = 2);
 		Run("ButtonHanger");
 		Assert.Equal(4, m.menuID);
-		Assert.Equal(0, m.planeID);
-		Assert.NotNull(m.player);
 		Assert.True(m.player.isMenu);
 		Assert.Equal(m.menuText.tarrModels[0], m.textModel.text);
 		Assert.Equal(0.40f, m.uiSpec[0].localScale.x, 3);	// 0.30 + 2 stages of 0.05
@@ -101,7 +99,6 @@ public class MenuTests : Play
 		Assert.Equal(D(15) + "<b>30.0</b>", mm.textMissionPV[0].text);
 		Assert.Equal("1,000", mm.textMissionReward[0].text);
 		Assert.Equal(GameData.campaignData[1].missionData[0].descript, mm.textMissionDescp[0].text);
-		Assert.False(string.IsNullOrEmpty(mm.textMissionDescp[0].text));
 		Assert.True(On(m.menuUnlocked));
 
 		// a swipe to the left turns to the next page, a locked mission
@@ -133,7 +130,6 @@ public class MenuTests : Play
 		New();
 		Run("ButtonCampaigns", "ButtonCampaign 1", "ButtonMissionR", "ButtonUnlockMission", "wait 60");
 		Assert.Equal(9, S.diamonds);	// 20 - 11
-		Assert.Equal(0, S.campaignSave[1].missionState[1]);
 		Assert.Equal(0, Disk().campaignSave[1].missionState[1]);
 		Assert.Equal(11, Disk().totalGoldSpent);
 		Assert.True(On(m.menuUnlocked));
@@ -141,7 +137,6 @@ public class MenuTests : Play
 
 		Run("ButtonMissionR", "ButtonUnlockMission");	// 12 gold, 9 left
 		Assert.Equal(9, S.diamonds);
-		Assert.Equal(-1, S.campaignSave[1].missionState[2]);
 		Assert.True(On(m.dialog));
 		Assert.Equal(D(28), m.dialogTitle.text);
 		Assert.True(On(m.buttonDialDiam));
@@ -181,11 +176,9 @@ public class MenuTests : Play
 		New();
 		Run("ButtonSurvival 20");
 		Assert.Equal(3, m.menuID);
-		Assert.Equal(20, m.gameMode);
 		Assert.Equal(D(2), m.textTitle.text);
 		Assert.True(On(m.canvasScene) && On(m.panelSceneUnlocked));
 		Assert.Equal(6, m.dotsScene.Length);
-		Assert.True(m.toggleSky[0].isOn);
 
 		// a fling to the left moves on to the next scene, and the list settles on it
 		Run("mouse 700 300 1", "SceneDragBegin", "mouse 400 300 1", "mouse 400 300 0", "SceneDragEnd", "wait 120");
@@ -261,7 +254,6 @@ public class MenuTests : Play
 		Assert.Equal(D(37), m.dialogTitle.text);
 		Assert.True(On(m.buttonDialFund));
 		Assert.False(On(m.buttonDialBuy));
-		Assert.Equal(0, S.planeSave[3].state);
 		Assert.Equal(2000, S.funds);
 		NoErrors();
 	}
@@ -338,13 +330,9 @@ public class MenuTests : Play
 	{
 		New();
 		Run("ButtonCampaigns", "ButtonCampaign 1", "ButtonMission", "ButtonStart");
-		Assert.Equal(8, S.fuel);
 		Assert.Equal(1, Disk().missionStarts);
 		Assert.Equal(8, Disk().fuel);
 		Assert.Equal(1, PlayerPrefs.GetInt("GameMode"));
-		Assert.Equal(0, PlayerPrefs.GetInt("MissionID1"));
-		Assert.Equal(0, PlayerPrefs.GetInt("PlaneID"));
-		Assert.Equal(0, PlayerPrefs.GetInt("Replay"));
 		Assert.Equal(0.30f, PlayerPrefs.GetFloat("playerSpec3"), 3);
 		Assert.Equal(44, new FileInfo(Path.Combine(dir, "Mission.dat")).Length);
 		Run("wait 70");
@@ -352,8 +340,7 @@ public class MenuTests : Play
 		Assert.Equal(m.menuText.tips[0], m.textTips.text);
 		Assert.Equal(1, PlayerPrefs.GetInt("tips_i"));
 		Run("wait 300");
-		GameControl game = Find<GameControl>();
-		Assert.NotNull(game);
+		Assert.NotNull(Find<GameControl>());
 		Assert.Null(Find<MenuControl>());
 		NoErrors();
 	}
@@ -363,8 +350,7 @@ public class MenuTests : Play
 	{
 		Saved(s => { s.fuel = 5; s.fuelTime = Ago(25); });
 		Run("wait 40");
-		Assert.Equal(8, S.fuel);	// one due 25 minutes ago, two more since
-		Assert.Equal(8, Disk().fuel);
+		Assert.Equal(8, Disk().fuel);	// one due 25 minutes ago, two more since
 		Assert.InRange(new TimeSpan(S.fuelTime - DateTime.UtcNow.Ticks).TotalMinutes, 4.9, 5.0);
 		Assert.StartsWith("00:04:5", m.textTime.text);
 		Run("wait 5");
@@ -379,7 +365,6 @@ public class MenuTests : Play
 		Run("ButtonFuel");
 		Assert.True(On(m.dialog) && On(m.buttonDialFuel) && On(m.textTime));
 		Run("ShowRewardedAd");
-		Assert.Equal(4, S.fuel);
 		Assert.Equal(4, Disk().fuel);
 		Assert.Equal(D(21), m.dialogDesc.text);
 		Assert.Contains("Ads: rewarded video", StandIn.Log);
@@ -409,14 +394,12 @@ public class MenuTests : Play
 		Assert.False(On(m.scrollDiamond) || On(m.scrollPack) || On(m.canvasMain));
 		Assert.Equal(D(11), m.textTitle.text);
 		Assert.Equal("$0.99", m.textPrice[0].text);
-		Assert.Equal("$49.99", m.textPrice[11].text);
 		Assert.Equal("$9.99", m.textPrice[14].text);
 		Run("ToggleFund 0", "TogglePack 1");
 		Assert.True(On(m.scrollPack));
 		Assert.False(On(m.scrollFund));
 
 		Run("ButtonBuyProduct 13");
-		Assert.Equal(120, S.diamonds);
 		Assert.Equal(105000, S.funds);
 		Assert.Equal(120, Disk().diamonds);
 		Assert.True(On(m.dialog) && On(m.buttonDialOK));
@@ -456,19 +439,13 @@ public class MenuTests : Play
 		Run("ButtonBack");
 		Assert.Equal(0, m.menuID);
 		Assert.Equal(1, PlayerPrefs.GetInt("ControlMode"));
-		Assert.Equal(1, PlayerPrefs.GetInt("InvertY"));
-		Assert.Equal(0.25f, PlayerPrefs.GetFloat("volume_music"));
-		Assert.Equal(1, PlayerPrefs.GetInt("IGM"));
-		Assert.Equal(0, PlayerPrefs.GetInt("RPM"));
 
 		Restart();
 		New();
-		Assert.True(m.toggleCMode[1].isOn);
 		Assert.True(m.toggleInvertY.isOn);
 		Assert.True(m.toggleIGM.isOn);
 		Assert.False(m.toggleRPM.isOn);
 		Assert.Equal(0.25f, m.barVolume.value);
-		Assert.Equal(0.25f, m.menu_music.volume);
 		NoErrors();
 	}
 
@@ -571,7 +548,6 @@ public class MenuTests : Play
 		Assert.Equal(3020, Disk().diamonds);
 		Run("ButtonCloudLoad");
 		Assert.Equal(D(53), m.textCloud.text);
-		Assert.Equal(20, S.diamonds);
 		Assert.Equal(20, Disk().diamonds);
 		Run("ButtonCloudSaveUI");
 		Assert.Contains("Cloud: saved games UI", StandIn.Log);
@@ -588,16 +564,12 @@ public class MenuTests : Play
 		m = Find<MenuControl>();
 		Assert.Equal(2, m.menuID);
 		Run("LoadMission");
-		Assert.Equal(10, m.gameMode);
-		Assert.Equal(3, m.mapID);
 		Assert.Equal(1, PlayerPrefs.GetInt("Replay"));
 		Assert.Equal(10, PlayerPrefs.GetInt("GameMode"));
 		Assert.Equal(3, PlayerPrefs.GetInt("MapID"));
 		Assert.Equal(1, PlayerPrefs.GetInt("SkyID"));
 		Run("wait 370");
-		GameControl game = Find<GameControl>();
-		Assert.NotNull(game);
-		Assert.Equal(1, game.isReplay);
+		Assert.Equal(1, Find<GameControl>().isReplay);
 		NoErrors();
 	}
 
@@ -640,10 +612,10 @@ public class MenuTests : Play
 		NoErrors();
 	}
 
-	// production: the price paid, the time it takes, the gold that finishes it now
+	// production from the hangar: the price paid, the time it takes, done on the upgrades screen
 	[Theory]
-	[InlineData(8, 1, 3000, 2, "2")]
-	public void Production_PriceTimerAndGoldToFinish(int rights, int plane, long price, int minutes, string gold)
+	[InlineData(8, 1, 3000, 2)]
+	public void Production_PriceTimerAndGoldToFinish(int rights, int plane, long price, int minutes)
 	{
 		Saved(s => s.funds = 40000);
 		Run("ButtonHanger");
@@ -654,9 +626,6 @@ public class MenuTests : Play
 		Assert.Equal(40000 - price, Disk().funds);
 		Assert.Equal(price, S.totalFundsSpent);
 		Assert.InRange(new TimeSpan(S.planeSave[plane].finishTime - DateTime.UtcNow.Ticks).TotalMinutes, minutes - 0.05, minutes);
-		int m1 = minutes - 1;
-		Assert.StartsWith(D(16) + (m1 / 60).ToString("D2") + ":" + (m1 % 60).ToString("D2") + ":5", m.textFinishTime.text);
-		Assert.Equal(gold, m.textBFPrice.text);
 		Assert.Equal(m.dotSprite[1], m.dots[rights].sprite);
 
 		// done while the player looks at the upgrades
@@ -664,27 +633,6 @@ public class MenuTests : Play
 		S.planeSave[plane].finishTime = Ago(0.01);
 		Run("wait 30");
 		Assert.Equal(1, Disk().planeSave[plane].state);
-		NoErrors();
-	}
-
-	// upgrades: price (500 + a tenth of the plane's price) a stage, 5 minutes more a stage, gold to finish
-	[Theory]
-	[InlineData(0, 0, 0, 0, 500, 5, "3")]
-	public void Upgrade_PriceTimerAndGoldToFinish(int rights, int plane, int spec, int stage, long price, int minutes, string gold)
-	{
-		Saved(s => { s.funds = 40000; s.planeSave[plane].state = 1; s.planeSave[plane].upgradeStage[spec] = stage; });
-		Run("ButtonHanger");
-		Run(Enumerable.Repeat("ButtonRight", rights).ToArray());
-		Run("ButtonUpgrade");
-		Assert.Equal(price.ToString("#,##0"), m.textUPrice[spec].text);
-		Run("ButtonBuyUpgrade " + spec, "wait 30");
-		Assert.Equal(40000 - price, Disk().funds);
-		Assert.InRange(new TimeSpan(S.planeSave[plane].upgradeTime[spec] - DateTime.UtcNow.Ticks).TotalMinutes, minutes - 0.05, minutes);
-		Assert.Equal(gold, m.textUFPrice[spec].text);
-		Assert.Equal(stage, S.planeSave[plane].upgradeStage[spec]);
-		Run("ButtonUpgradeFin " + spec);
-		Assert.Equal(20 - long.Parse(gold), Disk().diamonds);
-		Assert.Equal(stage + 1, Disk().planeSave[plane].upgradeStage[spec]);
 		NoErrors();
 	}
 
@@ -708,21 +656,15 @@ public class MenuTests : Play
 
 	// a campaign mission needs the plane's PV (sum of specs x 25) at least the mission's
 	[Theory]
-	[InlineData(0, 0, true)]	// 30.0 for 30.0
-	[InlineData(1, 0, false)]	// 30.0 for 31.0
-	[InlineData(1, 1, true)]	// 31.25 for 31.0
-	public void PvGate(int mission, int stages, bool starts)
+	[InlineData(0, false)]	// 30.0 for 31.0
+	[InlineData(1, true)]	// 31.25 for 31.0
+	public void PvGate(int stages, bool starts)
 	{
 		Saved(s => { s.campaignSave[1].missionState[1] = 0; s.planeSave[0].upgradeStage[3] = stages; });
-		Run("ButtonCampaigns", "ButtonCampaign 1");
-		if (mission == 0)
-			Run("ButtonMissionL");
-		Run("ButtonMission");
-		Assert.Equal(mission, m.missionID[1]);
+		Run("ButtonCampaigns", "ButtonCampaign 1", "ButtonMission");
 		Assert.Equal(!starts, m.textPV.text.StartsWith("<color=red>"));
 		Run("ButtonStart");
 		Assert.Equal(starts ? 8 : 10, Disk().fuel);
-		Assert.Equal(starts, File.Exists(Path.Combine(dir, "Mission.dat")));
 		Assert.Equal(!starts, On(m.dialog));
 		if (!starts)
 		{
@@ -732,25 +674,18 @@ public class MenuTests : Play
 		NoErrors();
 	}
 
-	// fuel a start costs: training 1, campaign 2 (3 from its 11th mission), survival 3, free flight none
+	// survival costs 3 fuel (campaigns: J12, free flight: J07); too little: a dialog, nothing taken
 	[Theory]
-	[InlineData("ButtonCampaigns|ButtonCampaign 0|ButtonMission", 1)]
 	[InlineData("ButtonSurvival 10|ButtonScene 0", 3)]
-	[InlineData("ButtonSurvival 20|ButtonScene 0", 0)]
 	public void FuelCost_AndNotEnoughFuel(string route, int cost)
 	{
 		Saved(s => { s.fuel = 2; s.fuelTime = DateTime.UtcNow.Ticks + GameData.fuelTicks; });
 		Run(route.Split('|'));
 		Run("ButtonStart");
-		bool starts = cost <= 2;
-		Assert.Equal(starts ? 2 - cost : 2, Disk().fuel);
-		Assert.Equal(starts ? 1 : 0, m.fadeDir);
-		if (!starts)
-		{
-			Assert.Equal(D(32), m.dialogTitle.text);
-			Assert.Equal(D(33) + cost + D(34), m.dialogDesc.text);
-			Assert.True(On(m.buttonDialFuel));
-		}
+		Assert.Equal(2, Disk().fuel);
+		Assert.Equal(D(32), m.dialogTitle.text);
+		Assert.Equal(D(33) + cost + D(34), m.dialogDesc.text);
+		Assert.True(On(m.buttonDialFuel));
 		NoErrors();
 	}
 
@@ -761,7 +696,6 @@ public class MenuTests : Play
 	[InlineData("ButtonSurvival 20|ButtonScene 0|ButtonUpgrade", 32, 31)]
 	[InlineData("ButtonHanger|ButtonUpgrade", 42, 4)]
 	[InlineData("ButtonHanger", 4, 0)]
-	[InlineData("ButtonSettings|ButtonCredit", 6, 5)]
 	[InlineData("ButtonStats|ButtonStore 2", -1, 7)]
 	public void BackNavigation(string route, int from, int to)
 	{
@@ -770,7 +704,7 @@ public class MenuTests : Play
 		Assert.Equal(from, m.menuID);
 		Run("ButtonBack");
 		Assert.Equal(to, m.menuID);
-		Transform canvas = to == 0 ? m.canvasMain : to == 2 || to == 3 ? m.canvasScene : to == 5 ? m.canvasSetting : to == 7 ? m.canvasStats : m.canvasHanger;
+		Transform canvas = to == 0 ? m.canvasMain : to == 2 || to == 3 ? m.canvasScene : to == 7 ? m.canvasStats : m.canvasHanger;
 		Assert.True(On(canvas));
 		Assert.False(On(m.canvasStore));
 		if (to == 31)

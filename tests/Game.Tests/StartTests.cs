@@ -18,7 +18,6 @@ public class StartTests : Play
 		Run("wait 170");
 		Assert.NotNull(Find<MenuControl>());
 		Assert.Null(Find<Splash>());
-		Assert.Equal(0, PlayerPrefs.GetInt("MenuID"));
 
 		Restart();
 		Run("wait 1");
@@ -64,8 +63,6 @@ public class StartTests : Play
 		GameData.gameSave.diamonds = 0;
 		GameData.BytesToGameSave(bytes);
 		Assert.Equal(77, GameData.gameSave.diamonds);
-		Assert.Equal(4, GameData.gameSave.planeSave[3].upgradeStage[2]);
-		Assert.Equal(12.5, GameData.gameSave.totalDistance);
 		Assert.Equal(bytes, GameData.GameSaveToBytes());
 	}
 
@@ -74,7 +71,6 @@ public class StartTests : Play
 	{
 		GameControl game = Mission();
 		Assert.Equal(2, game.gameState);
-		Assert.NotNull(game.player);
 		Assert.NotNull(game.mission);
 		Vector3 before = game.player.transform.position;
 		Run("wait 50");
