@@ -12,21 +12,14 @@ public static class GameScene
 		gc.mapStrings = Prefabs.MapStrings;
 		gc.skies = Prefabs.Skies;
 		gc.airplanes = Prefabs.Planes;
-		gc.missionID = new int[3];
 		gc.playerSpec = new float[] { 0.3f, 0.3f, 0.3f, 0.3f };	// until the menu hands the plane's specs over
 		gc.hud_target_pb = Prefabs.HudTarget;
 		gc.radar_target_pb = Prefabs.RadarTarget;
-		gc.targets = new Transform[0];
-		gc.hud_targets = new Transform[0];
-		gc.radar_targets = new Transform[0];
 		gc.gameText = Texts();
 		gc.GameCam = Camera(gc);
 		World();
-		gc.mark = Blank.Obj("BombMark").transform;	// where a bomb dropped now would land
-		gc.mark.gameObject.AddComponent<MeshRenderer>();
-		gc.mark.gameObject.SetActive(false);
 		Hud(gc);
-		Blank.Fill(gc, ("B", 3), ("C", 2), ("ui_icon", 6), ("ui_gearIcon", 2), ("hud_sprites", 4), ("radar_sprites", 5));
+		Blank.Fill(gc, ("missionID", 3), ("B", 3), ("C", 2), ("ui_icon", 6), ("ui_gearIcon", 2), ("hud_sprites", 4), ("radar_sprites", 5));
 	}
 
 	// GameText: the game's static and dynamic texts (the same English file for each of its four languages) and
@@ -51,7 +44,6 @@ public static class GameScene
 	{
 		GameObject go = Blank.Obj("Main Camera");
 		go.AddComponent<Camera>();
-		go.AddComponent<AudioListener>();
 		CameraControl cam = go.AddComponent<CameraControl>();
 		cam.GCtrl = gc;
 		cam.rotateCam = Blank.Obj("RotateCam").transform;
@@ -72,11 +64,7 @@ public static class GameScene
 		Transform trees = Blank.Obj("Trees").transform;
 		trees.localPosition = new Vector3(-900f, 5f, 8500f);
 		for (int i = 0; i < 6; i++)
-		{
-			Transform tree = Blank.Obj("Tree" + i, trees).transform;
-			tree.localPosition = new Vector3(60f * i, 6f, 40f * (i % 2));
-			tree.gameObject.AddComponent<MeshRenderer>();
-		}
+			Blank.Obj("Tree" + i, trees).transform.localPosition = new Vector3(60f * i, 6f, 40f * (i % 2));
 		trees.gameObject.AddComponent<Trees>();
 
 		// leaving the area through a wall fails the mission (Airplane.OnTriggerExit); layer 2: no ray meets them
@@ -139,19 +127,15 @@ public static class GameScene
 			gc.ui_BH[i].gameObject.SetActive(false);
 		}
 
-		// controls: throttle slider, gun and bomb buttons (the bomb's reload circle and ammo), gear, touch stick
+		// controls: throttle slider, gun and bomb buttons (the bomb's reload circle and ammo), touch stick
 		gc.ui_throttle = Blank.Ui<Slider>(control, "Slider-throttle");
 		gc.ui_gun = Blank.Ui<Button>(control, "Button-gun");
-		Blank.Ui<Image>(control, "Button-gun");
 		gc.ui_bomb = Blank.Ui<Button>(control, "Button-bomb");
 		Blank.Ui<Image>(control, "Button-bomb");
 		gc.ui_circle = Blank.Ui<Image>(control, "Button-bomb/Circle");
 		gc.ui_circle.enabled = false;
 		gc.ui_weapon = Blank.Ui<Text>(control, "Button-bomb/Text");
-		gc.ui_gear = Blank.Ui<Image>(control, "Button-gear");
-		Blank.Ui<Button>(control, "Button-gear");
 		TouchStick stick = Blank.Ui<TouchStick>(control, "TouchStick");
-		Blank.Ui<Image>(control, "TouchStick");
 		RectTransform stickRect = stick.GetComponent<RectTransform>();
 		stickRect.sizeDelta = new Vector2(240f, 240f);
 		stickRect.anchoredPosition = new Vector2(-440f, -200f);
@@ -171,7 +155,6 @@ public static class GameScene
 		gc.ui_letterL.gameObject.SetActive(false);
 
 		gc.canvasReplay = Panel(canvas, "Canvas-replay");
-		Blank.Ui<Button>(gc.canvasReplay, "Button-camera");
 
 		// mission complete: the result panel comes up after the chase camera
 		gc.canvasResult = Panel(canvas, "Canvas-result");
@@ -224,7 +207,6 @@ public static class GameScene
 		// the fade from black the mission opens with
 		gc.fadeImage = Blank.Ui<Image>(canvas, "Fade");
 		gc.fadeImage.color = new Color(0f, 0f, 0f, 1f);
-		gc.textDebug = Blank.Ui<Text>(canvas, "Text-debug");
 	}
 
 	// the labels GameText fills from index first on, at these paths under parent
@@ -234,7 +216,6 @@ public static class GameScene
 			labels[first + i] = Blank.Ui<Text>(parent, paths[i]);
 	}
 
-	// a full-screen panel
 	static RectTransform Panel(Transform parent, string name)
 	{
 		RectTransform r = (RectTransform)Blank.Child(parent, name);

@@ -80,14 +80,9 @@ public static class MenuScene
 		mc.canvasSetting = settings; mc.canvasCampaign = campaign; mc.canvasHanger = hanger;
 		mc.canvasCredit = credit; mc.canvasStats = stats;
 		mc.airplanes = Prefabs.Planes;
-		mc.missionID = new int[3];
-		mc.campaignPercent = new int[3];
-		mc.planePV = new float[14];
-		mc.playerSpec = new float[4];
 		mc.hangerPlanes = new int[0];
 
-		// the 3D hangar: the plane's place, the orbit the camera turns on, the camera
-		mc.initTrans = Blank.Obj("initTrans").transform;
+		// the 3D hangar: the orbit the camera turns on, the camera
 		mc.Orbit = Blank.Obj("Orbit").transform;
 		mc.camPos = Blank.Obj("camPos", mc.Orbit).transform;
 		mc.menuCam = Blank.Add<Camera>("Main Camera").transform;
@@ -255,7 +250,6 @@ public static class MenuScene
 		mc.toggleRPM = Blank.Ui<Toggle>(settings, "Panel-audio/Toggle-RPM");
 		mc.buttonCloud = new[] { Blank.Ui<Button>(settings, "Panel-cloud/Button-save"), Blank.Ui<Button>(settings, "Panel-cloud/Button-load") };
 		mc.textCloud = Blank.Ui<Text>(settings, "Panel-cloud/Text-state");
-		Blank.Child(settings, "Button-Credit");
 		Blank.Child(settings, "bar");
 		Blank.Ui<Text>(settings, "Text-version (1)");
 		mc.textCredit = Blank.Ui<Text>(credit, "Text-credit");
@@ -265,12 +259,10 @@ public static class MenuScene
 		mc.dialog = dialog;
 		mc.dialogTitle = Blank.Ui<Text>(dialog, "Text-title");
 		mc.dialogDesc = Blank.Ui<Text>(dialog, "Text-desc");
-		mc.dialogStore = Blank.Child(dialog, "Panel-store");
 		mc.buttonDialBuy = Blank.Child(dialog, "Button-buy");
 		mc.buttonDialDiam = Blank.Child(dialog, "Button-diamond");
 		mc.buttonDialFund = Blank.Child(dialog, "Button-fund");
 		mc.buttonDialFuel = Blank.Child(dialog, "Button-fuel");
-		Blank.Child(mc.buttonDialFuel, "Button-free");
 		mc.textFuelDial = Blank.Ui<Text>(mc.buttonDialFuel, "Text-fuel");
 		mc.textTime = Blank.Ui<Text>(mc.buttonDialFuel, "Text-time");
 		mc.buttonDialFuelFull = Blank.Child(dialog, "Button-fuelfull");
@@ -278,9 +270,7 @@ public static class MenuScene
 		mc.buttonDialOK = Blank.Child(dialog, "Button-ok");
 		mc.buttonDialRate = Blank.Child(dialog, "Button-rate");
 		mc.buttonDialUnlock = Blank.Child(dialog, "Panel-unlock");
-		mc.imageSceneUnlocked = Blank.Ui<Image>(mc.buttonDialUnlock, "Image-scene");
 		mc.buttonDialReward = Blank.Child(dialog, "Panel-reward");
-		mc.imageRewardCampaign = Blank.Ui<Image>(mc.buttonDialReward, "Image-campaign");
 		mc.textRewardPercent = Blank.Ui<Text>(mc.buttonDialReward, "Text-percent");
 		mc.textRewardGold = Blank.Ui<Text>(mc.buttonDialReward, "Text-gold");
 
@@ -300,7 +290,8 @@ public static class MenuScene
 		mc.menuText = mt;
 		mm.menuText = mt;
 
-		Blank.Fill(mc, ("dotSprite", 3), ("picsScene", 6), ("picsCampaign", 3), ("splashPics", 3), ("sound_clips", 4));
+		Blank.Fill(mc, ("missionID", 3), ("campaignPercent", 3), ("planePV", 14), ("playerSpec", 4), ("dotSprite", 3), ("picsScene", 6),
+			("picsCampaign", 3), ("splashPics", 3), ("sound_clips", 4));
 		Blank.Obj("ChinesizationControl").AddComponent<ChinesizationControl>();
 
 		// the older balance counter, on the same top bar texts
