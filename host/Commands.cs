@@ -236,7 +236,7 @@ public static class Commands
 		StringBuilder sb = new StringBuilder();
 		foreach (KeyValuePair<List<int>, string> l in lines)
 			sb.AppendLine(l.Value);
-		return sb.ToString().TrimEnd('\n');
+		return sb.ToString().TrimEnd('\r', '\n');
 	}
 
 	static int Compare(List<int> a, List<int> b)

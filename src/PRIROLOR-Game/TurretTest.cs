@@ -85,7 +85,7 @@ public class TurretTest : MonoBehaviour {
 			}
 		}
 		
-		GetComponent<Rigidbody>().angularVelocity = turnRate * (transform.parent.TransformDirection(xTurn) + transform.TransformDirection(yTurn));
+		GetComponent<Rigidbody>().angularVelocity = turnRate * ((transform.parent ? transform.parent.TransformDirection(xTurn) : xTurn) + transform.TransformDirection(yTurn));
 		if (transform.parent)
 			transform.rotation = Quaternion.LookRotation(transform.forward, transform.parent.up);
 		else

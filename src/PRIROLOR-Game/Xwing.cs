@@ -141,7 +141,7 @@ public class Xwing : Airplane {
 				collisions[0].enabled = false;
 				collisions[1].enabled = true;
 				// center of mass of landing gear is different to flying
-				GetComponent<Rigidbody>().centerOfMass = CoM;
+				GetComponent<Rigidbody>().centerOfMass = CoMLand;
 			}
 		} else {
 			if (gearState == -1)

@@ -115,7 +115,7 @@ public class ChinesizationControl : MonoBehaviour {
 		
 		CanvasMission.transform.Find("Panel-page1/icon-reward/Text").GetComponent<Text>().text=(" 任务奖励：");
 
-		CanvasMission.transform.Find("Panel-page1/TextPV").GetComponent<Text>().text=(CanvasMission.transform.Find("Panel-page0/TextPV").GetComponent<Text>().text).Replace("PV","");
+		CanvasMission.transform.Find("Panel-page1/TextPV").GetComponent<Text>().text=(CanvasMission.transform.Find("Panel-page1/TextPV").GetComponent<Text>().text).Replace("PV","");
 		
 		Debug.Log ("汉化完成");
 		

@@ -20,7 +20,7 @@ public class MenuControl : MonoBehaviour {
 	public long diamonds;
 	public int fuel;
 	public long finishBD;
-	public long finishUD;
+	public long[] finishUD = new long[4];
 
 	public int mapID;			// campaigns
 	public int[] missionID;
@@ -662,9 +662,9 @@ public class MenuControl : MonoBehaviour {
 							long hour = (long) span.TotalHours;
 							textUTime[j].text = menuText.tarrDynamic[18] + hour.ToString("D2") + ":" + span.Minutes.ToString("D2") + ":" + span.Seconds.ToString("D2");
 							
-							finishUD = (long) (2.0f * Mathf.Pow((float) span.TotalMinutes, 0.33f));
-							if(finishUD < 1) finishUD = 1;
-							textUFPrice[j].text = finishUD.ToString("#,##0");
+							finishUD[j] = (long) (2.0f * Mathf.Pow((float) span.TotalMinutes, 0.33f));
+							if(finishUD[j] < 1) finishUD[j] = 1;
+							textUFPrice[j].text = finishUD[j].ToString("#,##0");
 						}
 					}
 				}
@@ -2000,11 +2000,11 @@ public class MenuControl : MonoBehaviour {
 	}
 	
 	public void ButtonUpgradeFin(int sID) {
-		if(GameData.gameSave.diamonds >= finishUD) {
+		if(GameData.gameSave.diamonds >= finishUD[sID]) {
 			PlaySound(0);
 			
-			GameData.gameSave.diamonds -= finishUD;
-			GameData.gameSave.totalGoldSpent += finishUD;
+			GameData.gameSave.diamonds -= finishUD[sID];
+			GameData.gameSave.totalGoldSpent += finishUD[sID];
 			
 			GameData.gameSave.planeSave[planeID].upgradeState[sID] = 0;
 			GameData.gameSave.planeSave[planeID].upgradeStage[sID]++;

@@ -77,7 +77,7 @@ public class Target : MonoBehaviour {
 			GetComponent<Rigidbody>().angularVelocity = GetComponent<Rigidbody>().angularVelocity + 2 * transform.forward;
 		}
 		else if (type==5) {
-			live.gameObject.SetActive(false);
+			if (live!=null) live.gameObject.SetActive(false);
 			((Collider)transform.GetComponent(typeof(Collider))).enabled=false;
 			if (dead!=null) dead.gameObject.SetActive(true);
 		}
@@ -126,7 +126,7 @@ public class Target : MonoBehaviour {
 			}
 			else GCtrl.GameCam.TargetCamCount=4;
 		}
-		else if (GCtrl.player==this) {
+		else if (GCtrl.player==this && host!=null) {
 			if (GCtrl.GameCam.TargetCamCount==0) {
 				GCtrl.GameCam.CamSet=false;
 				GCtrl.GameCam.bomb=host.transform;

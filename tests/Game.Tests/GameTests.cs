@@ -371,7 +371,7 @@ public class GameTests : Play
 	[Fact]
 	public void AiStates_WayPointsWingmanTakeoffAndBreak()
 	{
-		Campaign(0, 2);	// gunnery: a drone on the first one's wing, one flying its way points
+		Campaign(0, 2, () => Prefabs.Missions.First(x => x.name == "MissionGunnery").objectives[2].enemy[2].GetComponent<Airplane>().wCollider = new WheelCollider[0]);	// gunnery: a drone on the first one's wing, one flying its way points (no wheels)
 		Until(() => Obj.type == 1, 800, "the drones");
 		Airplane lead = Obj.enemy[0].GetComponent<Airplane>(), wing = Obj.enemy[1].GetComponent<Airplane>(), wp = Obj.enemy[2].GetComponent<Airplane>();
 		Assert.Equal((int)AIstate.Wingman, wing.ai_state);
@@ -386,6 +386,7 @@ public class GameTests : Play
 			Assert.True(wp.wp_i == k || Vector3.Distance(wp.transform.position, wp.waypoint[k].position) < 100f);
 			Assert.True(Vector3.Distance(wing.transform.position, lead.transform.position) < 150f, "on its lead's wing");
 		}
+		NoErrors();
 
 		Restart();
 		Campaign(1, 0);	// fleet defense: a fighter takes off from the island's runway, one breaks away
@@ -419,6 +420,14 @@ public class GameTests : Play
 		Train train = Obj.enemy[1].GetComponent<Train>();
 		Bridge bridge = Obj.enemy[2].GetComponent<Bridge>();
 		TargetShip ship = Obj.enemy[4].GetComponent<TargetShip>();
+		Target flak = Obj.enemy[3].GetComponent<Target>();
+
+		Put(new Vector3(0f, 1500f, 0f), 0f, 0f, 0f);	// a flak gun standing alone, no owner, fires at the player
+		AntiAir gun = UnityEngine.Object.Instantiate(Prefabs.Planes[10].antiAir[0], new Vector3(0f, 1400f, 100f), Quaternion.identity);
+		Run("wait 40");
+		Assert.True(P.blood < P.fullblood, "hit by the lone gun");
+		UnityEngine.Object.Destroy(gun.gameObject);
+
 		Vector3 t0 = truck.transform.position, r0 = train.transform.position, s0 = ship.transform.position;
 		Run("wait 100");
 		Assert.InRange(Vector3.Distance(t0, truck.transform.position), 10f, 30f);
@@ -437,6 +446,11 @@ public class GameTests : Play
 		Assert.True(bridge.transform.position.y < 15f);	// falling
 		Assert.Equal(1, GameData.gameSave.shipKills);
 		Assert.Equal(11, Obj.type);	// two left: the boss
+
+		flak.live = null;	// a building whose live look is left empty
+		flak.Hit(500, P);
+		Assert.False(flak.GetComponent<Collider>().enabled);
+		Assert.True(flak.dead.gameObject.activeSelf);
 		NoErrors();
 	}
 
@@ -520,6 +534,7 @@ public class GameTests : Play
 	[Theory]
 	[InlineData("time")]
 	[InlineData("critical")]
+	[InlineData("gone")]
 	[InlineData("protect")]
 	public void Fail_TimeLimitCriticalTargetAndProtectedShipLost(string how)
 	{
@@ -540,17 +555,21 @@ public class GameTests : Play
 			Until(() => g.gameState == 4, 200, "out of time");
 			Assert.Equal(D(1), g.ui_reason.text);
 		}
-		else if (how == "critical")
+		else if (how == "critical" || how == "gone")
 		{
 			Campaign(1, 0);	// fleet defense, the carrier critical
 			Until(() => Obj.type == 2, 1500, "protect the fleet");
 			Assert.Equal(D(23), g.textInfo[0].text);
 			Assert.Equal("<color=#00FF00C0>2/2</color>", g.textInfo[1].text);
 			Assert.Equal("<color=#FF0000C0>4/4</color>", g.textInfo[3].text);
-			g.mission.criticals[0].Explode();
+			if (how == "gone")
+				g.mission.criticals[0] = null;	// its slot emptied in flight
+			else
+				g.mission.criticals[0].Explode();
 			Run("wait 2");
 			Assert.Equal(g.mission.failText, g.ui_reason.text);
-			Assert.Same(g.mission.criticals[0].transform, g.GameCam.target);
+			if (how == "critical")
+				Assert.Same(g.mission.criticals[0].transform, g.GameCam.target);
 		}
 		else
 		{
@@ -590,6 +609,17 @@ public class GameTests : Play
 			e.GetComponent<Target>().Explode();
 		Run("wait 2");
 		Assert.Equal(3, g.gameState);
+		NoErrors();
+	}
+
+	// a dialog right after a dialog shows its first message too
+	[Fact]
+	public void Objectives_ADialogAfterADialogShowsEveryMessage()
+	{
+		Campaign(0, 1, () => Prefabs.Missions[1].objectives[2].type = 4);	// landing practice: the low waypoint made a second dialog
+		Until(() => g.obj_index == 2, 600, "the second dialog");
+		Until(() => g.ui_msg.text == Obj.msgs[0], 200, "its message");
+		Assert.Equal(2, g.obj_index);
 		NoErrors();
 	}
 

@@ -307,21 +307,25 @@ public class MenuTests : Play
 		Assert.Equal(0.35f, m.uiSpec[0].localScale.x, 3);
 		Assert.Equal("1,000", m.textUPrice[0].text);
 
-		// the next stage finished at once with gold
-		Run("ButtonBuyUpgrade 1", "wait 31");
+		// two stages under way, each finished at once with gold at its own price
+		Run("ButtonBuyUpgrade 0", "ButtonBuyUpgrade 1", "wait 31");
+		Assert.Equal("4", m.textUFPrice[0].text);	// 2 * 10 min ^ 0.33
 		Assert.Equal("3", m.textUFPrice[1].text);	// 2 * 5 min ^ 0.33
+		Run("ButtonUpgradeFin 0");
+		Assert.Equal(16, S.diamonds);
+		Assert.Equal(2, Disk().planeSave[0].upgradeStage[0]);
 		Run("ButtonUpgradeFin 1");
-		Assert.Equal(17, S.diamonds);
+		Assert.Equal(13, S.diamonds);
 		Assert.Equal(1, Disk().planeSave[0].upgradeStage[1]);
 
 		// the last stage is bought with gold
 		Assert.True(On(m.buttonUpgradeBuyGold[2]));
 		Assert.Equal("10", m.textUPriceGold[2].text);
 		Run("ButtonBuyUpgradeGold 2");
-		Assert.Equal(7, S.diamonds);
+		Assert.Equal(3, S.diamonds);
 		Assert.Equal(5, Disk().planeSave[0].upgradeStage[2]);
 		Assert.False(On(m.buttonUpgradeBuyGold[2]) || On(m.buttonUpgradeBuy[2]) || On(m.buttonUpgradeFin[2]));
-		Assert.Equal("7/20", m.textUFinished[0].text);
+		Assert.Equal("8/20", m.textUFinished[0].text);
 		NoErrors();
 	}
 

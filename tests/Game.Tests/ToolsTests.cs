@@ -22,8 +22,9 @@ public class ToolsTests : Play
 		Assert.Equal("野马", mt.tarrModels[13]);
 		Assert.Equal(mt.tarrMissions[0], GameData.campaignData[0].missionData[0].descript);
 		int n = GameData.campaignData.Take(3).Sum(c => c.missionData.Length);
-		Assert.Equal(mt.tarrMissions[n - 1], GameData.campaignData[2].missionData.Last().descript);
-		Run("wait 60");
+		Run("ButtonCampaigns", "ButtonCampaign 1", "wait 15", "ButtonMissionR", "wait 60");	// a swipe under way when the labels are renamed
+		Assert.Equal(D(15) + "<b>31.0</b>", Find<MenuMission>().textMissionPV[0].text);
+		Run("ButtonBack", "ButtonBack");
 		Assert.Equal(Vector3.zero, GameObject.Find("Canvas-main").transform.Find("ButtonFacebook").localScale);
 		Assert.Contains(StandIn.Log, l => l.Contains("汉化完成"));
 		Assert.Equal("等级", Find<MenuControl>().canvasHanger.transform.Find("Panel-spec/Panel-PR/Text-PR").GetComponent<Text>().text);
@@ -153,7 +154,7 @@ public class ToolsTests : Play
 	}
 
 	// 40: TextTest previews a campaign mission's timeline in the chosen language: the mission and its sky made, the
-	// language's text read (traditional characters made simplified), the dialog's messages shown one after another
+	// language's text read (traditional characters made simplified), the dialogs' messages shown one after another
 	[Fact]
 	public void TextTestPreviewsMessages()
 	{
@@ -161,6 +162,7 @@ public class ToolsTests : Play
 		TextTest tt = null;
 		Scene(() =>
 		{
+			Prefabs.Missions[1].objectives[2].type = 4;	// the low waypoint made a second dialog
 			GameText gt = Blank.Obj("GameText").AddComponent<GameText>();
 			gt.missionLangs = new MissionLangugage[2];
 			for (int l = 0; l < 2; l++)
@@ -195,6 +197,9 @@ public class ToolsTests : Play
 		Run("wait 150");
 		Assert.Equal(2, tt.obj_index);
 		Assert.Equal("保持低空", tt.ui_msg.text);
+		Run("wait 150");
+		Assert.Equal(2, tt.obj_index);
+		Assert.Equal("低飞", tt.ui_msg.text);
 		NoErrors();
 	}
 
@@ -274,7 +279,7 @@ public class ToolsTests : Play
 	{
 		Airplane agil = null, geared = null;
 		GearTest gear = null;
-		Transform turret = null;
+		Transform turret = null, lone = null;
 		Xwing x = null;
 		WaveShip ship = null;
 		WaveTest sea = null;
@@ -303,6 +308,10 @@ public class ToolsTests : Play
 			turret.localEulerAngles = new Vector3(0f, 90f, 0f);
 			turret.gameObject.AddComponent<Rigidbody>().useGravity = false;
 			turret.gameObject.AddComponent<TurretTest>();
+			lone = Blank.Obj("LoneTurret").transform;	// a turret with no parent
+			lone.localEulerAngles = new Vector3(0f, 90f, 0f);
+			lone.gameObject.AddComponent<Rigidbody>().useGravity = false;
+			lone.gameObject.AddComponent<TurretTest>();
 
 			Airplane a = UnityEngine.Object.Instantiate(Prefabs.Planes[5], new Vector3(0f, 2000f, 0f), Quaternion.identity);
 			x = a.gameObject.AddComponent<Xwing>();	// an Airplane by its fields: the built plane's, the plane itself switched off
@@ -350,6 +359,7 @@ public class ToolsTests : Play
 
 		Assert.Equal(60f, turret.localEulerAngles.x, 2);
 		Assert.Equal(170f, turret.localEulerAngles.y, 2);
+		Assert.Equal(170f, lone.localEulerAngles.y, 2);
 
 		Assert.Equal(2f * x.aeroPower, x.addForce.z);
 		Assert.True(x.transform.position.z > 100f, x.transform.position.ToString());
@@ -359,7 +369,7 @@ public class ToolsTests : Play
 		Run("wait 2");
 		Assert.Equal(2, x.gearState);
 		Assert.True(x.collisions[1].enabled);
-
+		Assert.Equal(x.CoMLand, x.GetComponent<Rigidbody>().centerOfMass);
 		Rigidbody boat = ship.GetComponent<Rigidbody>();
 		Assert.True(new Vector3(boat.velocity.x, 0f, boat.velocity.z).magnitude > 0.3f, boat.velocity.ToString());
 		Assert.True(boat.angularVelocity.y > 1f, boat.angularVelocity.ToString());	// stick right: turning right
@@ -370,6 +380,21 @@ public class ToolsTests : Play
 		Assert.True(Vector3.Dot(cam.transform.forward, (ship.transform.position - cam.transform.position).normalized) > 0.99f);
 		Run("WaveCamera.UICamera");
 		Assert.Equal(55f, cam.GetComponent<Camera>().fieldOfView);
+
+		UnityEngine.Object.Destroy(geared.gameObject);	// done: it would come down on the ground
+		GameObject off = Blank.Obj("GameControl");	// the player's gear, its plane down at the mission's end: put up,
+		off.SetActive(false);						// then down when its animation ends
+		x.GCtrl = off.AddComponent<GameControl>();
+		x.GCtrl.GameCam = off.AddComponent<CameraControl>();
+		x.GCtrl.mark = off.transform;
+		x.GCtrl.gameState = (int)Mode.End;
+		x.isAI = false;
+		x.isDead = true;
+		x.gearState = 1;
+		x.gearMove = true;
+		Run("wait 105");
+		Assert.Equal(2, x.gearState);
+		Assert.Equal(x.CoMLand, x.GetComponent<Rigidbody>().centerOfMass);
 		NoErrors();
 	}
 

@@ -17,7 +17,7 @@ public class Bullet : MonoBehaviour {
 		timecount++;
 		if(timecount>30) Destroy(gameObject);	
 		if(Physics.Raycast(transform.position-20*transform.forward,transform.forward,out hit,30,1 << 4 | 1 << 9 | 1<<10 | 1)) {
-			if(hit.collider.transform.parent!=self.transform) {
+			if(self==null || hit.collider.transform.parent!=self.transform) {
 				if(hit.transform.tag=="water") {
 					thisExplosion=Instantiate(waterSplash,hit.point,Quaternion.identity);
 					Destroy(thisExplosion,1);

@@ -293,7 +293,7 @@ public class Airplane : Target{
 	public override void Awake () {
 		GCtrl = (GameControl)FindObjectOfType (typeof(GameControl));
 		InitSound ();
-		wRadius = wCollider [0].radius;
+		if (wCollider.Length > 0) wRadius = wCollider [0].radius;
 	}
 	public override void Start () {
 		UpdateClearance ();

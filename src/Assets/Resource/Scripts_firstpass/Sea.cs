@@ -10,8 +10,8 @@ class Sea : MonoBehaviour {
 	private float offset2;
 	
 	void  FixedUpdate() {
-		offset1 = 0.1f*Mathf.Sin(0.5f*Time.fixedTime);
-		offset2 = 0.1f*Mathf.Cos(0.5f*Time.fixedTime);
+		offset1 = 0.1f*Mathf.Sin(0.5f*scrollSpeed1*Time.fixedTime);
+		offset2 = 0.1f*Mathf.Cos(0.5f*scrollSpeed2*Time.fixedTime);
 		GetComponent<Renderer>().material.SetTextureOffset ("_BumpMap", new Vector2(offset1,offset2));
 	}
 }

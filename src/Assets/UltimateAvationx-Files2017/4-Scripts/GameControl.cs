@@ -560,8 +560,6 @@ public class GameControl : MonoBehaviour
             {
                 if (mission.criticals[i] == null)
                 {
-                    GameCam.target = mission.criticals[i].transform;
-                    GameCam.ThirdCam.z = mission.criticals[i].deathCamZ;
                     if (mission.failText == string.Empty) MissionFail(gameText.tarrDynamic[3]);
                     else MissionFail(mission.failText);
                     return;
@@ -733,10 +731,10 @@ public class GameControl : MonoBehaviour
                             }
                         }
                         else ui_msgbox.gameObject.SetActive(false);
+                        msgCountdown = objectives[obj_index].countdown;
+                        msgCountUp = 1;
+                        msg_i++;
                     }
-                    msgCountdown = objectives[obj_index].countdown;
-                    msgCountUp = 1;
-                    msg_i++;
                 }
             }
             else if (objectives[obj_index].type == 5)//delay
@@ -988,7 +986,7 @@ public class GameControl : MonoBehaviour
         //special for guiding missile
         if (objectives[obj_index].enemy.Length > 0)
         {
-            if (player.sec_weapon == 3 &&  isReplay==0 && objectives[obj_index].enemy[0].tag != "AirR" && (objectives[obj_index].type == 1  ||objectives[obj_index].type ==11))
+            if (player.sec_weapon == 3 &&  isReplay==0 && objectives[obj_index].enemy[0] != null && objectives[obj_index].enemy[0].tag != "AirR" && (objectives[obj_index].type == 1  ||objectives[obj_index].type ==11))
             {
                 mark.gameObject.SetActive(true);
             }
@@ -1887,7 +1885,7 @@ public class GameControl : MonoBehaviour
         {
             if (ui_BH[i].color.a != 0)
             {
-                float a = ui_BH[i].color.a - 0.01f;
+                float a = Mathf.Clamp01(ui_BH[i].color.a - 0.01f);
                 ui_BH[i].color = new Color(ui_BH[i].color.r, ui_BH[i].color.g, ui_BH[i].color.b, a);
                 if (ui_BH[i].color.a == 0) ui_BH[i].gameObject.SetActive(false);
             }

@@ -332,7 +332,7 @@ public class Mission : MonoBehaviour
 			}
 			if (textarr[i].Contains("餘"))
 			{
-				textarr[i] = textarr[i].Replace("餘", "除");
+				textarr[i] = textarr[i].Replace("餘", "余");
 			}
 			if (textarr[i].Contains("慶"))
 			{
@@ -506,7 +506,7 @@ public class Mission : MonoBehaviour
 			}
 			if (textarr[i].Contains("顯"))
 			{
-				textarr[i] = textarr[i].Replace("顯", "头");
+				textarr[i] = textarr[i].Replace("顯", "显");
 			}
 			if (textarr[i].Contains("HUD"))
 			{
@@ -765,7 +765,7 @@ public class Mission : MonoBehaviour
 			}
 			if (textarr[i].Contains("轟"))
 			{
-				textarr[i] = textarr[i].Replace("轟", "发现");
+				textarr[i] = textarr[i].Replace("轟", "轰");
 			}
 			if (textarr[i].Contains("隊"))
 			{
