@@ -22,6 +22,7 @@ public class ToolsTests : Play
 		Assert.Equal("野马", mt.tarrModels[13]);
 		Assert.Equal(mt.tarrMissions[0], GameData.campaignData[0].missionData[0].descript);
 		int n = GameData.campaignData.Take(3).Sum(c => c.missionData.Length);
+		Assert.Equal(mt.tarrMissions[n - 1], GameData.campaignData[2].missionData.Last().descript);
 		Run("ButtonCampaigns", "ButtonCampaign 1", "wait 15", "ButtonMissionR", "wait 60");	// a swipe under way when the labels are renamed
 		Assert.Equal(D(15) + "<b>31.0</b>", Find<MenuMission>().textMissionPV[0].text);
 		Run("ButtonBack", "ButtonBack");
