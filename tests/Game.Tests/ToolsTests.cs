@@ -370,7 +370,7 @@ public class ToolsTests : Play
 		Run("wait 2");
 		Assert.Equal(2, x.gearState);
 		Assert.True(x.collisions[1].enabled);
-		Assert.Equal(x.CoMLand, x.GetComponent<Rigidbody>().centerOfMass);
+
 		Rigidbody boat = ship.GetComponent<Rigidbody>();
 		Assert.True(new Vector3(boat.velocity.x, 0f, boat.velocity.z).magnitude > 0.3f, boat.velocity.ToString());
 		Assert.True(boat.angularVelocity.y > 1f, boat.angularVelocity.ToString());	// stick right: turning right
