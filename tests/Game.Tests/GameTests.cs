@@ -91,7 +91,7 @@ public class GameTests : Play
 	// ---- one test a job ----
 
 	[Fact]
-	public void J23_Load_TouchControlGetsTheTouchTrainingAndTheSavedSpecsCalibrationAndSky()
+	public void Load_TouchControlGetsTheTouchTrainingAndTheSavedSpecsCalibrationAndSky()
 	{
 		Menu();
 		PlayerPrefs.SetInt("ControlMode", 1);
@@ -112,7 +112,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void J24_Objectives_TheDialogThenTheLowWaypointFailsWhenFlownTooHigh()
+	public void Objectives_TheDialogThenTheLowWaypointFailsWhenFlownTooHigh()
 	{
 		Campaign(0, 1);	// landing practice: dialog, low waypoint (1500 ft), land
 		Until(() => Obj.type == 4, 200, "the dialog");
@@ -128,7 +128,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void J25_Complete_FirstFlightPaysRewardAndBonusOpensTheNextMissionAndSaves()
+	public void Complete_FirstFlightPaysRewardAndBonusOpensTheNextMissionAndSaves()
 	{
 		Campaign(0, 0);
 		long funds = GameData.gameSave.funds;
@@ -151,7 +151,7 @@ public class GameTests : Play
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]	// gear up onto the island, a shallow descent: the collision, not the sea
-	public void J26_Failed_ADiveIntoTheSeaOrABellyLandingKillsThePilotAndCountsTheDeath(bool sea)
+	public void Failed_ADiveIntoTheSeaOrABellyLandingKillsThePilotAndCountsTheDeath(bool sea)
 	{
 		if (sea)
 		{
@@ -174,7 +174,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void J27_After_RetryCostsFuelAgain_TooLittleFuelShowsTheFuelDialog_FinishGoesBackToTheMissions()
+	public void After_RetryCostsFuelAgain_TooLittleFuelShowsTheFuelDialog_FinishGoesBackToTheMissions()
 	{
 		Campaign(0, 0, () => { GameData.gameSave.planeKills = 1; Run("ButtonAchievement"); });	// signed in, a kill to report
 		Run("MissionFailOut");
@@ -211,7 +211,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void J28_Pause_EscapeStopsTheGame_CalibrateTakesTheTiltAndResumes()
+	public void Pause_EscapeStopsTheGame_CalibrateTakesTheTiltAndResumes()
 	{
 		Campaign(0, 0);
 		Run("key Escape");
@@ -236,7 +236,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void J29_Replay_TheSavedInputsFlyTheSamePathAgain()
+	public void Replay_TheSavedInputsFlyTheSamePathAgain()
 	{
 		Campaign(0, 0);
 		Run("axis Horizontal 0.6", "wait 60", "axis Horizontal 0", "axis Vertical -0.4", "wait 80", "axis Vertical 0", "button Fire1 1", "wait 20", "button Fire1 0");
@@ -253,7 +253,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void J31_Fly_TakeOffFromTheRunwayThenLandAndStop()
+	public void Fly_TakeOffFromTheRunwayThenLandAndStop()
 	{
 		Campaign(0, 1);
 		GearDown();
@@ -302,7 +302,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void J30_Hud_TargetSymbolsRadarLockAndCameraButton()
+	public void Hud_TargetSymbolsRadarLockAndCameraButton()
 	{
 		Campaign(0, 2);	// gunnery: three drones
 		Until(() => Obj.type == 1, 800, "the drones");
@@ -327,7 +327,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void J32_Weapons_TheGunsShootTheDronesDown()
+	public void Weapons_TheGunsShootTheDronesDown()
 	{
 		Campaign(0, 2);
 		Until(() => Obj.type == 1, 800, "the drones");
@@ -341,7 +341,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void J33_Ai_TheWaveChasesThePlayerAndABombersTurretsPickTheObjectivesEnemy()
+	public void Ai_TheWaveChasesThePlayerAndABombersTurretsPickTheObjectivesEnemy()
 	{
 		Mode(10);
 		Until(() => Obj.type == 6, 600, "the first wave");
@@ -410,7 +410,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void J34_Targets_TheSupplyLineMovesAndGoesDown()
+	public void Targets_TheSupplyLineMovesAndGoesDown()
 	{
 		Campaign(0, 3);	// strike with rockets
 		Until(() => Obj.type == 0, 300, "the approach");
@@ -455,7 +455,7 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void J35_Survival_AWaveDownTheNextComes_DeathPaysForTheKills()
+	public void Survival_AWaveDownTheNextComes_DeathPaysForTheKills()
 	{
 		Mode(10);
 		Assert.Equal(0, P.sec_weapon);

@@ -57,7 +57,7 @@ public class MenuTests : Play
 	// ---- one test a job ----
 
 	[Fact]
-	public void J03_Hangar_ShowsThePlaneItsSpecsAndPv_AndDragOrbitsIt()
+	public void Hangar_ShowsThePlaneItsSpecsAndPv_AndDragOrbitsIt()
 	{
 		Saved(s => s.planeSave[0].upgradeStage[0] = 2);
 		Run("ButtonHanger");
@@ -80,7 +80,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J04_Campaigns_AndMissionPages()
+	public void Campaigns_AndMissionPages()
 	{
 		Saved(s => { for (int i = 0; i < 5; i++) s.campaignSave[0].missionState[i] = 1; });
 		Run("ButtonCampaigns");
@@ -125,7 +125,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J05_UnlockMissionWithGold_AndNotEnoughGold()
+	public void UnlockMissionWithGold_AndNotEnoughGold()
 	{
 		New();
 		Run("ButtonCampaigns", "ButtonCampaign 1", "ButtonMissionR", "ButtonUnlockMission", "wait 60");
@@ -144,7 +144,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J06_CampaignReward_AfterAPassedMission()
+	public void CampaignReward_AfterAPassedMission()
 	{
 		// back from a passed third training mission: its gold reward (30%: 5 gold), then the next mission
 		Saved(s => { for (int i = 0; i < 3; i++) s.campaignSave[0].missionState[i] = 1; s.campaignSave[0].missionState[3] = 0; });
@@ -171,7 +171,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J07_SurvivalSceneAndSky()
+	public void SurvivalSceneAndSky()
 	{
 		New();
 		Run("ButtonSurvival 20");
@@ -197,7 +197,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J08_ChooseAPlane()
+	public void ChooseAPlane()
 	{
 		Saved(s => s.planeSave[2].state = 1);
 		Run("ButtonCampaigns", "ButtonCampaign 1", "ButtonMission");
@@ -226,7 +226,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J09_BuyAPlane_ProductionTimer_AndNotEnoughFunds()
+	public void BuyAPlane_ProductionTimer_AndNotEnoughFunds()
 	{
 		New();
 		Run("ButtonCampaigns", "ButtonCampaign 2", "ButtonMission");
@@ -259,7 +259,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J10_FinishProductionWithGold_AfterBuyingGold()
+	public void FinishProductionWithGold_AfterBuyingGold()
 	{
 		Saved(s => s.diamonds = 1);
 		Run("ButtonCampaigns", "ButtonCampaign 2", "ButtonMission", "ButtonBuyPlane", "ButtonDialBuy", "wait 31");
@@ -283,7 +283,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J11_UpgradeSpecs_WithFundsTimerAndGold()
+	public void UpgradeSpecs_WithFundsTimerAndGold()
 	{
 		Saved(s => s.planeSave[0].upgradeStage[2] = 4);
 		Run("ButtonHanger", "ButtonUpgrade");
@@ -330,7 +330,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J12_StartAMission()
+	public void StartAMission()
 	{
 		New();
 		Run("ButtonCampaigns", "ButtonCampaign 1", "ButtonMission", "ButtonStart");
@@ -350,7 +350,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J13_FuelRefillsOverTime()
+	public void FuelRefillsOverTime()
 	{
 		Saved(s => { s.fuel = 5; s.fuelTime = Ago(25); });
 		Run("wait 40");
@@ -363,7 +363,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J14_RefillWithGold_FreeFuelFromAnAd_AndNotEnoughGold()
+	public void RefillWithGold_FreeFuelFromAnAd_AndNotEnoughGold()
 	{
 		Saved(s => { s.fuel = 3; s.fuelTime = DateTime.UtcNow.Ticks + GameData.fuelTicks; });
 		Run("ButtonFuel");
@@ -389,7 +389,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J15_Store_PricesFromBilling_ProductsCredited_AndBillingUnpaid()
+	public void Store_PricesFromBilling_ProductsCredited_AndBillingUnpaid()
 	{
 		New();
 		Run("ButtonStore 1");
@@ -426,7 +426,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J16_Settings_SavedOnBack()
+	public void Settings_SavedOnBack()
 	{
 		New();
 		Run("ButtonSettings");
@@ -454,7 +454,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J17_Stats()
+	public void Stats()
 	{
 		Saved(s => { s.missionCompletes = 3; s.planeKills = 12; s.totalPlayTime = 3725; s.totalFundsEarned = 12345; s.campaignSave[0].missionState[0] = 1; });
 		Run("ButtonStats");
@@ -474,7 +474,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J18_CreditsRoll_AndReturnToSettings()
+	public void CreditsRoll_AndReturnToSettings()
 	{
 		New();
 		Run("ButtonSettings", "ButtonCredit");
@@ -494,7 +494,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J19_BackAndEscape_ThroughTheScreens_AndExit()
+	public void BackAndEscape_ThroughTheScreens_AndExit()
 	{
 		New();
 		Run("ButtonCampaigns", "ButtonCampaign 0", "ButtonMission", "ButtonUpgrade", "ButtonFuel");
@@ -523,7 +523,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J20_RateAchievementsLeaderboards()
+	public void RateAchievementsLeaderboards()
 	{
 		New();
 		Run("ButtonRate");
@@ -538,7 +538,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J21_CloudSaveAndLoad()
+	public void CloudSaveAndLoad()
 	{
 		New();
 		Run("ButtonSettings", "ToggleCloud 1", "ButtonCloudSave");	// signs in first
@@ -559,7 +559,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void J22_ReplayTheLastMission()
+	public void ReplayTheLastMission()
 	{
 		New();
 		// a flight, its replay saved from the game, back to the menu
@@ -678,7 +678,7 @@ public class MenuTests : Play
 		NoErrors();
 	}
 
-	// survival costs 3 fuel (campaigns: J12, free flight: J07); too little: a dialog, nothing taken
+	// survival costs 3 fuel (campaigns: StartAMission, free flight: SurvivalSceneAndSky); too little: a dialog, nothing taken
 	[Theory]
 	[InlineData("ButtonSurvival 10|ButtonScene 0", 3)]
 	public void FuelCost_AndNotEnoughFuel(string route, int cost)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Start-up (jobs 1, 2, 23) and the save game the menu starts with.
+// Start-up and the save game the menu starts with.
 public class StartTests : Play
 {
 	[Fact]

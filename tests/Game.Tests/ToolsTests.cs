@@ -5,11 +5,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The language jobs (36, 37), the developers' tools (38-42), the prototypes (43), the effects (44) and the older parts (45):
+// The languages, the developers' tools, the prototypes, the effects and the older parts:
 // each put on an object as its fields show, run for frames, and read back.
 public class ToolsTests : Play
 {
-	// 36: MenuText.Awake reads the menu's files, lays the Chinese words over them, and writes the mission descriptions
+	// MenuText.Awake reads the menu's files, lays the Chinese words over them, and writes the mission descriptions
 	// into GameData; the menu shows the labels, ChinesizationControl renames the main items a second later
 	[Fact]
 	public void MenuTexts()
@@ -32,7 +32,7 @@ public class ToolsTests : Play
 		NoErrors();
 	}
 
-	// 37: GameText.Init fills the game's texts, Mission.Init reads the objectives and messages from the mission's file
+	// GameText.Init fills the game's texts, Mission.Init reads the objectives and messages from the mission's file
 	[Fact]
 	public void GameTexts()
 	{
@@ -89,7 +89,7 @@ public class ToolsTests : Play
 		}
 	}
 
-	// 38: MissionToText writes the mission's objective texts and messages to D:/test.txt, or reads them back into the mission
+	// MissionToText writes the mission's objective texts and messages to D:/test.txt, or reads them back into the mission
 	[Fact]
 	public void MissionToTextWritesAndReads()
 	{
@@ -115,7 +115,7 @@ public class ToolsTests : Play
 		NoErrors();
 	}
 
-	// 39: CopyPlane copies planes A onto planes B each frame (pose, state, specs, AI, enemy and waypoints pointing at the
+	// CopyPlane copies planes A onto planes B each frame (pose, state, specs, AI, enemy and waypoints pointing at the
 	// copies) and points the mission's objectives at B
 	[Fact]
 	public void CopyPlaneCopiesAndRepoints()
@@ -154,7 +154,7 @@ public class ToolsTests : Play
 		NoErrors();
 	}
 
-	// 40: TextTest previews a campaign mission's timeline in the chosen language: the mission and its sky made, the
+	// TextTest previews a campaign mission's timeline in the chosen language: the mission and its sky made, the
 	// language's text read (traditional characters made simplified), the dialogs' messages shown one after another
 	[Fact]
 	public void TextTestPreviewsMessages()
@@ -204,7 +204,7 @@ public class ToolsTests : Play
 		NoErrors();
 	}
 
-	// 41: TranslateToMenu puts a translated text's lines into per-mission files where the reference texts have lines
+	// TranslateToMenu puts a translated text's lines into per-mission files where the reference texts have lines
 	// (D:/temp/Mission<j>.txt), and TextMenu spreads the menu's translation over the four menu and game files
 	[Fact]
 	public void TranslateToMenuSplitsFiles()
@@ -244,7 +244,7 @@ public class ToolsTests : Play
 		NoErrors();
 	}
 
-	// 42: StringTest prints its sentence without the rich-text tags and lists String's methods; SceneTest sets the fog,
+	// StringTest prints its sentence without the rich-text tags and lists String's methods; SceneTest sets the fog,
 	// ambient light and background from the Sky it finds, and the resolution
 	[Fact]
 	public void StringTestAndSceneTest()
@@ -271,7 +271,7 @@ public class ToolsTests : Play
 		NoErrors();
 	}
 
-	// 43: the prototypes. AgilTest turns a plane about its up axis with its agility; GearTest sets the tire meshes from
+	// The prototypes. AgilTest turns a plane about its up axis with its agility; GearTest sets the tire meshes from
 	// the wheel colliders' suspension and smokes at touch-down; TurretTest aims a turret with the stick within its
 	// limits; Xwing flies forward, fires its guns in turn and hovers with the gear down; WaveShip rides WaveTest's
 	// waves under the throttle and stick, WaveCamera orbiting it
@@ -399,7 +399,7 @@ public class ToolsTests : Play
 		NoErrors();
 	}
 
-	// 44: the effects, each on an object as the scenes hold it, after 10 frames (0.2 s)
+	// The effects, each on an object as the scenes hold it, after 10 frames (0.2 s)
 	[Fact]
 	public void Effects()
 	{
@@ -523,7 +523,7 @@ public class ToolsTests : Play
 		NoErrors();
 	}
 
-	// 45: the older parts. NumberDisplay counts the menu's balances toward the save; MissionPics fades the chosen
+	// The older parts. NumberDisplay counts the menu's balances toward the save; MissionPics fades the chosen
 	// mission's picture in; Damage takes hits on the game's enemy bar and explodes; MyStoreClass sells its one product
 	// (unpaid unless the store pays); the data-only and editor parts run without an error
 	[Fact]
