@@ -106,7 +106,7 @@ public class Damage : MonoBehaviour
 		
 		if(smoke != null)
 		{
-			thisExplosion = (GameObject) Instantiate(smoke, transform.position, Quaternion.identity);
+			thisExplosion = Instantiate(smoke, transform.position, Quaternion.identity);
 			thisExplosion.transform.parent = transform;
 		}
 		if(bigExp != null)

@@ -781,7 +781,7 @@ public class MenuControl : MonoBehaviour {
 		if(player != null)
 			Destroy(player.gameObject);
 		
-		player = (Airplane) Instantiate (airplanes [pID], initTrans.position, initTrans.rotation);
+		player = Instantiate (airplanes [pID], initTrans.position, initTrans.rotation);
 		player.isAI = true;
 
 		player.SetGearDown();

@@ -65,7 +65,7 @@ public class Target : MonoBehaviour {
 		}
 		
 		if (smoke!=null) {
-			thisExplosion = (GameObject)Instantiate(smoke, transform.position, Quaternion.identity);
+			thisExplosion = Instantiate(smoke, transform.position, Quaternion.identity);
 			thisExplosion.transform.parent=transform;
 		}
 		

@@ -166,7 +166,7 @@ public class TargetShip : Target {
 		}
 		
 		if (smoke!=null) {
-			thisExplosion = (GameObject)Instantiate(smoke, transform.position, transform.rotation);
+			thisExplosion = Instantiate(smoke, transform.position, transform.rotation);
 			thisExplosion.transform.parent=transform;
 		}
 		

@@ -82,7 +82,7 @@ public class Torpedo : MonoBehaviour {
 				damage.Hit(strength, self);
 			}
 
-			thisExplosion = (GameObject)Instantiate(explosion, transform.position, Quaternion.identity);
+			thisExplosion = Instantiate(explosion, transform.position, Quaternion.identity);
 			Destroy(thisExplosion,2.0f);
 			Destroy(gameObject);
 		}

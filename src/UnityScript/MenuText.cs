@@ -18,7 +18,7 @@ public class MenuText : UnityEngine.MonoBehaviour
         this.lang_i = 1;
 
         //load static text to string array tarrStatic[]
-        if ((UnityEngine.Object)this.txtStatic[this.lang_i])
+        if (this.txtStatic[this.lang_i])
         {
             this.tarrStatic = this.txtStatic[this.lang_i].text.Split(("\n")[0]);
 
@@ -27,7 +27,7 @@ public class MenuText : UnityEngine.MonoBehaviour
                 this.menuTexts[i].text = this.tarrStatic[i].Replace("\\n", "\n");
         }
 
-        if ((UnityEngine.Object)this.txtDynamic[this.lang_i])
+        if (this.txtDynamic[this.lang_i])
         {
             this.tarrDynamic = this.txtDynamic[this.lang_i].text.Split(("\n")[0]);
 
@@ -35,7 +35,7 @@ public class MenuText : UnityEngine.MonoBehaviour
             for (int i = 0; i < this.tarrDynamic.Length; i++)
                 this.tarrDynamic[i] = this.tarrDynamic[i].Replace("\\n", "\n");
         }
-        if ((UnityEngine.Object)this.txtAssTips[this.lang_i])
+        if (this.txtAssTips[this.lang_i])
         {
             this.tips = this.txtAssTips[this.lang_i].text.Split(("\n")[0]);
 
@@ -43,12 +43,12 @@ public class MenuText : UnityEngine.MonoBehaviour
             for (int i = 0; i < this.tips.Length; i++)
                 this.tips[i] = this.tips[i].Replace("\\n", "\n");
         }
-        if ((UnityEngine.Object)this.txtModels[this.lang_i])
+        if (this.txtModels[this.lang_i])
         {
             this.tarrModels = this.txtModels[this.lang_i].text.Split(("\n")[0]);
             OnChinesizatioTarrModles();
         }
-        if ((UnityEngine.Object)this.txtMissions[this.lang_i])
+        if (this.txtMissions[this.lang_i])
         {
             this.tarrMissions = this.txtMissions[this.lang_i].text.Split(("\n")[0]);
             OnChinesizationMission();

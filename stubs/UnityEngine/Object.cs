@@ -128,7 +128,7 @@ namespace UnityEngine
 				map[g] = cg;
 				foreach (Component c in g.components)
 				{
-					Component cc = (Component)((Object)c).MemberwiseClone();
+					Component cc = (Component)c.MemberwiseClone();
 					cc.destroyed = false;
 					cg.components.Add(cc);
 					map[c] = cc;

@@ -470,7 +470,7 @@ public class Airplane : Target{
 			for (j = 0; j < wCollider.Length; j ++){
 				if (wCollider[j].isGrounded){
 					if (touchDown == 0 && knots > 20 && tireSmoke != null){
-						thisExplosion = (GameObject) Instantiate(tireSmoke,transform.position + tireOffset[1] * transform.up + tireOffset[2] * transform.forward,transform.rotation);
+						thisExplosion = Instantiate(tireSmoke,transform.position + tireOffset[1] * transform.up + tireOffset[2] * transform.forward,transform.rotation);
 						thisExplosion.transform.parent = transform;
 					}
 					touchDown = 30;
@@ -711,7 +711,7 @@ public class Airplane : Target{
 
 		for (i = 0; i < gunCount.Length; i ++) {
 			if (gunOn && bulletCount == gunCount [i]) {
-				iBullet = (Bullet)Instantiate (bullet, Gun [i].position, transform.rotation);
+				iBullet = Instantiate (bullet, Gun [i].position, transform.rotation);
 				iBullet.strength = bStrength;
 				iBullet.self = this;
 			}
@@ -719,7 +719,7 @@ public class Airplane : Target{
 
 		if (bombdrop && bombCount == 0) {
 			if (sec_weapon == 3) {
-				GameObject thisBomb = (GameObject)Instantiate (bomb, transform.position + BombRack.y * transform.up + BombRack.z * transform.forward, transform.rotation);
+				GameObject thisBomb = Instantiate (bomb, transform.position + BombRack.y * transform.up + BombRack.z * transform.forward, transform.rotation);
 				thisBomb.GetComponent<Rigidbody> ().velocity = GetComponent<Rigidbody> ().velocity;
 				((Bomb)thisBomb.GetComponent (typeof(Bomb))).self = this;
 				((Bomb)thisBomb.GetComponent (typeof(Bomb))).strength = 500 * bStrength;
@@ -731,7 +731,7 @@ public class Airplane : Target{
 				}
 			}
 			else if (sec_weapon == 5){
-				GameObject thisBomb = (GameObject)Instantiate (bomb, transform.position + BombRack.y * transform.up + BombRack.z * transform.forward, transform.rotation);
+				GameObject thisBomb = Instantiate (bomb, transform.position + BombRack.y * transform.up + BombRack.z * transform.forward, transform.rotation);
 				thisBomb.GetComponent<Rigidbody> ().velocity = GetComponent<Rigidbody> ().velocity;
 				((Bomb)thisBomb.GetComponent (typeof(Bomb))).self = this;
 				((Bomb)thisBomb.GetComponent (typeof(Bomb))).strength = 500 * bStrength;
@@ -744,7 +744,7 @@ public class Airplane : Target{
 			}
 			else if (sec_weapon == 1){
 				RocketRack.x = RocketRack.x * -1;
-				GameObject thisRocket = (GameObject)Instantiate (rocket, transform.position + RocketRack.x * transform.right + RocketRack.y * transform.up, transform.rotation);
+				GameObject thisRocket = Instantiate (rocket, transform.position + RocketRack.x * transform.right + RocketRack.y * transform.up, transform.rotation);
 				thisRocket.GetComponent<Rigidbody> ().velocity = GetComponent<Rigidbody> ().velocity - Vector3.up;
 				((Rocket)thisRocket.GetComponent (typeof(Rocket))).self = this;
 				((Rocket)thisRocket.GetComponent (typeof(Rocket))).strength = 100*bStrength;
@@ -763,7 +763,7 @@ public class Airplane : Target{
 					bombCount = 5;
 			}
 			else if (sec_weapon == 2){
-				GameObject thisTorpedo = (GameObject)Instantiate (torpedo, transform.position + BombRack.y * transform.up + BombRack.z * transform.forward, transform.rotation);
+				GameObject thisTorpedo = Instantiate (torpedo, transform.position + BombRack.y * transform.up + BombRack.z * transform.forward, transform.rotation);
 				thisTorpedo.GetComponent<Rigidbody> ().velocity = GetComponent<Rigidbody> ().velocity;
 				((Torpedo)thisTorpedo.GetComponent (typeof(Torpedo))).self = this;
 				((Torpedo)thisTorpedo.GetComponent (typeof(Torpedo))).strength = 500*bStrength;
@@ -857,7 +857,7 @@ public class Airplane : Target{
 		}else if(gearState == 2){
 			grounded = true;
 			if(!isMenu && knots > 20 && tireSmoke != null && wCollider.Length == 0){
-				thisHit = (GameObject) Instantiate(tireSmoke,transform.position + tireOffset[1] * transform.up + tireOffset[2] * transform.forward,transform.rotation);
+				thisHit = Instantiate(tireSmoke,transform.position + tireOffset[1] * transform.up + tireOffset[2] * transform.forward,transform.rotation);
 				thisHit.transform.parent = transform;
 			}
 		}
@@ -1401,7 +1401,7 @@ public class Airplane : Target{
 		EAudio.pitch = 0.8f;
 		EAudio.Play ();
 		if (smoke != null){
-			thisExplosion = (GameObject) Instantiate(smoke,transform.position,Quaternion.identity);
+			thisExplosion = Instantiate(smoke,transform.position,Quaternion.identity);
 			thisExplosion.transform.parent = transform;
 		}
 		if (bigExp != null)

@@ -227,7 +227,7 @@ public class GameControl : MonoBehaviour
 
         if (PlayerPrefs.HasKey("PlaneID")) playerID = PlayerPrefs.GetInt("PlaneID");
 
-        player = (Airplane)Instantiate(airplanes[playerID], objectives[0].initTrans.position, objectives[0].initTrans.rotation);
+        player = Instantiate(airplanes[playerID], objectives[0].initTrans.position, objectives[0].initTrans.rotation);
         player.isAI = false;
         player.type = -1; // 0=red 1=blue -1=player
         player.GCtrl = this;
@@ -457,7 +457,7 @@ public class GameControl : MonoBehaviour
         Quaternion targetrotation = new Quaternion();
         float lockMin = 1;
         gunLock = false;
-        ((Image)((Image)GUI_cross.GetComponent(typeof(Image)))).color = Color.white;
+        ((Image)GUI_cross.GetComponent(typeof(Image))).color = Color.white;
         for (i = 0; i < targets.Length; i++)
         {
             if (targets[i] != null && targets[i].tag == "AirR" && !((Target)targets[i].GetComponent(typeof(Target))).isDead)
@@ -475,7 +475,7 @@ public class GameControl : MonoBehaviour
                         gunLock = true;
                         lockRotation = targetrotation;
                         lockMin = tangle;
-                        ((Image)((Image)GUI_cross.GetComponent(typeof(Image)))).color = Color.red;
+                        ((Image)GUI_cross.GetComponent(typeof(Image))).color = Color.red;
                     }
                 }
             }
@@ -1189,11 +1189,11 @@ public class GameControl : MonoBehaviour
 
              if (targets[i].tag == "WP")
             {
-                ((Image)((Image)hud_targets[i].GetComponent(typeof(Image)))).color=Color.yellow;
+                ((Image)hud_targets[i].GetComponent(typeof(Image))).color=Color.yellow;
                 hud_targets[i].transform.GetChild(0).gameObject.SetActive(false);
                 hud_targets[i].transform.GetChild(1).gameObject.SetActive(false);
-                ((Image)((Image)radar_targets[i].GetComponent(typeof(Image)))).color = Color.yellow;
-                ((Image)(Image)radar_targets[i].GetComponent(typeof(Image))).sprite = radar_sprites[0];
+                ((Image)radar_targets[i].GetComponent(typeof(Image))).color = Color.yellow;
+                ((Image)radar_targets[i].GetComponent(typeof(Image))).sprite = radar_sprites[0];
             }
             else if (targets[i].tag == "Land")
             {
@@ -1260,7 +1260,7 @@ public class GameControl : MonoBehaviour
                 hud_targets[i].transform.GetChild(0).gameObject.SetActive(false);
                 hud_targets[i].transform.GetChild(1).gameObject.SetActive(false);
                 ((Image)radar_targets[i].GetComponent(typeof(Image))).color = new Color(1f, 0f, 0f, 1f);
-                ((Image)(Image)radar_targets[i].GetComponent(typeof(Image))).sprite = radar_sprites[0];
+                ((Image)radar_targets[i].GetComponent(typeof(Image))).sprite = radar_sprites[0];
             }
 
             else if (targets[i].tag == "ShipW")
@@ -1457,7 +1457,7 @@ public class GameControl : MonoBehaviour
             GameCam.bomb = null;
             if (objectives[index].enemy.Length > 0) GameCam.target = objectives[index].enemy[0];
             else GameCam.target = player.transform;
-            GameCam.GetComponent<Camera>().fieldOfView =(float) objectives[index].radius;
+            GameCam.GetComponent<Camera>().fieldOfView = objectives[index].radius;
             GameCam.CamSet = false;
             GameCam.newTargetPosition = objectives[index].initTrans.position;
 
@@ -1580,7 +1580,7 @@ public class GameControl : MonoBehaviour
             objectives[index].enemy = new Transform[survivalWaves[waveClamp].enemyCount];
             for (i = 0; i < survivalWaves[waveClamp].enemyCount; i++)
             {
-                Airplane ep = (Airplane)Instantiate(airplanes[survivalWaves[waveClamp].planeID[i]], mission.enemyTrans[survivalWaves[waveClamp].transID[i]].position, mission.enemyTrans[survivalWaves[waveClamp].transID[i]].rotation);
+                Airplane ep = Instantiate(airplanes[survivalWaves[waveClamp].planeID[i]], mission.enemyTrans[survivalWaves[waveClamp].transID[i]].position, mission.enemyTrans[survivalWaves[waveClamp].transID[i]].rotation);
                 ep.isAI = true;
                 if (survivalWaves[waveClamp].ai_strenth[i] == 0) { ep.ai_state = 2; ep.isTurret = false; }
                 else if (survivalWaves[waveClamp].ai_strenth[i] == -1) { ep.ai_state = 2; ep.isTurret = true; }

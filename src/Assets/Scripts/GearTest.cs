@@ -55,7 +55,7 @@ public class GearTest : MonoBehaviour {
 		if (susPosition[0] + susPosition[1] < -0.1f) { // suspension is compressing
 			if (grounded == false) { // initial smoke
 				if (tireSmoke != null) {
-					tSmoke = (GameObject)Instantiate(tireSmoke,
+					tSmoke = Instantiate(tireSmoke,
 						transform.position + plane.tireOffset[1] * transform.up + plane.tireOffset[2] * transform.forward, transform.rotation);
 					tSmoke.transform.parent = transform;
 				}

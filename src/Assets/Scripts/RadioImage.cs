@@ -19,7 +19,7 @@ public class RadioImage : MonoBehaviour
 		{
 			radioCount = 0;
 		}
-		((Image)((Component)this.transform).GetComponent(typeof(Image))).sprite = ui_icon[(int)((float)radioCount / ((float)cycle * 7.5f))];
+		((Image)this.transform.GetComponent(typeof(Image))).sprite = ui_icon[(int)((float)radioCount / (cycle * 7.5f))];
 	}
 
 	public virtual void Main()

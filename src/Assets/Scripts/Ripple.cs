@@ -13,7 +13,7 @@ public class Ripple : MonoBehaviour
 	public virtual void Start()
 	{
 		this.scale = Vector3.one * 0.15f;
-		this.mesh = (((MeshFilter)((Component)this.ripple).GetComponent(typeof(MeshFilter))).mesh);
+		this.mesh = ((MeshFilter)this.ripple.GetComponent(typeof(MeshFilter))).mesh;
 		this.colors = this.mesh.colors;
 		UnityEngine.Object.Destroy(this.gameObject, 2f);
 	}

@@ -165,7 +165,7 @@ public class Xwing : Airplane {
 		gunOnLast = gunOn;
 		
 		if (gunOn == true && bulletCount == 0) {
-		   iBullet = (Bullet)Instantiate(bullet, Gun[gun_i].position, transform.rotation);
+		   iBullet = Instantiate(bullet, Gun[gun_i].position, transform.rotation);
 		   iBullet.strength = bStrength;
 			iBullet.self = this;
 			gun_i++;
@@ -176,16 +176,16 @@ public class Xwing : Airplane {
 		if (bombdrop == true) {
 			GameObject launched;
 			if (sec_weapon == 0) {
-				launched = (GameObject)Instantiate(bomb, transform.position + BombRack.y * transform.up + BombRack.z * transform.forward, transform.rotation);
+				launched = Instantiate(bomb, transform.position + BombRack.y * transform.up + BombRack.z * transform.forward, transform.rotation);
 				launched.GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity;
 				launched.GetComponent<Bomb>().self = this;
 			} else if (sec_weapon == 1) {
 				RocketRack.x *= -1;
-				launched = (GameObject)Instantiate(rocket, transform.position + RocketRack.x * transform.right + RocketRack.y * transform.up , transform.rotation);
+				launched = Instantiate(rocket, transform.position + RocketRack.x * transform.right + RocketRack.y * transform.up , transform.rotation);
 				launched.GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity - Vector3.up;
 				launched.GetComponent<Rocket>().self = this;
 			} else if (sec_weapon == 2) {
-				launched = (GameObject)Instantiate(torpedo, transform.position + BombRack.y * transform.up + BombRack.z * transform.forward, transform.rotation);
+				launched = Instantiate(torpedo, transform.position + BombRack.y * transform.up + BombRack.z * transform.forward, transform.rotation);
 				launched.GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity;
 				launched.GetComponent<Torpedo>().self = this;
 			}

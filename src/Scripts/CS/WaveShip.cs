@@ -211,7 +211,7 @@ public class WaveShip : Target
 		
 		if (smoke!=null)
 		{
-			thisExplosion = Instantiate(smoke,transform.position,transform.rotation) as GameObject;
+			thisExplosion = Instantiate(smoke,transform.position,transform.rotation);
 			thisExplosion.transform.parent = transform;
 		}
 		if (bigExp!=null)

@@ -31,8 +31,8 @@ class Rocket : MonoBehaviour {
 				Destroy(gameObject);
 			}
 			if (Physics.Raycast (transform.position,transform.forward,out hit,30,(1<<4 | 1<<9 | 1<<10 ))){
-				if(hit.transform.tag == "water") thisExplosion = (GameObject)Instantiate(waterSplash,hit.point,Quaternion.identity);
-				else thisExplosion = (GameObject)Instantiate(explosion,hit.point,Quaternion.identity);
+				if(hit.transform.tag == "water") thisExplosion = Instantiate(waterSplash,hit.point,Quaternion.identity);
+				else thisExplosion = Instantiate(explosion,hit.point,Quaternion.identity);
 				GetComponent<Rigidbody>().velocity = Vector3.zero;
 				transform.position = hit.point;
 				Bcollider.enabled = true;

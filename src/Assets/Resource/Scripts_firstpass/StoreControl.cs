@@ -11,7 +11,7 @@ class StoreControl : MonoBehaviour {
 	
 	void Awake (){
 		DontDestroyOnLoad(gameObject);
-		if(((StoreControl[]) (Object.FindObjectsOfType(typeof(StoreControl)) as StoreControl[])).Length>1)
+		if((Object.FindObjectsOfType(typeof(StoreControl)) as StoreControl[]).Length>1)
 		Destroy(gameObject);
 	}
 	
