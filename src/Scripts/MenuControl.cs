@@ -309,19 +309,16 @@ public class MenuControl : MonoBehaviour {
 		AudioListener.pause = false;
 		
 		// frame
-		float orbit_x = 2.0f;
 		Vector3 _eulerAngles = Orbit.eulerAngles;
-		_eulerAngles.x = orbit_x;
+		_eulerAngles.x = 2.0f;
 		Orbit.eulerAngles = _eulerAngles;
 
-		float orbit_y = 150.0f;
 		_eulerAngles = Orbit.eulerAngles;
-		_eulerAngles.y = orbit_y;
+		_eulerAngles.y = 150.0f;
 		Orbit.eulerAngles = _eulerAngles;
 
-		float campos_z = -30.0f;
 		Vector3 _localPosition = camPos.localPosition;
-		_localPosition.z = campos_z;
+		_localPosition.z = -30.0f;
 		camPos.localPosition = _localPosition;
 
 		dir = 1;
@@ -479,9 +476,8 @@ public class MenuControl : MonoBehaviour {
 				textCredit.color = _color;
 			}
 			else {
-				float _a = 0.78f;
 				Color _color = textCredit.color;
-				_color.a = _a;
+				_color.a = 0.78f;
 				textCredit.color = _color;
 			}
 
@@ -814,9 +810,8 @@ public class MenuControl : MonoBehaviour {
 
 			planePV[pID] += uiSpec[i].localScale.x; // use for compare to mission planePV 
 
-			float specDelta = 0;
 			Vector3 localScale1 = uiDelta[i].localScale;
-			localScale1.x = specDelta;
+			localScale1.x = 0;
 			uiDelta[i].localScale = localScale1;
 
 			textSpecStages[i].text = GameData.gameSave.planeSave[pID].upgradeStage[i].ToString() + "<size=30>/ 5</size>";
@@ -833,9 +828,8 @@ public class MenuControl : MonoBehaviour {
 				localScale.x = fSpecs;
 				uiSpec[i].localScale = localScale;
 
-				float specDelta = 0.0f;
 				Vector3 localScale1 = uiDelta[i].localScale;
-				localScale1.x = specDelta;
+				localScale1.x = 0.0f;
 				uiDelta[i].localScale = localScale1;
 			}
 
@@ -1027,14 +1021,12 @@ public class MenuControl : MonoBehaviour {
 	public void ButtonCredit() {
 		canvasSetting.gameObject.SetActive(false);
 
-		float textLocaPos = 320f;
 		Vector3 _position = textCredit.transform.position;
-		_position.y = textLocaPos;
+		_position.y = 320f;
 		textCredit.transform.position = _position;
 
-		float _a = 0f;
 		Color _color = textCredit.color;
-		_color.a = _a;
+		_color.a = 0f;
 		textCredit.color = _color;
 
 		canvasCredit.gameObject.SetActive(true);
@@ -1151,13 +1143,11 @@ public class MenuControl : MonoBehaviour {
 		menuMission.InitMission();
 
 		if(missionPassed != 0) {
-			float _localPosY = 60.0f;
 			Vector2 _anchoredPosition = rewardHide[0].anchoredPosition;
-			_anchoredPosition.y = _localPosY;
+			_anchoredPosition.y = 60.0f;
 			rewardHide[0].anchoredPosition = _anchoredPosition;
-			_localPosY = -60.0f;
 			_anchoredPosition = rewardHide[1].anchoredPosition;
-			_anchoredPosition.y = _localPosY;
+			_anchoredPosition.y = -60.0f;
 			rewardHide[1].anchoredPosition = _anchoredPosition;
 			rewardHide[2].gameObject.SetActive(false);
 			rewardHide[3].gameObject.SetActive(false);
@@ -1281,14 +1271,12 @@ public class MenuControl : MonoBehaviour {
 			}
 			
 			if(rewardCount > 45) {
-				float localPosY = 0.0f;
 				Vector2 anchoredPositon = rewardHide[0].anchoredPosition;
-				anchoredPositon.y = localPosY;
+				anchoredPositon.y = 0.0f;
 				rewardHide[0].anchoredPosition = anchoredPositon;
 
-				float localPosY1 = 0.0f;
 				Vector2 anchoredPositon1 = rewardHide[1].anchoredPosition;
-				anchoredPositon1.y = localPosY1;
+				anchoredPositon1.y = 0.0f;
 				rewardHide[1].anchoredPosition = anchoredPositon1;
 				rewardHide[2].gameObject.SetActive(true);
 				rewardHide[3].gameObject.SetActive(true);
@@ -1450,18 +1438,16 @@ public class MenuControl : MonoBehaviour {
 		}
 
 		for(int i = 0; i < 4; i++) {
-			float specDelta = 0.0f;
 			Vector3 localScale = uiDelta[i].localScale;
-			localScale.x = specDelta;
+			localScale.x = 0.0f;
 			uiDelta[i].localScale = localScale;
 		}
 
 		
 		menuPlane.gameObject.SetActive(true);
 
-		float localPosY = -215.0f;
 		Vector3 localPosition = panelSpec.localPosition;
-		localPosition.y = localPosY;
+		localPosition.y = -215.0f;
 		panelSpec.localPosition = localPosition;
 
 		menuUpgrade.gameObject.SetActive(false);
@@ -1536,24 +1522,20 @@ public class MenuControl : MonoBehaviour {
 			buttonRight.gameObject.SetActive(false);
 		}
 
-		float orbit_x = 5.0f;
 		Vector3 _eulerAngles = Orbit.eulerAngles;
-		_eulerAngles.x = orbit_x;
+		_eulerAngles.x = 5.0f;
 		Orbit.eulerAngles = _eulerAngles;
 		
-		float orbit_y = 150.0f;
 		_eulerAngles = Orbit.eulerAngles;
-		_eulerAngles.y = orbit_y;
+		_eulerAngles.y = 150.0f;
 		Orbit.eulerAngles = _eulerAngles;
 
-		float campos_z = -30.0f;
 		Vector3 _localPosition1 = camPos.localPosition;
-		_localPosition1.z = campos_z;
+		_localPosition1.z = -30.0f;
 		camPos.localPosition = _localPosition1;
 
-		float _positionY = 2.0f;
 		Vector3 _position = Orbit.position;
-		_position.y = _positionY;
+		_position.y = 2.0f;
 		Orbit.position = _position;
 
 		dir = 0;
@@ -1738,9 +1720,8 @@ public class MenuControl : MonoBehaviour {
 		menuPlane.gameObject.SetActive(false);
 		menuUpgrade.gameObject.SetActive(true);
 		
-		float localPosY = 200.0f;
 		Vector3 localPosition = panelSpec.localPosition;
-		localPosition.y = localPosY;
+		localPosition.y = 200.0f;
 		panelSpec.localPosition = localPosition;
 	}
 	
@@ -1864,9 +1845,8 @@ public class MenuControl : MonoBehaviour {
 
 			planePV[planeID] += (GameData.planeData[planeID].spec[i]+up); // use for compare to mission planePV 
 			
-			float specDelta = 0;
 			Vector3 localScale1 = uiDelta[i].localScale;
-			localScale1.x = specDelta;
+			localScale1.x = 0;
 			uiDelta[i].localScale = localScale1;
 			
 			textSpecStages[i].text = GameData.gameSave.planeSave[planeID].upgradeStage[i].ToString() + "<size=30>/ 5</size>";
@@ -2318,19 +2298,16 @@ public class MenuControl : MonoBehaviour {
 			
 			if(menuID != 6) 
 			{
-				float orbit_x = 2.0f;
 				Vector3 _eulerAngles = Orbit.eulerAngles;
-				_eulerAngles.x = orbit_x;
+				_eulerAngles.x = 2.0f;
 				Orbit.eulerAngles = _eulerAngles;
 
-				float orbit_y = 150.0f;
 				_eulerAngles = Orbit.eulerAngles;
-				_eulerAngles.y = orbit_y;
+				_eulerAngles.y = 150.0f;
 				Orbit.eulerAngles = _eulerAngles;
 
-				float campos_z = -30.0f;
 				Vector3 _localPosition = camPos.localPosition;
-				_localPosition.z = campos_z;
+				_localPosition.z = -30.0f;
 				camPos.localPosition = _localPosition;
 
 				dir = 1;
@@ -2389,9 +2366,8 @@ public class MenuControl : MonoBehaviour {
 			textTitle.text = menuText.tarrDynamic[3];
 			
 			for(int i = 0; i < 4; i++) {
-				float specDelta = 0.0f;
 				Vector3 localScale = uiDelta[i].localScale;
-				localScale.x = specDelta;
+				localScale.x = 0.0f;
 				uiDelta[i].localScale = localScale;
 			}
 
@@ -2400,18 +2376,16 @@ public class MenuControl : MonoBehaviour {
 			
 			canvasHanger.gameObject.SetActive(true);
 			
-			float localPosY = -215.0f;
 			Vector3 localPosition = panelSpec.localPosition;
-			localPosition.y = localPosY;
+			localPosition.y = -215.0f;
 			panelSpec.localPosition = localPosition;
 		}
 		else if(menuBackID == 21) {
 			textTitle.text = menuText.tarrDynamic[3];
 
 			for(int i = 0; i < 4; i++) {
-				float specDelta = 0.0f;
 				Vector3 localScale = uiDelta[i].localScale;
-				localScale.x = specDelta;
+				localScale.x = 0.0f;
 				uiDelta[i].localScale = localScale;
 			}
 
@@ -2420,18 +2394,16 @@ public class MenuControl : MonoBehaviour {
 			
 			canvasHanger.gameObject.SetActive(true);
 			
-			float localPosY = -215.0f;
 			Vector3 localPosition = panelSpec.localPosition;
-			localPosition.y = localPosY;
+			localPosition.y = -215.0f;
 			panelSpec.localPosition = localPosition;
 		}
 		else if(menuBackID == 31) {
 			textTitle.text = menuText.tarrDynamic[3];	// Hanger
 			
 			for(int i = 0; i < 4; i++) {
-				float specDelta = 0.0f;
 				Vector3 localScale = uiDelta[i].localScale;
-				localScale.x = specDelta;
+				localScale.x = 0.0f;
 				uiDelta[i].localScale = localScale;
 			}
 			
@@ -2440,18 +2412,16 @@ public class MenuControl : MonoBehaviour {
 			
 			canvasHanger.gameObject.SetActive(true);
 
-			float localPosY = -215.0f;
 			Vector3 localPosition = panelSpec.localPosition;
-			localPosition.y = localPosY;
+			localPosition.y = -215.0f;
 			panelSpec.localPosition = localPosition;
 		}
 		else if(menuBackID == 4) {
 			textTitle.text = menuText.tarrDynamic[3];
 			
 			for(int i = 0; i < 4; i++) {
-				float specDelta = 0.0f;
 				Vector3 localScale = uiDelta[i].localScale;
-				localScale.x = specDelta;
+				localScale.x = 0.0f;
 				uiDelta[i].localScale = localScale;
 			}
 			
@@ -2460,9 +2430,8 @@ public class MenuControl : MonoBehaviour {
 			
 			canvasHanger.gameObject.SetActive(true);
 			
-			float localPosY = -215.0f;
 			Vector3 localPosition = panelSpec.localPosition;
-			localPosition.y = localPosY;
+			localPosition.y = -215.0f;
 			panelSpec.localPosition = localPosition;
 		}
 		else if(menuBackID == 12) {

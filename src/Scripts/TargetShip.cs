@@ -129,9 +129,8 @@ public class TargetShip : Target {
 			alpha-=0.002f;
 			if (alpha<0) alpha=0;
 			for (i=0;i<fadeObjects.Length;i++) {
-				float a=alpha;
 				Color color=fadeMats[i].color;
-				color.a=a;
+				color.a=alpha;
 				fadeMats[i].color=color;
 			}
 		}

@@ -350,21 +350,15 @@ public class Airplane : Target{
 		if (isMenu) return;
 
 		localE += Time.deltaTime * 20 * (joystick*60 - localE);
-		float ep = localE.x;
-		AroneL.localEulerAngles = AroneL.localEulerAngles = new Vector3(AroneL.localEulerAngles.x, ep, AroneL.localEulerAngles.z);
-		float en = -localE.x;
-		AroneR.localEulerAngles = AroneR.localEulerAngles = new Vector3(AroneR.localEulerAngles.x, en, AroneR.localEulerAngles.z);
-		float er = -localE.z;
-		Rudder.localEulerAngles = Rudder.localEulerAngles = new Vector3(Rudder.localEulerAngles.x, Rudder.localEulerAngles.y, er);
+		AroneL.localEulerAngles = new Vector3(AroneL.localEulerAngles.x, localE.x, AroneL.localEulerAngles.z);
+		AroneR.localEulerAngles = new Vector3(AroneR.localEulerAngles.x, -localE.x, AroneR.localEulerAngles.z);
+		Rudder.localEulerAngles = new Vector3(Rudder.localEulerAngles.x, Rudder.localEulerAngles.y, -localE.z);
 		if (RudderR != null){
-			float err = -localE.z;
-			RudderR.localEulerAngles = RudderR.localEulerAngles = new Vector3(RudderR.localEulerAngles.x, RudderR.localEulerAngles.y, err);
+			RudderR.localEulerAngles = new Vector3(RudderR.localEulerAngles.x, RudderR.localEulerAngles.y, -localE.z);
 		}
-		float ev = localE.y;
-		Vator.localEulerAngles = Vator.localEulerAngles = new Vector3(Vator.localEulerAngles.x, ev, Vator.localEulerAngles.z);
+		Vator.localEulerAngles = new Vector3(Vator.localEulerAngles.x, localE.y, Vator.localEulerAngles.z);
 		if (VatorR != null){
-			float evr = localE.y;
-			VatorR.localEulerAngles = VatorR.localEulerAngles = new Vector3(VatorR.localEulerAngles.x, evr, VatorR.localEulerAngles.z);
+			VatorR.localEulerAngles = new Vector3(VatorR.localEulerAngles.x, localE.y, VatorR.localEulerAngles.z);
 		}
 		if (isAI)
 			return;

@@ -1044,8 +1044,7 @@ public class GameControl : MonoBehaviour
         PlayerPrefs.SetInt("Replay", 0);
 
 
-        float a = 1f;
-        fadeImage.color = new Color(fadeImage.color.r, fadeImage.color.g, fadeImage.color.b, a);
+        fadeImage.color = new Color(fadeImage.color.r, fadeImage.color.g, fadeImage.color.b, 1f);
         fadeImage.gameObject.SetActive(true);
 
         if (jsInterface) jsInterface.jsHideBanner();
@@ -1073,8 +1072,7 @@ public class GameControl : MonoBehaviour
         PlayerPrefs.SetInt("Replay", 1);
 
 
-        float a = 1f;
-        fadeImage.color = new Color(fadeImage.color.r, fadeImage.color.g, fadeImage.color.b, a);
+        fadeImage.color = new Color(fadeImage.color.r, fadeImage.color.g, fadeImage.color.b, 1f);
         fadeImage.gameObject.SetActive(true);
 
         if (jsInterface) jsInterface.jsHideBanner();
@@ -1108,8 +1106,7 @@ public class GameControl : MonoBehaviour
             PlayerPrefs.SetInt("Replay", 0);
 
 
-            float a = 1f;
-            fadeImage.color = new Color(fadeImage.color.r, fadeImage.color.g, fadeImage.color.b, a);
+            fadeImage.color = new Color(fadeImage.color.r, fadeImage.color.g, fadeImage.color.b, 1f);
             fadeImage.gameObject.SetActive(true);
 
             if (jsInterface) jsInterface.jsHideBanner();
@@ -1810,8 +1807,7 @@ public class GameControl : MonoBehaviour
                     hudObj.localPosition = localPos;
                     hudObj.localEulerAngles = new Vector3(hudObj.localEulerAngles.x, hudObj.localEulerAngles.y, localEZ);
                     ((Image)hudObj.GetComponent(typeof(Image))).sprite = hud_sprites[0];
-                    float a = 0.66f;
-                    ((Image)hudObj.GetComponent(typeof(Image))).color = new Color(((Image)hudObj.GetComponent(typeof(Image))).color.r, ((Image)hudObj.GetComponent(typeof(Image))).color.g, ((Image)hudObj.GetComponent(typeof(Image))).color.b, a);
+                    ((Image)hudObj.GetComponent(typeof(Image))).color = new Color(((Image)hudObj.GetComponent(typeof(Image))).color.r, ((Image)hudObj.GetComponent(typeof(Image))).color.g, ((Image)hudObj.GetComponent(typeof(Image))).color.b, 0.66f);
 
                     hudObj.transform.GetChild(0).gameObject.SetActive(false);
                     hudObj.transform.GetChild(1).gameObject.SetActive(false);
@@ -1827,8 +1823,7 @@ public class GameControl : MonoBehaviour
                         hudObj.localEulerAngles = new Vector3(hudObj.localEulerAngles.x, hudObj.localEulerAngles.y, 45);
                         if (target.tag == "WP") ((Image)hudObj.GetComponent(typeof(Image))).sprite = hud_sprites[3];
                         else ((Image)hudObj.GetComponent(typeof(Image))).sprite = hud_sprites[2];
-                        float a = 0.66f;
-                        ((Image)hudObj.GetComponent(typeof(Image))).color = new Color(((Image)hudObj.GetComponent(typeof(Image))).color.r, ((Image)hudObj.GetComponent(typeof(Image))).color.g, ((Image)hudObj.GetComponent(typeof(Image))).color.b, a);
+                        ((Image)hudObj.GetComponent(typeof(Image))).color = new Color(((Image)hudObj.GetComponent(typeof(Image))).color.r, ((Image)hudObj.GetComponent(typeof(Image))).color.g, ((Image)hudObj.GetComponent(typeof(Image))).color.b, 0.66f);
                         hudObj.transform.GetChild(0).gameObject.SetActive(false);
                         hudObj.transform.GetChild(1).gameObject.SetActive(false);
                         if (target.tag == "AirR") hudObj.transform.GetChild(2).gameObject.SetActive(false);
@@ -1875,8 +1870,7 @@ public class GameControl : MonoBehaviour
     {
         ui_BH[index].gameObject.SetActive(true);
 
-        float a = 1f;
-        ui_BH[index].color = new Color(ui_BH[index].color.r, ui_BH[index].color.g, ui_BH[index].color.b, a);
+        ui_BH[index].color = new Color(ui_BH[index].color.r, ui_BH[index].color.g, ui_BH[index].color.b, 1f);
     }
 
     public virtual void UpdateBH()
@@ -1956,8 +1950,7 @@ public class GameControl : MonoBehaviour
 
 
 
-        float a = 1f;
-        fadeImage.color = new Color(fadeImage.color.r, fadeImage.color.g, fadeImage.color.b, a);
+        fadeImage.color = new Color(fadeImage.color.r, fadeImage.color.g, fadeImage.color.b, 1f);
         fadeImage.gameObject.SetActive(true);
 
         if (jsInterface) jsInterface.jsHideBanner();
@@ -2069,8 +2062,6 @@ public class GameControl : MonoBehaviour
         
         long ticks = System.DateTime.UtcNow.Ticks - GameData.gameSave.fuelTime;
 
-        TimeSpan ts = new TimeSpan(-ticks);
-
         if (ticks > 0)
         {
             long hh = ticks/GameData.fuelTicks;
@@ -2088,9 +2079,8 @@ public class GameControl : MonoBehaviour
 
     public virtual void UpdateTime()
     {
-        TimeSpan ts = new TimeSpan();
         long ticks = System.DateTime.UtcNow.Ticks - GameData.gameSave.fuelTime;
-        ts = new TimeSpan(-ticks);
+        TimeSpan ts = new TimeSpan(-ticks);
         textTime.text = ts.Hours.ToString("D2")+":"+ts.Minutes.ToString("D2")+":"+ts.Seconds.ToString("D2");
 
 

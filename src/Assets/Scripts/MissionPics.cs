@@ -29,9 +29,8 @@ public class MissionPics : MonoBehaviour
 			dir = -1;
 			alphaCount = 1;
 			Color c = missionPic.color;
-			float a = c.a = (float)0;
-			Color color;
-			missionPic.color = color = c;
+			c.a = 0;
+			missionPic.color = c;
 			return;
 		}
 		if (dir == 0)
@@ -50,11 +49,10 @@ public class MissionPics : MonoBehaviour
 				{
 					alphaCount = 0;
 				}
-				float num = (float)alphaCount / (float)10;
+				float alpha = (float)alphaCount / 10;
 				Color c2 = missionPic.color;
-				float a = c2.a = num;
-				Color color;
-				missionPic.color = color = c2;
+				c2.a = alpha;
+				missionPic.color = c2;
 				if (alphaCount == 0)
 				{
 					dir = 1;
@@ -97,11 +95,10 @@ public class MissionPics : MonoBehaviour
 					{
 						alphaCount = 10;
 					}
-					float num2 = (float)alphaCount / (float)10;
+					float alpha = (float)alphaCount / 10;
 					Color c3 = missionPic.color;
-					float a = c3.a = num2;
-					Color color;
-					missionPic.color = color = c3;
+					c3.a = alpha;
+					missionPic.color = c3;
 					if (alphaCount == 10)
 					{
 						dir = 0;

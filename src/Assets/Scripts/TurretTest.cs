@@ -51,36 +51,32 @@ public class TurretTest : MonoBehaviour {
 		transform.localEulerAngles = lastEuler + 1.911f * turnRate * new Vector3(joystick.y, joystick.x, 0);
 		if (transform.localEulerAngles.x > 270) {
 			if (transform.localEulerAngles.x < limitUp) {
-				var tempx = limitUp;
-				var temp = transform.localEulerAngles;
-				temp.x = tempx;
-				transform.localEulerAngles = temp;
+				var angles = transform.localEulerAngles;
+				angles.x = limitUp;
+				transform.localEulerAngles = angles;
 				yTurn = Vector3.zero;
 			}
 		} else {
 			if (transform.localEulerAngles.x < 90) {
 				if (transform.localEulerAngles.x > limitDown) {
-					var tempx2 = limitDown;
-					var temp2 = transform.localEulerAngles;
-					temp2.x = tempx2;
-					transform.localEulerAngles = temp2;
+					var angles = transform.localEulerAngles;
+					angles.x = limitDown;
+					transform.localEulerAngles = angles;
 					yTurn = Vector3.zero;
 				}
 			}
 		}
 
 		if (transform.localEulerAngles.y < limitLeft) {
-			var tempy = limitLeft;
-			var temp = transform.localEulerAngles;
-			temp.y = tempy;
-			transform.localEulerAngles = temp;
+			var angles = transform.localEulerAngles;
+			angles.y = limitLeft;
+			transform.localEulerAngles = angles;
 			xTurn = Vector3.zero;
 		} else {
 			if (transform.localEulerAngles.y > limitRight) {
-				var tempy2 = limitRight;
-				var temp2 = transform.localEulerAngles;
-				temp2.y = tempy2;
-				transform.localEulerAngles = temp2;
+				var angles = transform.localEulerAngles;
+				angles.y = limitRight;
+				transform.localEulerAngles = angles;
 				xTurn = Vector3.zero;
 			}
 		}
@@ -109,12 +105,11 @@ public class TurretTest : MonoBehaviour {
 		
 		if (transform.rotation.eulerAngles.x > 270) {
 			if (transform.rotation.eulerAngles.x < 300) {
-				var tempx = 300;
-				var temp = transform.rotation;
-				var tempEulear = temp.eulerAngles;
-				tempEulear.x = tempx;
-				temp.eulerAngles = tempEulear;
-				transform.rotation = temp;
+				var rotation = transform.rotation;
+				var euler = rotation.eulerAngles;
+				euler.x = 300;
+				rotation.eulerAngles = euler;
+				transform.rotation = rotation;
 				GetComponent<Rigidbody>().angularVelocity = Vector3.zero; // reset it
 				AngV = Vector3.zero;
 			}

@@ -87,7 +87,6 @@ public class Xwing : Airplane {
 			cross_ur = Vector3.Cross(cross_fu, Vector3.up);
 			cross_ff = Vector3.Cross(transform.forward, cross_ur);
 			cross_rr = Vector3.Cross(transform.right, cross_fu);
-			var dotForward = Vector3.Dot(cross_fu, transform.up);
 			if (gearState == 2) {
 				addTorq  = -0.5f * aeroPitch * (joystick.y * transform.right);
 				addTorq +=  1 * aeroRow * (-joystick.x * transform.forward);
