@@ -39,7 +39,7 @@ public static class GameData
 			new int[] {1, 3, 5, 7, 9},
 			new int[] {11} //12 Axis bomber
 		};
-		int[][] hanger = {
+		int[][] hangerIndex = {
 			new int[] {0, 0, 1, 1, 1, 1, 1, 1, 1, 1},
 			new int[] {2, 2, 2, 2, 2, 3, 3, 3, 3, 3, 4, 7, 4, 6, 4, 5, 5, 5, 5, 5},
 			new int[] {8, 8, 8, 8, 8, 12, 9, 9, 9, 9, 10, 10, 10, 10, 10, 11, 11, 11, 11, 11}
@@ -61,7 +61,7 @@ public static class GameData
 			campaignData[c].missionData = new MISSIONDATA[pv[c].Length];
 			for (int m = 0; m < pv[c].Length; m++) {
 				MISSIONDATA md = new MISSIONDATA();
-				md.hangerPlanes = hangers[hanger[c][m]];
+				md.hangerPlanes = hangers[hangerIndex[c][m]];
 				md.PV = pv[c][m];
 				md.sec_weapon = weapon[c][m];
 				if (c == 0) {

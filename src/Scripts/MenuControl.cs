@@ -1165,7 +1165,7 @@ public class MenuControl : MonoBehaviour {
 		Vector2 anchoredPosition1;
 		
 		int _percent = 0, _gold = 0;
-		int _goldMode = 0;
+		int _nextRewardState = 0;
 		
 		if(rewardState == 1) {
 			if(rewardCount > 45) {
@@ -1194,21 +1194,21 @@ public class MenuControl : MonoBehaviour {
 						_percent = GameData.goldReward[i].percent;
 						_gold = GameData.goldReward[i].gold;
 						imageRewardCampaign.sprite = picsCampaign[gameMode];
-						_goldMode = 4;
+						_nextRewardState = 4;
 						break;
 					}
 				}
 
 				for(i = 0; i < GameData.sceneUnlock.Length; i++) {
 					Debug.Log ("devUpdateReward--更新前一关是否过关ID：" + (missionsPassed - 1) + "\tMissionId:" + GameData.sceneUnlock[i].missionID + "\tMode:" + (GameData.sceneUnlock[i].gameMode == gameMode));
-					if(_goldMode != 4 && GameData.sceneUnlock[i].gameMode == gameMode && GameData.sceneUnlock[i].missionID == missionsPassed - 1) {
+					if(_nextRewardState != 4 && GameData.sceneUnlock[i].gameMode == gameMode && GameData.sceneUnlock[i].missionID == missionsPassed - 1) {
 						GameData.gameSave.sceneUnlock[i] = 1;
-						_goldMode = 5;
+						_nextRewardState = 5;
 						break;
 					}
 				}
 
-				if(_goldMode == 4) {
+				if(_nextRewardState == 4) {
 					GameData.gameSave.diamonds += _gold;
 					GameData.gameSave.totalGoldEarned += _gold;
 					dialogTitle.text = menuText.tarrDynamic[23];	// Bonus Reward
@@ -1227,7 +1227,7 @@ public class MenuControl : MonoBehaviour {
 
 					GameData.SaveGame();
 				}
-				else if(_goldMode == 5) {
+				else if(_nextRewardState == 5) {
 					dialogTitle.text = menuText.tarrDynamic[25];	// New Scene Available!
 					imageSceneUnlocked.sprite = picsScene[i];
 					dialogDesc.text = string.Empty;
@@ -1306,12 +1306,12 @@ public class MenuControl : MonoBehaviour {
 						Debug.Log ("devUpdateReward--更新前一关是否过关ID：" + (missionsPassed - 1) + "\tMissionId:" + GameData.sceneUnlock[i].missionID + "\tMode:" + (GameData.sceneUnlock[i].gameMode == gameMode));
 						if(GameData.sceneUnlock[i].gameMode == gameMode && GameData.sceneUnlock[i].missionID == missionsPassed - 1) {
 							GameData.gameSave.sceneUnlock[i] = 1;
-							_goldMode = 5;
+							_nextRewardState = 5;
 							break;
 						}
 				}
 				
-				if(_goldMode == 5) {
+				if(_nextRewardState == 5) {
 					dialogTitle.text = menuText.tarrDynamic[25];	// New Scene Available!
 					imageSceneUnlocked.sprite = picsScene[i];
 					dialogDesc.text = string.Empty;

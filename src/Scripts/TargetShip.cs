@@ -196,13 +196,13 @@ public class TargetShip : Target {
 	}
 	
 	public virtual Vector3 AICenter(int index) {
-		Vector3 tmpV;
-		Vector3 a;
-		a=AI_mesh.vertices[index];
-		tmpV.x=-a.x;
-		tmpV.y=a.z;
-		tmpV.z=a.y;
-		return tmpV;
+		Vector3 center;
+		Vector3 vertex;
+		vertex=AI_mesh.vertices[index];
+		center.x=-vertex.x;
+		center.y=vertex.z;
+		center.z=vertex.y;
+		return center;
 	}
 	
 	public override void Main() {}

@@ -12,31 +12,31 @@ public class TouchStick : MonoBehaviour {
 	public Rect rect;
 	
 	private int i;
-	private Vector3[] v;
+	private Vector3[] corners;
 	private Vector2 center;
 	private float width;
 	
 	public virtual void Start() {
 		rt=GetComponent<RectTransform>();
-		v=new Vector3[4];
-		rt.GetWorldCorners(v);
-		rect=new Rect(v[0].x-60, v[0].y-60, v[2].x-v[0].x+120, v[2].y-v[0].y+120);
-		width=v[2].x-v[0].x;
-		center=new Vector2(v[0].x+0.5f*width, v[0].y+0.5f*width);
+		corners=new Vector3[4];
+		rt.GetWorldCorners(corners);
+		rect=new Rect(corners[0].x-60, corners[0].y-60, corners[2].x-corners[0].x+120, corners[2].y-corners[0].y+120);
+		width=corners[2].x-corners[0].x;
+		center=new Vector2(corners[0].x+0.5f*width, corners[0].y+0.5f*width);
 	}
 
 	public virtual void Update() {
-		bool i_plus=false;
+		bool touched=false;
 		for (i=0;i<Input.touchCount;i++) {
 			if (rect.Contains(Input.GetTouch(i).position)) {
 				joystick=(Input.GetTouch(i).position-center)*1.1f/width;
 				joystick.x=Mathf.Clamp(joystick.x,-0.41f,0.41f);
 				joystick.y=Mathf.Clamp(joystick.y,-0.41f,0.41f);
-				i_plus=true;
+				touched=true;
 				break;
 			}
 		}
-		if (!i_plus) joystick*=0.9f;
+		if (!touched) joystick*=0.9f;
 		Vector3 nubPos=nub.localPosition;
 		nubPos.x=0.91f*width*joystick.x;
 		nub.localPosition=nubPos;

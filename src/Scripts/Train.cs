@@ -65,20 +65,20 @@ public class Train : Target {
 	}
 	
 	public virtual Vector3 AICenter(int index) {
-		Vector3 tmpV;
-		Vector3 a;
-		a=AI_mesh.vertices[index];
-		tmpV.x=-a.x;
-		tmpV.y=a.z;
-		tmpV.z=a.y;
-		return tmpV;
+		Vector3 center;
+		Vector3 vertex;
+		vertex=AI_mesh.vertices[index];
+		center.x=-vertex.x;
+		center.y=vertex.z;
+		center.z=vertex.y;
+		return center;
 	}
 	
 	public virtual Vector3 AIDirection(int index) {
-		Vector3 tmpV;
-		tmpV=AICenter(CircleIndex(index,AI_count))-AICenter(CircleIndex(index-1,AI_count));
-		tmpV.Normalize();
-		return tmpV;
+		Vector3 direction;
+		direction=AICenter(CircleIndex(index,AI_count))-AICenter(CircleIndex(index-1,AI_count));
+		direction.Normalize();
+		return direction;
 	}
 	
 	public override void Main() {}

@@ -44,9 +44,9 @@ public class MenuMission : UnityEngine.MonoBehaviour
             else if (this.menuCtrl.missionID[this.menuCtrl.gameMode] < this.lastMissionID)
             {
                 int toX = -80 * 16;
-                UnityEngine.Vector3 v2 = pages[1].localPosition;
-                v2.x = toX;
-                pages[1].localPosition = v2;
+                UnityEngine.Vector3 v = pages[1].localPosition;
+                v.x = toX;
+                pages[1].localPosition = v;
                 UpdateMission(1);
                 this.lastMissionID = this.menuCtrl.missionID[this.menuCtrl.gameMode];
                 this.dir = -1;
@@ -72,9 +72,9 @@ public class MenuMission : UnityEngine.MonoBehaviour
             {
                 this.UpdateMission(0);
                 int toX = 0;
-                UnityEngine.Vector3 v4 = pages[0].localPosition;
-                v4.x = toX;
-                pages[0].localPosition = v4;
+                UnityEngine.Vector3 v = pages[0].localPosition;
+                v.x = toX;
+                pages[0].localPosition = v;
                 this.dir = 0;
             }
         }
@@ -99,9 +99,9 @@ public class MenuMission : UnityEngine.MonoBehaviour
             {
                 this.UpdateMission(0);
                 int toX = 0;
-                UnityEngine.Vector3 v7 = pages[0].localPosition;
-                v7.x = toX;
-                pages[0].localPosition = v7;
+                UnityEngine.Vector3 v = pages[0].localPosition;
+                v.x = toX;
+                pages[0].localPosition = v;
                 this.dir = 0;
             }
         }

@@ -147,7 +147,7 @@ public class GameControl : MonoBehaviour
     public Quaternion lockRotation;
     private Vector3 dir;
 
-    private int updatecount;
+    private int screenshotCount;
 
     public int resultCount;
     //Stat
@@ -393,8 +393,8 @@ public class GameControl : MonoBehaviour
         {
             if (Input.GetKeyDown(KeyCode.F10))
             {
-                Application.CaptureScreenshot(Application.persistentDataPath + "/capture/Screenshot" + string.Format("{0:D5}", updatecount) + ".png");
-                updatecount++;
+                Application.CaptureScreenshot(Application.persistentDataPath + "/capture/Screenshot" + string.Format("{0:D5}", screenshotCount) + ".png");
+                screenshotCount++;
             }
         }
 
@@ -579,10 +579,10 @@ public class GameControl : MonoBehaviour
 
                 if (objectives[obj_index].waypoint.tag == "bombR" && objectives[obj_index].initTrans != null)
                 {
-                    Vector3 dvel = player.transform.position - objectives[obj_index].initTrans.position;
-                    dvel.y = 0;
-                    dvel.Normalize();
-                    objectives[obj_index].waypoint.position = objectives[obj_index].initTrans.position + dvel * 1200;
+                    Vector3 awayDir = player.transform.position - objectives[obj_index].initTrans.position;
+                    awayDir.y = 0;
+                    awayDir.Normalize();
+                    objectives[obj_index].waypoint.position = objectives[obj_index].initTrans.position + awayDir * 1200;
 
                 }
 
@@ -607,16 +607,16 @@ public class GameControl : MonoBehaviour
             }
             else if (objectives[obj_index].type == 1)
             {
-                int j = 0;
+                int enemiesAlive = 0;
                 for (i = 0; i < objectives[obj_index].enemy.Length; i++)
                 {
-                    if (objectives[obj_index].enemy[i] != null && !((Target)objectives[obj_index].enemy[i].GetComponent(typeof(Target))).isDead) j++;
+                    if (objectives[obj_index].enemy[i] != null && !((Target)objectives[obj_index].enemy[i].GetComponent(typeof(Target))).isDead) enemiesAlive++;
                 }
 
-                if (objectives[obj_index].timeLimit > 0) textInfo[3].text = "<color=#FF0000C0>" + j + "/" + objectives[obj_index].enemy.Length + "</color>";
-                else textInfo[1].text = "<color=#FF0000C0>" + j + "/" + objectives[obj_index].enemy.Length + "</color>";
+                if (objectives[obj_index].timeLimit > 0) textInfo[3].text = "<color=#FF0000C0>" + enemiesAlive + "/" + objectives[obj_index].enemy.Length + "</color>";
+                else textInfo[1].text = "<color=#FF0000C0>" + enemiesAlive + "/" + objectives[obj_index].enemy.Length + "</color>";
 
-                if (j <= objectives[obj_index].gearState)
+                if (enemiesAlive <= objectives[obj_index].gearState)
                 {
                     obj_index++; ObjInit(obj_index);
                 }
@@ -624,27 +624,27 @@ public class GameControl : MonoBehaviour
             }
             else if (objectives[obj_index].type == 2)
             {
-                int f_num_orig = 0;
+                int friendliesAlive = 0;
                 for (i = 0; i < objectives[obj_index].friendly.Length; i++)
                 {
-                    if (objectives[obj_index].friendly[i] != null && !((Target)objectives[obj_index].friendly[i].GetComponent(typeof(Target))).isDead) f_num_orig++;
+                    if (objectives[obj_index].friendly[i] != null && !((Target)objectives[obj_index].friendly[i].GetComponent(typeof(Target))).isDead) friendliesAlive++;
                 }
-                if (f_num_orig < objectives[obj_index].gearState)
+                if (friendliesAlive < objectives[obj_index].gearState)
                 {
                     if (objectives[obj_index].msgs.Length > 1) MissionFail(objectives[obj_index].msgs[1]);
                     else MissionFail(gameText.tarrDynamic[3]);
                     return;
                 }
-                int j = 0;
+                int enemiesAlive = 0;
                 for (i = 0; i < objectives[obj_index].enemy.Length; i++)
                 {
-                    if (objectives[obj_index].enemy[i] != null && !((Target)objectives[obj_index].enemy[i].GetComponent(typeof(Target))).isDead) j++;
+                    if (objectives[obj_index].enemy[i] != null && !((Target)objectives[obj_index].enemy[i].GetComponent(typeof(Target))).isDead) enemiesAlive++;
                 }
 
-                textInfo[1].text = "<color=#00FF00C0>" + f_num_orig + "/" + objectives[obj_index].friendly.Length + "</color>";
-                textInfo[3].text = "<color=#FF0000C0>" + j + "/" + objectives[obj_index].enemy.Length + "</color>";
+                textInfo[1].text = "<color=#00FF00C0>" + friendliesAlive + "/" + objectives[obj_index].friendly.Length + "</color>";
+                textInfo[3].text = "<color=#FF0000C0>" + enemiesAlive + "/" + objectives[obj_index].enemy.Length + "</color>";
 
-                if (j == 0)
+                if (enemiesAlive == 0)
                 {
                     obj_index++; ObjInit(obj_index);
                 }
@@ -653,21 +653,21 @@ public class GameControl : MonoBehaviour
             {
                 if (bossState == 1)
                 {
-                    int j = 1;
+                    int allDead = 1;
                     for (i = 0; i < objectives[obj_index].enemy.Length; i++)
                     {
-                        if (objectives[obj_index].enemy[i] != null && !((Target)objectives[obj_index].enemy[i].GetComponent(typeof(Target))).isDead) { j = 0; break; }
+                        if (objectives[obj_index].enemy[i] != null && !((Target)objectives[obj_index].enemy[i].GetComponent(typeof(Target))).isDead) { allDead = 0; break; }
                     }
-                    if (j == 1) { bossState = 0; obj_index++; ObjInit(obj_index); }
+                    if (allDead == 1) { bossState = 0; obj_index++; ObjInit(obj_index); }
                 }
                 else if (bossState == 2)
                 {
-                    int j = 1;
+                    int allDead = 1;
                     for (i = 0; i < objectives[obj_index].friendly.Length; i++)
                     {
-                        if (objectives[obj_index].friendly[i] != null && !((Target)objectives[obj_index].friendly[i].GetComponent(typeof(Target))).isDead) { j = 0; break; }
+                        if (objectives[obj_index].friendly[i] != null && !((Target)objectives[obj_index].friendly[i].GetComponent(typeof(Target))).isDead) { allDead = 0; break; }
                     }
-                    if (j == 1) { obj_index++; ObjInit(obj_index); }
+                    if (allDead == 1) { obj_index++; ObjInit(obj_index); }
                 }
 
             }
@@ -873,16 +873,16 @@ public class GameControl : MonoBehaviour
         ui_reason.text = msg;
         canvasControl.gameObject.SetActive(false);
         canvasReplay.gameObject.SetActive(false);
-        long ff = 0;
+        long reward = 0;
         if (gameMode == 10)
         {
-            ff = (long)Mathf.Pow(planeKills, 1.3f);
-            ff = (long)Mathf.Clamp(ff * 400, 0, 128000);
+            reward = (long)Mathf.Pow(planeKills, 1.3f);
+            reward = (long)Mathf.Clamp(reward * 400, 0, 128000);
             canvasSurvival.gameObject.SetActive(true);
             textSuvivalTime.text = "00:" + DisplayTime(gameEndTime);
             textSuvivalWaves.text = wave.ToString("#,##0");
             textSuvivalKills.text = planeKills.ToString("#,##0");
-            textSuvivalReward.text = ff.ToString("#,##0");
+            textSuvivalReward.text = reward.ToString("#,##0");
 
         }
         else 
@@ -909,8 +909,8 @@ public class GameControl : MonoBehaviour
             if (gameMode < 10) GameData.gameSave.missionFails++;
             if (gameMode == 10)
             {
-                GameData.gameSave.funds += ff;
-                GameData.gameSave.totalFundsEarned += ff;
+                GameData.gameSave.funds += reward;
+                GameData.gameSave.totalFundsEarned += reward;
                 if (wave > GameData.gameSave.maxSurvivalWaves) GameData.gameSave.maxSurvivalWaves = wave;
                 if (planeKills > GameData.gameSave.maxSurvivalKills) GameData.gameSave.maxSurvivalKills = planeKills;
                 GameData.gameSave.totalSurvivalWaves += wave;
@@ -1462,8 +1462,8 @@ public class GameControl : MonoBehaviour
 
             if (objectives[index].gearState == 2)
             {
-                Vector3 tt = objectives[index].initVel;
-                GameCam.FlyVel = tt.x * GameCam.target.right + tt.y * GameCam.target.up + tt.z * GameCam.target.forward;
+                Vector3 localVel = objectives[index].initVel;
+                GameCam.FlyVel = localVel.x * GameCam.target.right + localVel.y * GameCam.target.up + localVel.z * GameCam.target.forward;
             }
             else GameCam.FlyVel = objectives[index].initVel;
 
@@ -1652,9 +1652,9 @@ public class GameControl : MonoBehaviour
             if (objectives[index].gearState == 1) player.SetGearUp();
             else if (objectives[index].gearState == 2)
             {
-                Vector3 tt = player.GroundOffset;
+                Vector3 groundOffset = player.GroundOffset;
                 player.SetGearDown();
-                player.transform.position = player.transform.position + tt.y * Vector3.up + tt.z * player.transform.forward;
+                player.transform.position = player.transform.position + groundOffset.y * Vector3.up + groundOffset.z * player.transform.forward;
                 player.transform.eulerAngles = new Vector3(player.transform.eulerAngles.x + player.GroundOffset.x, player.transform.eulerAngles.y, player.transform.eulerAngles.z);
             }
 

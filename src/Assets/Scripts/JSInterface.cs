@@ -115,7 +115,7 @@ public class JSInterface : MonoBehaviour
 	{
 		int productType = 0;
 		long diamonds = 0;
-		long fuels = 0;
+		long funds = 0;
 		
 		GameData.gameSave.isAds = false;
 		//gold
@@ -123,7 +123,7 @@ public class JSInterface : MonoBehaviour
 		{
 			productType = 1;
 			diamonds = 20;
-			fuels = 0;
+			funds = 0;
 			GameData.gameSave.diamonds += 20;
 			GameData.gameSave.totalGoldEarned += 20;
 		}
@@ -131,7 +131,7 @@ public class JSInterface : MonoBehaviour
 		{
 			productType = 1;
 			diamonds = 50;
-			fuels = 0;
+			funds = 0;
 			GameData.gameSave.diamonds += 50;
 			GameData.gameSave.totalGoldEarned += 50;
 		}
@@ -139,7 +139,7 @@ public class JSInterface : MonoBehaviour
 		{
 			productType = 1;
 			diamonds = 150;
-			fuels = 0;
+			funds = 0;
 			GameData.gameSave.diamonds += 150;
 			GameData.gameSave.totalGoldEarned += 150;
 		}
@@ -147,7 +147,7 @@ public class JSInterface : MonoBehaviour
 		{
 			productType = 1;
 			diamonds = 400;
-			fuels = 0;
+			funds = 0;
 			GameData.gameSave.diamonds += 400;
 			GameData.gameSave.totalGoldEarned += 400;
 		}
@@ -155,7 +155,7 @@ public class JSInterface : MonoBehaviour
 		{
 			productType = 1;
 			diamonds = 1000;
-			fuels = 0;
+			funds = 0;
 			GameData.gameSave.diamonds += 1000;
 			GameData.gameSave.totalGoldEarned += 1000;
 		}
@@ -163,7 +163,7 @@ public class JSInterface : MonoBehaviour
 		{
 			productType = 1;
 			diamonds = 3000;
-			fuels = 0;
+			funds = 0;
 			GameData.gameSave.diamonds += 3000;
 			GameData.gameSave.totalGoldEarned += 3000;
 		}//fund
@@ -171,7 +171,7 @@ public class JSInterface : MonoBehaviour
 		{
 			productType = 2;
 			diamonds = 0;
-			fuels = 20000;
+			funds = 20000;
 			GameData.gameSave.funds += 20000;
 			GameData.gameSave.totalFundsEarned += 20000;
 		}
@@ -179,7 +179,7 @@ public class JSInterface : MonoBehaviour
 		{
 			productType = 2;
 			diamonds = 0;
-			fuels = 50000;
+			funds = 50000;
 			GameData.gameSave.funds += 50000;
 			GameData.gameSave.totalFundsEarned += 50000;
 		}
@@ -187,7 +187,7 @@ public class JSInterface : MonoBehaviour
 		{
 			productType = 2;
 			diamonds = 0;
-			fuels = 150000;
+			funds = 150000;
 			GameData.gameSave.funds += 150000;
 			GameData.gameSave.totalFundsEarned += 150000;
 		}
@@ -195,7 +195,7 @@ public class JSInterface : MonoBehaviour
 		{
 			productType = 2;
 			diamonds = 0;
-			fuels = 400000;
+			funds = 400000;
 			GameData.gameSave.funds += 400000;
 			GameData.gameSave.totalFundsEarned += 400000;
 		}
@@ -203,7 +203,7 @@ public class JSInterface : MonoBehaviour
 		{
 			productType = 2;
 			diamonds = 0;
-			fuels = 1000000;
+			funds = 1000000;
 			GameData.gameSave.funds += 1000000;
 			GameData.gameSave.totalFundsEarned += 1000000;
 		}
@@ -211,7 +211,7 @@ public class JSInterface : MonoBehaviour
 		{
 			productType = 2;
 			diamonds = 0;
-			fuels = 3000000;
+			funds = 3000000;
 			GameData.gameSave.funds += 3000000;
 			GameData.gameSave.totalFundsEarned += 3000000;
 		}//special
@@ -219,7 +219,7 @@ public class JSInterface : MonoBehaviour
 		{
 			productType = 3;
 			diamonds = 30;
-			fuels = 30000;
+			funds = 30000;
 			GameData.gameSave.diamonds += 30;
 			GameData.gameSave.funds += 30000;
 			GameData.gameSave.totalGoldEarned += 30;
@@ -229,7 +229,7 @@ public class JSInterface : MonoBehaviour
 		{		
 			productType = 3;
 			diamonds = 100;
-			fuels = 100000;
+			funds = 100000;
 			GameData.gameSave.diamonds += 100;
 			GameData.gameSave.funds += 100000;
 			GameData.gameSave.totalGoldEarned += 100;
@@ -239,7 +239,7 @@ public class JSInterface : MonoBehaviour
 		{
 			productType = 3;
 			diamonds = 250;
-			fuels = 250000;
+			funds = 250000;
 			GameData.gameSave.diamonds += 250;
 			GameData.gameSave.funds += 250000;
 			GameData.gameSave.totalGoldEarned += 250;
@@ -252,7 +252,7 @@ public class JSInterface : MonoBehaviour
 			Debug.Log("Invalid Product.");
 		}
 		GameData.SaveGame();
-		menuControl.ProductSuccess (productType, diamonds, fuels);
+		menuControl.ProductSuccess (productType, diamonds, funds);
 	}
 	
 	public virtual void Main()

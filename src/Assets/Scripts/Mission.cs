@@ -28,21 +28,21 @@ public class Mission : MonoBehaviour
 			//繁体转简体
 			OnChinesization();
 			OnFanToChinesization();
-			int num = 0;
+			int line = 0;
 			for (int i = 0; i < objectives.Length; i++)
 			{
-				objectives[i].texts = textarr[num];
-				num++;
+				objectives[i].texts = textarr[line];
+				line++;
 				for (int j = 0; j < objectives[i].msgs.Length; j++)
 				{
 
-					objectives[i].msgs[j] = textarr[num];
-					num++;
+					objectives[i].msgs[j] = textarr[line];
+					line++;
 				}
 			}
-			if (textarr[num] != string.Empty)
+			if (textarr[line] != string.Empty)
 			{
-				failText = textarr[num];
+				failText = textarr[line];
 			}
 		}
 	}

@@ -23,13 +23,13 @@ public class Ripple : MonoBehaviour
 		
 		this.ripple.localScale += this.scale;
 
-		int num = 0;
-		while (num < colors.Length)
+		int i = 0;
+		while (i < colors.Length)
 		{
-			this.colors[num].a = this.alpha;
+			this.colors[i].a = this.alpha;
 
 
-			num++;
+			i++;
 		}
 
 		this.mesh.colors = this.colors;
