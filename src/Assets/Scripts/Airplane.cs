@@ -875,7 +875,7 @@ public class Airplane : Target{
 		}
 	}
 	public override void OnTriggerExit(Collider other) {
-		if (!isAI && GCtrl.gameState == 2 && other.tag == "Bound")
+		if (!isAI && GCtrl.gameState == (int)Mode.Playing && other.tag == "Bound")
 			GCtrl.MissionFailOut ();
 	}
 

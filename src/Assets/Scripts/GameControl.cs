@@ -605,7 +605,7 @@ public class GameControl : MonoBehaviour
                 }
 
             }
-            else if (objectives[obj_index].type == 1)
+            else if (objectives[obj_index].type == (int)ObjectiveType.enemy)
             {
                 int enemiesAlive = 0;
                 for (i = 0; i < objectives[obj_index].enemy.Length; i++)
@@ -814,7 +814,7 @@ public class GameControl : MonoBehaviour
                     obj_index++; ObjInit(obj_index);
                 }
             }
-            else if (objectives[obj_index].type == 100)//Objective dummy for interface
+            else if (objectives[obj_index].type == (int)ObjectiveType.launch)//Objective dummy for interface
             {
                 if (msgCountdown == 0)
                 {
@@ -986,7 +986,7 @@ public class GameControl : MonoBehaviour
         //special for guiding missile
         if (objectives[obj_index].enemy.Length > 0)
         {
-            if (player.sec_weapon == 3 &&  isReplay==0 && objectives[obj_index].enemy[0] != null && objectives[obj_index].enemy[0].tag != "AirR" && (objectives[obj_index].type == 1  ||objectives[obj_index].type ==11))
+            if (player.sec_weapon == 3 &&  isReplay==0 && objectives[obj_index].enemy[0] != null && objectives[obj_index].enemy[0].tag != "AirR" && (objectives[obj_index].type == (int)ObjectiveType.enemy  ||objectives[obj_index].type ==11))
             {
                 mark.gameObject.SetActive(true);
             }
@@ -1325,7 +1325,7 @@ public class GameControl : MonoBehaviour
 
         if (objectives[index].enemy.Length > 0 && objectives[index].enemy[0] != null)
         {
-            if (player.sec_weapon == 3 && isReplay == 0 && objectives[index].enemy[0].tag != "AirR" && (objectives[index].type==1 || objectives[index].type == 11))
+            if (player.sec_weapon == 3 && isReplay == 0 && objectives[index].enemy[0].tag != "AirR" && (objectives[index].type==(int)ObjectiveType.enemy || objectives[index].type == 11))
             {
                 mark.gameObject.SetActive(true);
             }
@@ -1344,7 +1344,7 @@ public class GameControl : MonoBehaviour
             if (objectives[index].gearState == 1) bossState = 1;
 
         }
-        else if (objectives[index].type == 1)
+        else if (objectives[index].type == (int)ObjectiveType.enemy)
         {
             if (objectives[index].timeLimit > 0) textInfo[2].text = gameText.tarrDynamic[22];
             else textInfo[0].text = gameText.tarrDynamic[22];
@@ -1369,7 +1369,7 @@ public class GameControl : MonoBehaviour
             for (i = 0; i < objectives[index].friendly.Length; i++)
             { 
                 if ( ((Airplane)(objectives[index].friendly[i].GetComponent(typeof(Airplane)))).enemy == null)  ((Airplane)(objectives[index].friendly[i].GetComponent(typeof(Airplane)))).enemy = player.transform;
-                ((Airplane)(objectives[index].friendly[i].GetComponent(typeof(Airplane)))).ai_state = 3;   
+                ((Airplane)(objectives[index].friendly[i].GetComponent(typeof(Airplane)))).ai_state = (int)AIstate.ChaseB;   
             }
 
             for (i = 0; i < objectives[index].targets.Length; i++)
@@ -1511,14 +1511,14 @@ public class GameControl : MonoBehaviour
             {
                 GameCam.target = objectives[index].enemy[0];
                 GameCam.ThirdCam = ((Airplane)objectives[index].enemy[0].GetComponent(typeof(Airplane))).ThirdCam;
-                ((Airplane)objectives[index].enemy[0].GetComponent(typeof(Airplane))).ai_state = 6;
+                ((Airplane)objectives[index].enemy[0].GetComponent(typeof(Airplane))).ai_state = (int)AIstate.Bombing;
             }
             else
             {
                 GameCam.target = player.transform;
                 GameCam.ThirdCam = player.ThirdCam;
 
-                player.ai_state = 6;
+                player.ai_state = (int)AIstate.Bombing;
             }
           
             GameCam.CamSet = false;
@@ -1579,9 +1579,9 @@ public class GameControl : MonoBehaviour
             {
                 Airplane ep = Instantiate(airplanes[survivalWaves[waveClamp].planeID[i]], mission.enemyTrans[survivalWaves[waveClamp].transID[i]].position, mission.enemyTrans[survivalWaves[waveClamp].transID[i]].rotation);
                 ep.isAI = true;
-                if (survivalWaves[waveClamp].ai_strenth[i] == 0) { ep.ai_state = 2; ep.isTurret = false; }
-                else if (survivalWaves[waveClamp].ai_strenth[i] == -1) { ep.ai_state = 2; ep.isTurret = true; }
-                else { ep.ai_state = 3; ep.ai_strenthR = survivalWaves[waveClamp].ai_strenth[i]; ep.ai_strenthP = survivalWaves[waveClamp].ai_strenth[i] * 0.7f; }
+                if (survivalWaves[waveClamp].ai_strenth[i] == 0) { ep.ai_state = (int)AIstate.Patrol; ep.isTurret = false; }
+                else if (survivalWaves[waveClamp].ai_strenth[i] == -1) { ep.ai_state = (int)AIstate.Patrol; ep.isTurret = true; }
+                else { ep.ai_state = (int)AIstate.ChaseB; ep.ai_strenthR = survivalWaves[waveClamp].ai_strenth[i]; ep.ai_strenthP = survivalWaves[waveClamp].ai_strenth[i] * 0.7f; }
                 ep.chaseDistance = i * 40 + 80;
                 ep.waypoint = new Transform[1];
                 ep.waypoint[0] = mission.enemyTrans[survivalWaves[waveClamp].transID[i]];
@@ -1603,11 +1603,11 @@ public class GameControl : MonoBehaviour
             for (i = 0; i < objectives[index].friendly.Length; i++)
             {
                 if (((Airplane)objectives[index].friendly[i].GetComponent(typeof(Airplane))).enemy == null) ((Airplane)objectives[index].friendly[i].GetComponent(typeof(Airplane))).enemy = player.transform;
-                ((Airplane)objectives[index].friendly[i].GetComponent(typeof(Airplane))).ai_state = 3;
+                ((Airplane)objectives[index].friendly[i].GetComponent(typeof(Airplane))).ai_state = (int)AIstate.ChaseB;
             }
             for (i = 0; i < objectives[index].enemy.Length; i++)
             {
-                ((Airplane)objectives[index].enemy[i].GetComponent(typeof(Airplane))).ai_state = 4;
+                ((Airplane)objectives[index].enemy[i].GetComponent(typeof(Airplane))).ai_state = (int)AIstate.GrondAttackB;
             }
             if (objectives[index].gearState == -1)//Fade off
             {
@@ -1641,7 +1641,7 @@ public class GameControl : MonoBehaviour
                 }
             }
         }
-        else if (objectives[index].type == 100)//Objective dummy for interface
+        else if (objectives[index].type == (int)ObjectiveType.launch)//Objective dummy for interface
         {
             textObjective.text = gameText.tarrDynamic[28];
             player.transform.position = objectives[index].initTrans.position;

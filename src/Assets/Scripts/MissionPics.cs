@@ -62,19 +62,19 @@ public class MissionPics : MonoBehaviour
 					}
 					else
 					{
-						if (menuCtrl.gameMode == 0)
+						if (menuCtrl.gameMode == (int)enumCampaign.Camp0)
 						{
 							missionPic.sprite = picsTrain[menuCtrl.missionID[menuCtrl.gameMode]];
 						}
 						else
 						{
-							if (menuCtrl.gameMode == 1)
+							if (menuCtrl.gameMode == (int)enumCampaign.Camp1)
 							{
 								missionPic.sprite = picsCamp01[menuCtrl.missionID[menuCtrl.gameMode]];
 							}
 							else
 							{
-								if (menuCtrl.gameMode == 2)
+								if (menuCtrl.gameMode == (int)enumCampaign.Camp2)
 								{
 									missionPic.sprite = picsCamp02[menuCtrl.missionID[menuCtrl.gameMode]];
 								}
